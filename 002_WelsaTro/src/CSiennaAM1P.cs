@@ -1,0 +1,234 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+
+namespace WelsaTro
+{
+    public class CSiennaAM1P : CSiennaActuator
+    {
+        private CSiennaDevice m_owner;
+
+        public CSiennaDevice owner
+        {
+            get { return m_owner; }
+        }
+
+        public CSiennaAM1P(CSiennaDevice owner, int instance_id)
+        {
+            m_instance_id = instance_id;
+            m_owner = owner;
+            Init();
+        }
+
+        public override void Update([MarshalAs(UnmanagedType.U1)] Boolean updateState)
+        {
+            m_nid = m_owner.m_nid;
+            m_domain_id_low = m_owner.m_domain_id_low;
+            m_nv_selector_hi = m_owner.m_nv_selector_hi;
+            m_nv_selector_lo = m_owner.m_nv_selector_lo;
+            m_group_addr = m_owner.m_group_addr;
+            m_element_addr = (byte)(m_instance_id + m_owner.m_element_addr - 1);
+            m_hw_ver = m_owner.m_hw_ver;
+            m_sw_ver = m_owner.m_sw_ver;
+            m_sw_switch = m_owner.m_sw_switch;
+            m_sw_type = m_owner.m_sw_type;
+            m_base_type = m_owner.m_base_type;
+            m_online = m_owner.m_online;
+            m_configured = m_owner.m_configured;
+            m_domainIsActive = m_owner.m_domainIsActive;
+            m_parent = m_owner.m_parent;
+            hc = m_owner.hc;
+
+            if (updateState)
+                m_device_state = m_owner.m_device_state;
+            SetImageId();
+            m_device_name = ResourceHelper.GetString("c_AM1_label");
+            SetControl();
+            SetConfigure();
+            SetAddressChange();
+            SetDomainGenerate();
+        }
+
+        public override ArrayList GetSiblingDevices()
+        {
+            ArrayList devices = new ArrayList();
+
+            devices.Add(this);
+
+            return devices;
+        }
+
+        public override string GetDeviceStatus()
+        {
+            string device_status;
+            if (!m_online)
+            {
+                device_status = ResourceHelper.GetString("c_device_offline");
+            }
+            else
+            {
+                device_status = ResourceHelper.GetString("c_device_online");
+                if (!m_configured)
+                {
+                    device_status += (" / " + ResourceHelper.GetString("c_dev_uncfg"));
+                }
+                else
+                {
+                    switch (m_device_state)
+                    {
+                        case 0:
+                        case 2:
+                            device_status += (" / " + ResourceHelper.GetString("c_actor_off"));
+                            break;
+
+                        case 1:
+                        case 3:
+                            device_status += (" / " + ResourceHelper.GetString("c_actor_on"));
+                            break;
+
+                        default:
+                            device_status += (" / " + ResourceHelper.GetString("c_actor_off"));
+                            break;
+                    }
+                }
+            }
+
+            return device_status;
+        }
+
+        public override string GetHwType()
+        {
+            return m_owner.m_device_name;
+        }
+
+        public override CSiennaDevice GetOwner()
+        {
+            return m_owner;
+        }
+
+        private void Init()
+        {
+            m_nid = m_owner.m_nid;
+            m_domain_id_low = m_owner.m_domain_id_low;
+            m_nv_selector_hi = m_owner.m_nv_selector_hi;
+            m_nv_selector_lo = m_owner.m_nv_selector_lo;
+            m_group_addr = m_owner.m_group_addr;
+            m_element_addr = (byte)(m_instance_id + m_owner.m_element_addr - 1);
+            m_hw_ver = m_owner.m_hw_ver;
+            m_sw_ver = m_owner.m_sw_ver;
+            m_sw_switch = m_owner.m_sw_switch;
+            m_sw_type = m_owner.m_sw_type;
+            m_base_type = m_owner.m_base_type;
+            m_online = m_owner.m_online;
+            m_configured = m_owner.m_configured;
+            m_domainIsActive = m_owner.m_domainIsActive;
+            m_parent = m_owner.m_parent;
+            m_has_sibling = false;
+            m_device_state = m_owner.m_device_state;
+            m_group_count = m_owner.m_group_count;
+            hc = m_owner.hc;
+
+            SetImageId();
+            var am1p_label = ResourceHelper.GetString("c_AM1_label");
+            m_device_name = am1p_label;
+            m_label = am1p_label;
+            SetControl();
+            SetConfigure();
+            SetAddressChange();
+            SetDomainGenerate();
+        }
+
+        private void SetDeviceName()
+        {
+            m_device_name = ResourceHelper.GetString("c_AM1_label");
+        }
+
+        private void SetControl()
+        {
+            m_up_allowed = false;
+            m_down_allowed = false;
+            m_stop_allowed = false;
+            m_dimValueSet_allowed = false;
+            m_timerControl_allowed = false;
+
+            if (m_online && m_configured && m_domainIsActive)
+            {
+                m_control_allowed = true;
+                m_on_allowed = true;
+                m_off_allowed = true;
+                m_sendCmd_allowed = true;
+            }
+            else
+            {
+                m_control_allowed = false;
+                m_on_allowed = false;
+                m_off_allowed = false;
+                m_sendCmd_allowed = false;
+            }
+        }
+
+        private void SetConfigure()
+        {
+            m_swPosChange_allowed = false;
+            m_timerControl_allowed = false;
+
+            if (m_online)
+            {
+                if (!m_domainIsActive && m_configured)
+                {
+                    m_config_allowed = false;
+                    m_reset_allowed = false;
+                }
+                else
+                {
+                    m_config_allowed = true;
+                    m_reset_allowed = true;
+                }
+            }
+            else
+            {
+                m_config_allowed = false;
+                m_reset_allowed = false;
+            }
+
+            if (!m_domainIsActive && m_configured)
+            {
+                m_refresh_allowed = false;
+            }
+            else
+            {
+                m_refresh_allowed = true;
+            }
+        }
+
+        private void SetAddressChange()
+        {
+            if (SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 4 && m_configured && m_online && m_domainIsActive)
+            {
+                m_addrChange_allowed = true;
+            }
+            else
+            {
+                m_addrChange_allowed = false;
+            }
+        }
+
+        private void SetDomainGenerate()
+        {
+	        if (SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 8 && m_online)
+	        {
+		        generateDomain_allowed = true;
+                if (m_configured)
+                {
+                    generateDomain_button_txt = ResourceHelper.GetString("c_extend_cfg_txt");
+                }else{
+			        generateDomain_button_txt = ResourceHelper.GetString("c_new_cfg_txt");
+		        }
+	        }
+	        else
+	        {
+		        generateDomain_allowed = false;
+	        }
+        }
+    }
+}

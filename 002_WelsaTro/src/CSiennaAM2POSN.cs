@@ -1,0 +1,399 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+
+namespace WelsaTro
+{
+    public partial class CSiennaAM2POSN : CSiennaActuator
+    {
+        CSiennaDevice m_owner;    //the parent of this actuator
+        int m_elapsedTime;
+        bool m_pos_blocked;
+
+        public CSiennaDevice owner
+        {
+            get { return m_owner; }
+        }
+
+        public int elapsedTime
+        {
+            get { return m_elapsedTime; }
+            set { m_elapsedTime = value; }
+        }
+
+        public int position
+        {
+            get { return (m_device_state1 >> 1); }
+        }
+
+        public bool pos_blocked
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return m_pos_blocked; }
+            [param: MarshalAs(UnmanagedType.U1)]
+            set { m_pos_blocked = value; }
+        }
+
+        public CSiennaAM2POSN(CSiennaDevice owner, int instance_id)
+        {
+            m_instance_id = instance_id;
+            m_owner = owner;
+            Init();
+        }
+
+        public override void Update([MarshalAs(UnmanagedType.U1)] bool updateState)
+        {
+            m_nid = m_owner.m_nid;
+            m_domain_id_low = m_owner.m_domain_id_low;
+            m_nv_selector_hi = m_owner.m_nv_selector_hi;
+            m_nv_selector_lo = m_owner.m_nv_selector_lo;
+            m_group_addr = m_owner.m_group_addr;
+            m_element_addr = (byte)(m_instance_id + m_owner.m_element_addr - 1);
+            m_hw_ver = m_owner.m_hw_ver;
+            m_sw_ver = m_owner.m_sw_ver;
+            m_sw_type = m_owner.m_sw_type;
+            m_base_type = m_owner.m_base_type;
+            m_device_state1 = m_owner.m_device_state1;
+            m_device_state2 = m_owner.m_device_state2;
+            m_online = m_owner.m_online;
+            m_configured = m_owner.m_configured;
+            m_domainIsActive = m_owner.m_domainIsActive;
+            m_parent = m_owner.m_parent;
+            hc = m_owner.hc;
+
+            if (updateState == true)
+            {
+                SetDeviceState();
+            }
+
+            SetSwitch();
+            SetImageId();
+            SetDeviceName();
+            SetControl();
+            SetConfigure();
+            SetAddressChange();
+            SetSwitchControl();
+            SetRuntime();
+            SetDomainGenerate();
+        }
+
+        public override System.Collections.ArrayList GetSiblingDevices()
+        {
+            System.Collections.ArrayList devices = new System.Collections.ArrayList();
+            if (m_owner.GetType().Name.Equals("CSiennaSAM2POSN") == true)
+            {
+                CSiennaSAM2POSN owner = (CSiennaSAM2POSN)m_owner;
+                devices.AddRange(owner.m_owned_devices);
+            }
+            else
+            {
+                devices.Add(this);
+            }
+            return devices;
+        }
+
+        public override string GetDeviceStatus()
+        {
+            string strStatus;
+
+            if (m_online == false)
+            {
+                strStatus = ResourceHelper.GetString("c_device_offline");
+            }
+            else
+            {
+                strStatus = ResourceHelper.GetString("c_device_online");
+                if (m_configured == false)
+                {
+                    strStatus = strStatus + " / " + ResourceHelper.GetString("c_dev_uncfg");
+                }
+                else if (m_pos_blocked == true)
+                {
+                    strStatus = strStatus + " / " + ResourceHelper.GetString("c_actor_blocked");
+                }
+                else
+                {
+                    switch (m_device_state)
+                    {
+                        case 0:    // stop
+                        case 1:
+                            strStatus = strStatus + " / " + ResourceHelper.GetString("c_actor_stop");
+                            break;
+                        case 2:    // relay 1 trans
+                            strStatus = strStatus + " / " + ResourceHelper.GetString("c_actor_up");
+                            break;
+                        case 3:    // relay 2
+                            strStatus = strStatus + " / " + ResourceHelper.GetString("c_actor_down");
+                            break;
+                        default:    // tro lai: blocked
+                            strStatus = strStatus + " / " + ResourceHelper.GetString("c_actor_blocked");
+                            break;
+                    }
+                }
+            }
+
+            return strStatus;
+        }
+
+        public override String GetHwType()
+        {
+            if (m_owner.GetType().Name.Equals("CSiennaSAM2POSN") == true)
+            {
+                return m_owner.GetOwner().m_device_name;
+            }
+            else
+            {
+                return m_owner.m_device_name;
+            }
+        }
+
+        public override CSiennaDevice GetOwner()
+        {
+            return (CSiennaDevice)this.m_owner;
+        }
+
+        void Init()
+        {
+            m_nid = m_owner.m_nid;
+            m_domain_id_low = m_owner.m_domain_id_low;
+            m_nv_selector_hi = m_owner.m_nv_selector_hi;
+            m_nv_selector_lo = m_owner.m_nv_selector_lo;
+            m_group_addr = m_owner.m_group_addr;
+            m_element_addr = (byte)(m_instance_id + m_owner.m_element_addr - 1);
+            m_hw_ver = m_owner.m_hw_ver;
+            m_sw_ver = m_owner.m_sw_ver;
+            m_sw_type = m_owner.m_sw_type;
+            m_base_type = m_owner.m_base_type;
+            m_device_state1 = m_owner.m_device_state1;
+            m_device_state2 = m_owner.m_device_state2;
+            m_online = m_owner.m_online;
+            m_configured = m_owner.m_configured;
+            m_domainIsActive = m_owner.m_domainIsActive;
+            m_parent = m_owner.m_parent;
+            m_group_count = m_owner.m_group_count;
+            hc = m_owner.hc;
+            m_has_sibling = false;
+            m_elapsedTime = 0;
+            m_pos_blocked = false;
+
+            SetDeviceState();
+
+            SetSwitch();
+            SetImageId();
+            SetDeviceName();
+            SetDeviceLabel();
+            SetControl();
+            SetConfigure();
+            SetAddressChange();
+            SetSwitchControl();
+            SetRuntime();
+            SetDomainGenerate();
+        }
+
+        void SetDeviceName()
+        {
+            if (m_owner.GetType().Name.Equals("CSiennaSAM2POSN") == true)
+            {
+                switch (m_sw_switch)
+                {
+                    case 1:
+                        m_device_name = ResourceHelper.GetString("c_SAM2_motor_auto_label");
+                        break;
+                    case 2:
+                        m_device_name = ResourceHelper.GetString("c_SAM2_motor_manual_label");
+                        break;
+                    case 3:
+                        m_device_name = ResourceHelper.GetString("c_SAM2_motor_comfort_label");
+                        break;
+                    default:
+                        m_device_name = ResourceHelper.GetString("c_AM2_label");
+                        break;
+                }
+
+            }
+            else
+            {
+                switch (m_sw_switch)
+                {
+                    case 1:
+                        m_device_name = ResourceHelper.GetString("c_sw_motor_auto_label");
+                        break;
+                    case 2:
+                        m_device_name = ResourceHelper.GetString("c_sw_motor_manual_label");
+                        break;
+                    case 3:
+                        m_device_name = ResourceHelper.GetString("c_sw_motor_comfort_label");
+                        break;
+                    default:
+                        m_device_name = ResourceHelper.GetString("c_AM2_label");
+                        break;
+                }
+            }
+            return;
+
+        }
+
+        void SetDeviceLabel()
+        {
+            if (m_owner.GetType().Name.Equals("CSiennaSAM2POSN") == true)
+            {
+                m_label = ResourceHelper.GetString("c_SAM2_label");
+            }
+            else if (m_base_type == 69)
+            {
+                m_label = ResourceHelper.GetString("c_AMX2_label");
+            }
+            else
+            {
+                m_label = ResourceHelper.GetString("c_AM2_label");
+            }
+        }
+
+        void SetSwitch()
+        {
+            m_sw_switch = m_owner.m_sw_switch;
+        }
+
+        void SetControl()
+        {
+            m_on_allowed = false;
+            m_off_allowed = false;
+            m_dimValueSet_allowed = false;
+
+            if (m_online && m_configured && m_domainIsActive)
+            {
+                m_control_allowed = true;
+                m_up_allowed = true;
+                m_down_allowed = true;
+                m_stop_allowed = true;
+                m_sendCmd_allowed = true;
+                m_set_pos_allowed = true;
+            }
+            else
+            {
+                m_control_allowed = false;
+                m_up_allowed = false;
+                m_down_allowed = false;
+                m_stop_allowed = false;
+                m_sendCmd_allowed = false;
+                m_set_pos_allowed = false;
+            }
+        }
+
+        void SetConfigure()
+        {
+            m_timerControl_allowed = false;
+
+            if (m_online)
+            {
+                if (m_domainIsActive == false && m_configured == true)
+                {
+                    m_config_allowed = false;
+                    m_reset_allowed = false;
+                }
+                else
+                {
+                    m_config_allowed = true;
+                    m_reset_allowed = true;
+                }
+            }
+            else
+            {
+                m_config_allowed = false;
+                m_reset_allowed = false;
+            }
+
+
+            if (m_domainIsActive == false && m_configured == true)
+            {
+                m_refresh_allowed = false;
+            }
+            else
+            {
+                m_refresh_allowed = true;
+            }
+
+        }
+
+
+        /// <summary>
+        /// Set current property values for AddressChange command line
+        /// </summary>
+        void SetAddressChange()
+        {
+            if (m_configured && m_online && m_domainIsActive)
+            {
+                m_addrChange_allowed = true;
+            }
+            else
+            {
+                m_addrChange_allowed = false;
+            }
+        }
+
+        /// <summary>
+        /// Set current property values for SwitchControl command line
+        /// </summary>
+        void SetSwitchControl()
+        {
+            if (m_configured && m_online && m_domainIsActive)
+            {
+                m_swPosChange_allowed = true;
+            }
+            else
+            {
+                m_swPosChange_allowed = false;
+            }
+        }
+
+
+        void SetRuntime()
+        {
+            if (m_configured && m_online && m_domainIsActive)
+            {
+                m_set_runtime_allowed = true;
+            }
+            else
+            {
+                m_set_runtime_allowed = false;
+            }
+        }
+
+
+        void SetDomainGenerate()
+        {
+            if (m_online)
+            {
+                genDomainNumberVisible = true;
+                if (m_configured)
+                {
+                    genDomainNumberText = ResourceHelper.GetString("c_extend_cfg_txt");
+                }
+                else
+                {
+                    genDomainNumberText = ResourceHelper.GetString("c_new_cfg_txt");
+                }
+            }
+            else
+            {
+                genDomainNumberVisible = false;
+            }
+
+        }
+
+        void SetDeviceState()
+        {
+            int state = m_owner.m_device_state;
+            // When the blocked information related to upper or lower limit
+            m_device_state = (byte)((byte)state & 0xf);
+            if (state >= 128)
+            {
+                m_pos_blocked = true;
+            }
+            else
+            {
+                m_pos_blocked = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,339 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Data.Common;
+using System.Text;
+
+namespace WelsaTro
+{
+    public class CSiennaAMDN : CSiennaActuator
+    {
+        private CSiennaDevice m_owner;
+        private int m_brightness;
+
+
+
+        public CSiennaDevice owner
+        {
+            get { return m_owner; }
+        }
+        public int brightness
+        {
+            get { return m_brightness; }
+        }
+        public CSiennaAMDN(CSiennaDevice owner, int instance_id)
+        {
+            this.m_instance_id = instance_id;
+            this.m_owner = owner;
+            Init();
+        }
+
+        public override void Update([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool updateState)
+        {
+            this.m_nid = this.m_owner.m_nid;
+            this.m_domain_id_low = this.m_owner.m_domain_id_low;
+            this.m_nv_selector_hi = this.m_owner.m_nv_selector_hi;
+            this.m_nv_selector_lo = this.m_owner.m_nv_selector_lo;
+            this.m_group_addr = this.m_owner.m_group_addr;
+            this.m_element_addr = (byte)((int)this.m_instance_id + (int)this.m_owner.m_element_addr - 1);
+            this.m_hw_ver = this.m_owner.m_hw_ver;
+            this.m_sw_ver = this.m_owner.m_sw_ver;
+            this.m_sw_switch = this.m_owner.m_sw_switch;
+            this.m_sw_type = this.m_owner.m_sw_type;
+            this.m_base_type = this.m_owner.m_base_type;
+            this.m_device_state1 = this.m_owner.m_device_state1;
+            this.m_device_state2 = this.m_owner.m_device_state2;
+            this.m_online = this.m_owner.m_online;
+            this.m_configured = this.m_owner.m_configured;
+            this.m_domainIsActive = this.m_owner.m_domainIsActive;
+            this.m_parent = this.m_owner.m_parent;
+            this.hc = this.m_owner.hc;
+            this.SetSwitch();
+            if (updateState)
+                this.SetDeviceState();
+            this.SetImageId();
+            this.SetDeviceName();
+            this.SetControl();
+            this.SetConfigure();
+            this.SetAddressChange();
+            this.SetDimControl();
+            this.SetSwitchControl();
+            this.SetDomainGenerate();
+        }
+
+        public override ArrayList GetSiblingDevices()
+        {
+            ArrayList list = new ArrayList();
+            if (this.m_owner.GetType().Name.Equals("CSiennaSAMDN"))
+                list.AddRange((ICollection)((CSiennaSAMDN)this.m_owner).m_owned_devices);
+            else
+                list.Add((object)this);
+            return list;
+        }
+
+        public override string GetDeviceStatus()
+        {
+            string str;
+            if (!this.m_online)
+                str = ResourceHelper.GetString("c_device_offline");
+            else if (!this.m_configured)
+            {
+                str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_dev_uncfg");
+            }
+            else
+            {
+                int mSwitch = m_device_state;
+                if (mSwitch != 0)
+                {
+                    switch (mSwitch)
+                    {
+                        case 1:
+                        case 2:
+                        case 3:
+                            str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_on");
+                            break;
+                        default:
+                            str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
+                            break;
+                    }
+                }
+                else
+                {
+                    str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
+                }
+            }
+            return str;
+        }
+
+        public override string GetHwType()
+        {
+            string str = !this.m_owner.GetType().Name.Equals("CSiennaSAMDN") ? this.m_owner.m_device_name : this.m_owner.GetOwner().m_device_name;
+            return str;
+        }
+
+        public override CSiennaDevice GetOwner()
+        {
+            return this.m_owner;
+        }
+
+        public void SetBrightness(int dimmerSetting)
+        {
+            int num;
+            switch (this.m_sw_switch)
+            {
+                case 2:
+                    num = 70;
+                    break;
+                case 3:
+                    num = 30;
+                    break;
+                default:
+                    num = 20;
+                    break;
+            }
+            if (dimmerSetting < num)
+                this.m_brightness = 0;
+            else
+                this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble(dimmerSetting * 100 / 200)));
+        }
+
+        private void Init()
+        {
+            this.m_nid = this.m_owner.m_nid;
+            this.m_domain_id_low = this.m_owner.m_domain_id_low;
+            this.m_nv_selector_hi = this.m_owner.m_nv_selector_hi;
+            this.m_nv_selector_lo = this.m_owner.m_nv_selector_lo;
+            this.m_group_addr = this.m_owner.m_group_addr;
+            this.m_element_addr = (byte)((int)this.m_instance_id + (int)this.m_owner.m_element_addr - 1);
+            this.m_hw_ver = this.m_owner.m_hw_ver;
+            this.m_sw_ver = this.m_owner.m_sw_ver;
+            this.m_sw_switch = this.m_owner.m_sw_switch;
+            this.m_sw_type = this.m_owner.m_sw_type;
+            this.m_base_type = this.m_owner.m_base_type;
+            this.m_device_state1 = this.m_owner.m_device_state1;
+            this.m_device_state2 = this.m_owner.m_device_state2;
+            this.m_online = this.m_owner.m_online;
+            this.m_configured = this.m_owner.m_configured;
+            this.m_domainIsActive = this.m_owner.m_domainIsActive;
+            this.m_parent = this.m_owner.m_parent;
+            this.m_group_count = this.m_owner.m_group_count;
+            this.hc = this.m_owner.hc;
+            this.m_has_sibling = false;
+            this.SetSwitch();
+            this.SetDeviceState();
+            this.SetImageId();
+          
+            this.SetDeviceName();
+            this.SetDeviceLabel();
+            this.SetControl();
+            this.SetConfigure();
+            this.SetAddressChange();
+            this.SetDimControl();
+            this.SetSwitchControl();
+            this.SetDomainGenerate();
+        }
+
+        private void SetDeviceName()
+        {
+            if (this.m_owner.GetType().Name.Equals("CSiennaSAMDN"))
+            {
+                switch (this.m_sw_switch)
+                {
+                    case 1:
+                        this.m_device_name = ResourceHelper.GetString("c_SAMDR_label");
+                        break;
+                    case 2:
+                        this.m_device_name = ResourceHelper.GetString("c_SAMDU_label");
+                        break;
+                    case 3:
+                        this.m_device_name = ResourceHelper.GetString("c_SAMDL_label");
+                        break;
+                    default:
+                        this.m_device_name = ResourceHelper.GetString("c_SAMDR_label");
+                        break;
+                }
+            }
+            else
+            {
+                switch (this.m_sw_switch)
+                {
+                    case 0:
+                    case 1:
+                        this.m_device_name = ResourceHelper.GetString("c_AMDR_label");
+                        break;
+                    case 2:
+                        this.m_device_name = ResourceHelper.GetString("c_AMDU_label");
+                        break;
+                    case 3:
+                        this.m_device_name = ResourceHelper.GetString("c_AMDL_label");
+                        break;
+                    default:
+                        this.m_device_name = ResourceHelper.GetString("c_AMDR_label");
+                        break;
+                }
+            }
+        }
+
+        private void SetDeviceLabel()
+        {
+            if (this.m_owner.GetType().Name.Equals("CSiennaSAMDN"))
+                this.m_label = ResourceHelper.GetString("c_SAMD_label");
+            else
+                this.m_label = ResourceHelper.GetString("c_AMD_label");
+        }
+
+        private void SetDeviceState()
+        {
+            this.m_device_state = (byte)((uint)this.m_owner.m_device_state & 1U);
+            int num;
+            switch (this.m_sw_switch)
+            {
+                case 2:
+                    num = 70;
+                    break;
+                case 3:
+                    num = 30;
+                    break;
+                default:
+                    num = 20;
+                    break;
+            }
+            byte mDeviceState1 = this.m_owner.m_device_state1;
+            this.m_device_state1 = mDeviceState1;
+            if ((int)mDeviceState1 < num)
+                this.m_brightness = 0;
+            else
+                this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble((int)mDeviceState1 * 100 / 200)));
+        }
+
+        private void SetControl()
+        {
+            this.m_on_allowed = false;
+            this.m_off_allowed = false;
+            this.m_up_allowed = false;
+            this.m_down_allowed = false;
+            this.m_stop_allowed = false;
+            if (this.m_online && this.m_configured && this.m_domainIsActive)
+            {
+                this.m_control_allowed = true;
+                this.m_sendCmd_allowed = true;
+            }
+            else
+            {
+                this.m_control_allowed = false;
+                this.m_sendCmd_allowed = false;
+            }
+        }
+
+        private void SetConfigure()
+        {
+            this.m_timerControl_allowed = false;
+            if (this.m_online)
+            {
+                if (!this.m_domainIsActive && this.m_configured)
+                {
+                    this.m_config_allowed = false;
+                    this.m_reset_allowed = false;
+                }
+                else
+                {
+                    this.m_config_allowed = true;
+                    this.m_reset_allowed = true;
+                }
+            }
+            else
+            {
+                this.m_config_allowed = false;
+                this.m_reset_allowed = false;
+            }
+            if (this.m_domainIsActive || !this.m_configured)
+                this.m_refresh_allowed = true;
+            else
+                this.m_refresh_allowed = false;
+        }
+
+        private void SetAddressChange()
+        {
+            if (this.m_configured && this.m_online && this.m_domainIsActive)
+                this.m_addrChange_allowed = true;
+            else
+                this.m_addrChange_allowed = false;
+        }
+
+        private void SetDimControl()
+        {
+            if (this.m_configured && this.m_online && this.m_domainIsActive)
+                this.m_dimValueSet_allowed = true;
+            else
+                this.m_dimValueSet_allowed = false;
+        }
+
+        private void SetDomainGenerate()
+        {
+            if (this.m_online)
+            {
+                this.ha = true;
+                if (this.m_configured)
+                    this.hb = ResourceHelper.GetString("c_extend_cfg_txt");
+                else
+                    this.hb = ResourceHelper.GetString("c_new_cfg_txt");
+            }
+            else
+                this.ha = false;
+        }
+
+        private void SetSwitch()
+        {
+            this.m_sw_switch = this.m_owner.m_sw_switch;
+        }
+
+        private void SetSwitchControl()
+        {
+            if (this.m_configured && this.m_online && this.m_domainIsActive)
+                this.m_swPosChange_allowed = true;
+            else
+                this.m_swPosChange_allowed = false;
+        }
+    }
+}

@@ -1,0 +1,199 @@
+using System;
+using System.Collections;
+using System.Text;
+
+namespace WelsaTro
+{
+	public class CSiennaRFT : CSiennaGateway
+    {
+        private CSiennaDevice m_owner;
+        
+        public CSiennaRFT(CSiennaDevice owner, int instance_id) : base()
+        {
+            m_instance_id = instance_id;
+            m_owner = owner;
+            Init();
+        }
+
+        override public void Update(bool updateState)
+        {
+            nid_structs nid = m_owner.m_nid;
+            m_nid = nid;
+            m_domain_id_low = m_owner.m_domain_id_low;
+
+            CSiennaDevice ref_owner = (CSiennaDevice)m_owner;
+            m_nv_selector_hi = ref_owner.m_nv_selector_hi;
+            m_nv_selector_lo = ref_owner.m_nv_selector_lo;
+
+            // copy the sw ver
+            m_hw_ver = ref_owner.m_hw_ver;
+            m_sw_ver = ref_owner.m_sw_ver;
+            m_sw_switch = ref_owner.m_sw_switch;
+            m_sw_type = ref_owner.m_sw_type;
+
+            m_base_type = ref_owner.m_base_type;
+
+            m_online = ref_owner.m_online;
+            m_configured = ref_owner.m_configured;
+            m_domainIsActive = ref_owner.m_domainIsActive;
+            m_parent = ref_owner.m_parent;
+
+            hc = ref_owner.hc; // this used to handle PL channel
+
+            // setting types
+            SetImageId();
+            m_device_name = ResourceHelper.GetString("c_RFT_label");
+            SetConfigure();
+            SetDomainGenerate();
+        }
+        
+        override public ArrayList GetSiblingDevices()
+        {
+            ArrayList al = new ArrayList();
+            
+            // THERE IS NO SIBLING
+            al.Add(this);
+
+            return al;
+        }
+
+        override public String GetDeviceStatus()
+        {
+            String deviceStatus;
+            if (m_online == false)
+            {
+                deviceStatus = ResourceHelper.GetString("c_device_offline");
+            }
+            else
+            {
+                deviceStatus = ResourceHelper.GetString("c_device_online");
+                if (m_configured == false)
+                {
+                    deviceStatus += " / " + ResourceHelper.GetString("c_dev_uncfg");
+                }
+                else
+                {
+                    deviceStatus += " / " + ResourceHelper.GetString("c_dev_cfg");
+                }
+            }
+            return deviceStatus;
+        }
+
+        // need to be overloaded
+        override public String GetHwType()
+        {
+            return m_owner.m_device_name; // something like "5200-A300-R00-V0"
+        }
+        override public CSiennaDevice GetOwner()
+        {
+            return m_owner; // return the GW object
+        }
+
+        public void SetImageId()
+        {
+            if (m_online == false)
+                m_image_id = 81;
+            else if (m_configured == true)
+                m_image_id = 80;
+            else
+                m_image_id = 80;
+        }
+
+        private void Init()
+        {
+            nid_structs nid = m_owner.m_nid;
+            m_nid = nid;
+            m_domain_id_low = m_owner.m_domain_id_low;
+            CSiennaDevice ref_owner = (CSiennaDevice)m_owner;
+            m_nv_selector_hi = ref_owner.m_nv_selector_hi;
+            m_nv_selector_lo = ref_owner.m_nv_selector_lo;
+
+            m_group_addr = 0; // RFE and RFT shares the same group
+            m_element_addr = 0xFB;
+
+            m_hw_ver = ref_owner.m_hw_ver;
+            m_sw_ver = ref_owner.m_sw_ver;
+            m_sw_switch = ref_owner.m_sw_switch;
+            m_sw_type = ref_owner.m_sw_type;
+            m_base_type = ref_owner.m_base_type;
+
+            m_online = ref_owner.m_online;
+            m_configured = ref_owner.m_configured;
+            m_domainIsActive = ref_owner.m_domainIsActive;
+            m_parent = ref_owner.m_parent;
+            m_group_count = ref_owner.m_group_count;
+
+            hc = ref_owner.hc; // this used to handle PL channel
+
+            m_has_sibling = false;
+
+
+            // setting types
+            SetImageId();
+            String _tmpStr = ResourceHelper.GetString("c_RFT_label");
+            m_device_name = _tmpStr;
+            m_label = _tmpStr;
+            SetConfigure();
+            SetDomainGenerate();
+        }
+
+        private void SetDeviceName()
+        {
+            m_device_name = ResourceHelper.GetString("c_RFT_label");
+        }
+
+        private void SetConfigure()
+        {
+            m_reset_channel_allowed = false; // no
+            m_learn_mode_allowed = false; // no
+            m_rf_channels_allowed = false; // no
+            m_pl_channels_allowed = false; // no
+
+            if (m_online == true)
+            {
+                if (m_domainIsActive == false && m_configured == true)
+                {
+                    // this means sw switched to group 0 which is not belong to this domain
+                    m_config_allowed = false;
+                    m_reset_allowed = false;
+                }
+                else
+                {
+                    m_config_allowed = true;
+                    m_reset_allowed = true;
+                }
+
+            }
+            else // device is offline
+            {
+                m_config_allowed = false;
+                m_reset_allowed = false;
+            }
+
+            if (m_domainIsActive == false && m_configured == true)
+            {
+                m_refresh_allowed = false;
+            }
+            else
+            {
+                m_refresh_allowed = true;
+            }
+        }
+
+        private void SetDomainGenerate()
+        {
+            if ((m_online == true))
+            {
+                m_domain_generate_allowed = true;
+                if (m_configured == true)
+                {
+                    m_domain_generate_text = ResourceHelper.GetString("c_extend_cfg_txt");
+                }
+                else
+                {
+                    m_domain_generate_text = ResourceHelper.GetString("c_new_cfg_txt");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections;
+
+namespace WelsaTro
+{
+	/// <summary>
+	/// Summary description for CSiennaSAM2.
+	/// </summary>
+	public class CSiennaSAM2 : CSiennaSensorActuator
+	{
+		private CSiennaDevice	m_owner;
+
+		public CSiennaDevice owner
+		{
+			get{return m_owner;}
+		}
+		
+		public CSiennaSAM2(CSiennaDevice owner, int instance_id)
+		{
+			m_instance_id	= instance_id;
+			m_owner			= owner;
+			Init();
+		}
+		public  override void Update( bool updateState)
+		{
+			m_nid				= m_owner.m_nid;
+			m_domain_id_low		= m_owner.m_domain_id_low;
+			m_nv_selector_hi 	= m_owner.m_nv_selector_hi;
+			m_nv_selector_lo 	= m_owner.m_nv_selector_lo;
+			m_group_addr		= m_owner.m_group_addr;
+			m_element_addr		= (byte)(m_instance_id + m_owner.m_element_addr - 1);
+			
+			m_hw_ver 			= m_owner.m_hw_ver;
+			m_sw_ver 			= m_owner.m_sw_ver;
+			m_sw_switch			= m_owner.m_sw_switch;
+			m_sw_type 			= m_owner.m_sw_type; 
+			m_base_type 		= m_owner.m_base_type;
+			m_online			= m_owner.m_online;
+			m_configured		= m_owner.m_configured;
+			m_domainIsActive	= m_owner.m_domainIsActive;
+			m_parent			= m_owner.m_parent;
+			hc					= m_owner.hc;
+
+			m_device_state		= m_owner.m_device_state;
+		
+			m_device_name		= ResourceHelper.GetString("c_SAM2_label");
+
+			for ( int i = 0; i < m_owned_devices.Count; i++)
+			{
+				Object	device = m_owned_devices[i];
+				String	type_name = device.GetType().Name;
+				if ( type_name.Equals("CSiennaAM2") )
+				{
+					((CSiennaAM2)device).Update(updateState);
+				}
+				else if ( type_name.Equals("CSiennaSM3") )
+				{
+					((CSiennaSM3)device).Update(updateState);
+				}
+			}
+
+		}
+		public override void UpdateState(Byte cmnd)
+		{
+		}
+
+		public override ArrayList GetSiblingDevices()
+		{
+			ArrayList device_list = new ArrayList();
+			device_list.Add(this);
+			return device_list;
+		}
+
+		public override String GetDeviceStatus()
+		{
+			throw new NotImplementedException();
+		}
+	
+		public override String GetHwType()
+		{
+			return m_owner.m_device_name;
+		}
+
+		public override CSiennaDevice GetOwner()
+		{
+			return m_owner;
+		}
+		
+		private void Init()
+		{
+			m_nid				= m_owner.m_nid;
+			m_domain_id_low		= m_owner.m_domain_id_low;
+			m_nv_selector_hi 	= m_owner.m_nv_selector_hi;
+			m_nv_selector_lo 	= m_owner.m_nv_selector_lo;
+			m_group_addr		= m_owner.m_group_addr;
+			m_element_addr		= (byte)(m_instance_id + m_owner.m_element_addr - 1);
+			
+			m_hw_ver 			= m_owner.m_hw_ver;
+			m_sw_ver 			= m_owner.m_sw_ver;
+			m_sw_switch			= m_owner.m_sw_switch;
+			m_sw_type 			= m_owner.m_sw_type; 
+			m_base_type 		= m_owner.m_base_type;
+			m_online			= m_owner.m_online;
+			m_configured		= m_owner.m_configured;
+			m_domainIsActive	= m_owner.m_domainIsActive;
+			m_parent			= m_owner.m_parent;
+			m_group_count		= m_owner.m_group_count;
+			hc					= m_owner.hc;
+			m_has_sibling		= false;
+			m_device_state		= m_owner.m_device_state;
+		
+			m_device_name		= ResourceHelper.GetString("c_SAM2_label");
+			m_label				= ResourceHelper.GetString("c_SAM2_label");
+
+			CSiennaAM2	am2 = new CSiennaAM2(this, 1);
+			m_owned_devices.Add(am2);
+			CSiennaSM3	sm3	= new CSiennaSM3(this, 1);
+			m_owned_devices.Add(sm3);
+		}
+
+
+		private void SetDeviceName()	
+		{
+			m_device_name		= ResourceHelper.GetString("c_SAM2_label");
+		}
+	}
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Collections;
+using LONWORKS;
+
+
+namespace WelsaTro
+{
+    public class CSiennaSensor : CSiennaDevice
+    {
+        #region Update/Get methods
+        protected bool m_reverse_swPos_allowed;
+        public bool reverse_swPos_allowed
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return m_reverse_swPos_allowed; }
+        }
+
+        protected bool m_switching_allowed;
+        public bool switching_allowed
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return m_switching_allowed; }
+        }
+        #endregion
+
+        #region CSiennaSensor Methods
+        public CSiennaSensor()
+        {
+            m_reverse_swPos_allowed = false;
+            m_switching_allowed = false;
+        }
+
+        #region local only methods
+        private void Init()
+        {
+            m_reverse_swPos_allowed = false;
+            m_switching_allowed = false;
+        }
+        #endregion
+
+        #region Implements CSiennaDevice Method
+        public override void Update([MarshalAs(UnmanagedType.U1)]bool updateState)
+        {
+            throw new System.NotImplementedException();
+        }
+        public override ArrayList GetSiblingDevices()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override string GetDeviceStatus()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        #endregion
+
+        public virtual byte GetCommand([MarshalAs(UnmanagedType.U1)]bool mouseDown, int sensorButton)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override string GetHwType()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override CSiennaDevice GetOwner()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        #endregion
+    }
+}
