@@ -232,3 +232,15 @@ public struct pl_channel_data
     public byte byte2;
     public byte byte3;
 }
+public struct rfe_channel_data
+{
+
+    public byte byte0;
+    public byte byte1;
+    public byte byte2;
+    public byte byte3;
+    public byte byte4;
+    public byte byte5;
+    public byte byte6;
+    public byte byte7;
+}
