@@ -29,6 +29,6 @@ namespace LONWORKS
     // module base types (device_type / base_type)
     public enum BaseType
     {
-        SIENNA_SM1_DEVICE = 1
+        SIENNA_SM1_DEVICE = 3
     }
 }
