@@ -25,7 +25,7 @@ namespace WelsaTro
         protected internal byte m_element_addr;
         protected int m_posX;
         protected int m_posY;
-        protected bool m_has_sibling;
+        protected internal bool m_has_sibling;
         protected int m_instance_id;
         protected internal CLonDevice m_parent;
         protected bool m_config_allowed;
@@ -43,7 +43,7 @@ namespace WelsaTro
         protected byte m_sw_ver_upgrade;
         protected internal byte m_device_state1;
         protected internal byte m_device_state2;
-        protected byte m_device_state3;
+        protected internal byte m_device_state3;
         protected internal int m_group_count;
         protected bool m_dim_allowed;
         protected internal int m_channel_index;
@@ -512,6 +512,59 @@ namespace WelsaTro
         {
             throw (new NotImplementedException());
         }
+
+        //State after a switching command or status report (1 = on, 0 = off), other commands keep the state
+        protected byte GetSwitchState(byte cmnd)
+        {
+            if (cmnd == SiennaDeviceUtils.GetCmdValue("ON") || cmnd == SiennaDeviceUtils.GetCmdValue("STATUS_on") ||
+                cmnd == SiennaDeviceUtils.GetCmdValue("STATUS_dim_up") || cmnd == SiennaDeviceUtils.GetCmdValue("STATUS_dim_down"))
+                return 1;
+            if (cmnd == SiennaDeviceUtils.GetCmdValue("OFF") || cmnd == SiennaDeviceUtils.GetCmdValue("STATUS_off"))
+                return 0;
+            if (cmnd == SiennaDeviceUtils.GetCmdValue("SWITCH"))
+                return (byte)((m_device_state & 1) ^ 1);
+            return m_device_state;
+        }
+
+        //State of a shutter motor (0 = stop); STOP_GO (button released) is left to the module's status report
+        protected byte GetMotorState(byte cmnd)
+        {
+            if (cmnd == SiennaDeviceUtils.GetCmdValue("GO_UP") || cmnd == SiennaDeviceUtils.GetCmdValue("STATUS_go_up"))
+                return (byte)SiennaDeviceUtils.GetActuatorStateValue("AM2_GO_UP");
+            if (cmnd == SiennaDeviceUtils.GetCmdValue("GO_DOWN") || cmnd == SiennaDeviceUtils.GetCmdValue("STATUS_go_down"))
+                return (byte)SiennaDeviceUtils.GetActuatorStateValue("AM2_GO_DOWN");
+            if (cmnd == SiennaDeviceUtils.GetCmdValue("STATUS_blocked"))
+                return (byte)SiennaDeviceUtils.GetActuatorStateValue("AM2_GO_UP_BLOCK");
+            if (cmnd == SiennaDeviceUtils.GetCmdValue("STOP") || cmnd == SiennaDeviceUtils.GetCmdValue("STATUS_stop"))
+                return 0;
+            return m_device_state;
+        }
+
+        //Image ids: onId = on, onId + 1 = off, onId + 2 = offline
+        protected int GetOnOffImageId(int onId)
+        {
+            if (!m_online)
+                return onId + 2;
+            return (m_device_state == 1 || m_device_state == 3) ? onId : onId + 1;
+        }
+
+        protected int GetMotorImageId()
+        {
+            if (!m_online)
+                return 14;
+            switch (m_device_state)
+            {
+                case 0:
+                case 1:
+                    return 13;
+                case 2:
+                    return 11;
+                case 3:
+                    return 12;
+                default:
+                    return 15;
+            }
+        }
         
         public override ArrayList GetSiblingDevices()
         {
@@ -692,6 +745,17 @@ namespace WelsaTro
         public void  SetThresholdValue(byte hiByte, byte loByte)
         {
             m_threshold = (ushort) ((hiByte << 8) | (loByte));
+        }
+
+        public override void UpdateState(byte cmnd)
+        {
+            m_device_state = GetSwitchState(cmnd);
+            SetImageId();
+        }
+
+        public void SetImageId()
+        {
+            m_image_id = GetOnOffImageId(5);
         }
 
         #endregion
@@ -1049,6 +1113,17 @@ namespace WelsaTro
         public void SetThresholdValue(byte hiByte, byte loByte)
         {
             m_threshold = (ushort)((hiByte << 8) | (loByte));
+        }
+
+        public override void UpdateState(byte cmnd)
+        {
+            m_device_state = GetSwitchState(cmnd);
+            SetImageId();
+        }
+
+        public void SetImageId()
+        {
+            m_image_id = GetOnOffImageId(5);
         }
 
         #endregion

@@ -37,7 +37,7 @@ namespace WelsaTro
             m_configured = m_owner.m_configured;
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
 
             if (updateState)
                 m_device_state = m_owner.m_device_state;
@@ -106,6 +106,17 @@ namespace WelsaTro
             return m_owner;
         }
 
+        public override void UpdateState(byte cmnd)
+        {
+            m_device_state = GetSwitchState(cmnd);
+            SetImageId();
+        }
+
+        public void SetImageId()
+        {
+            m_image_id = GetOnOffImageId(5);
+        }
+
         private void Init()
         {
             m_nid = m_owner.m_nid;
@@ -126,7 +137,7 @@ namespace WelsaTro
             m_has_sibling = false;
             m_device_state = m_owner.m_device_state;
             m_group_count = m_owner.m_group_count;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
 
             SetImageId();
             var am1p_label = ResourceHelper.GetString("c_AM1_label");
@@ -217,17 +228,17 @@ namespace WelsaTro
         {
 	        if (SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 8 && m_online)
 	        {
-		        generateDomain_allowed = true;
+		        m_domainGenerate_allowed = true;
                 if (m_configured)
                 {
-                    generateDomain_button_txt = ResourceHelper.GetString("c_extend_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 }else{
-			        generateDomain_button_txt = ResourceHelper.GetString("c_new_cfg_txt");
+			        m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
 		        }
 	        }
 	        else
 	        {
-		        generateDomain_allowed = false;
+		        m_domainGenerate_allowed = false;
 	        }
         }
     }

@@ -72,7 +72,7 @@ namespace WelsaTro
       m_configured = device.m_configured;
       m_domainIsActive = device.m_domainIsActive;
       m_parent = device.m_parent;
-      hc = device.hc;
+      m_channel_index = device.m_channel_index;
 
       m_streetLighting = true;
 
@@ -87,7 +87,7 @@ namespace WelsaTro
       SetConfigure();
       SetAddressChange();
       SetSwitchControl();
-      this.ha = false;
+      this.m_domainGenerate_allowed = false;
     }
 
     public override ArrayList GetSiblingDevices()
@@ -150,6 +150,21 @@ namespace WelsaTro
       return m_owner;
     }
 
+    public override void UpdateState(byte cmnd)
+    {
+      m_device_state = GetSwitchState(cmnd);
+      SetImageId();
+    }
+
+    public void SetImageId()
+    {
+      m_image_id = GetOnOffImageId(23);
+      if (m_online && m_device_state == 2)
+        m_image_id = 74;
+      else if (m_online && m_device_state == 3)
+        m_image_id = 75;
+    }
+
     #endregion
 
     public void SetBrightness(int dimmerSetting)
@@ -183,7 +198,7 @@ namespace WelsaTro
 
       m_has_sibling = false;
       m_group_count = device.m_group_count;
-      hc = device.hc;
+      m_channel_index = device.m_channel_index;
 
       m_streetLighting = true;
 
@@ -198,7 +213,7 @@ namespace WelsaTro
       SetConfigure();
       SetAddressChange();
       SetSwitchControl();
-      this.ha = false;
+      this.m_domainGenerate_allowed = false;
     }
 
     private void SetDeviceName()
@@ -312,7 +327,7 @@ namespace WelsaTro
 
     private void SetDomainGenerate()
     {
-      this.ha = false;
+      this.m_domainGenerate_allowed = false;
     }
     
     private void SetSwitchControl()

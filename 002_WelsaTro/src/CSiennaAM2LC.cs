@@ -71,7 +71,7 @@ namespace WelsaTro
             this.m_configured = source.m_configured;
             this.m_domainIsActive = source.m_domainIsActive;
             this.m_parent = source.m_parent;
-            this.hc = source.hc;
+            this.m_channel_index = source.m_channel_index;
             this.m_current_alarm = false;
             if (updateState)
             {
@@ -138,6 +138,17 @@ namespace WelsaTro
             return this.m_owner;
         }
 
+        public override void UpdateState(byte cmnd)
+        {
+            m_device_state = GetSwitchState(cmnd);
+            SetImageId();
+        }
+
+        public void SetImageId()
+        {
+            m_image_id = GetOnOffImageId(19);
+        }
+
         public void SetThresholdValue(byte hiByte, byte loByte)
         {
             this.m_threshold = (ushort)(hiByte << 8 | loByte);
@@ -162,7 +173,7 @@ namespace WelsaTro
             this.m_configured = source.m_configured;
             this.m_parent = source.m_parent;
             this.m_group_count = source.m_group_count;
-            this.hc = source.hc;
+            this.m_channel_index = source.m_channel_index;
             this.m_has_sibling = false;
             this.m_current_alarm = false;
             this.SetDeviceState();
@@ -268,18 +279,18 @@ namespace WelsaTro
         {
             if (SiennaDeviceUtils.GetSwVer(this.m_sw_ver) >= 8 && this.m_online)
             {
-                this.ha = true;
+                this.m_domainGenerate_allowed = true;
                 if (this.m_configured)
                 {
-                    this.hb = WelsaTro.ResourceHelper.GetString("c_extend_cfg_txt");
+                    this.m_domainGenerate_text = WelsaTro.ResourceHelper.GetString("c_extend_cfg_txt");
                     return;
                 }
-                this.hb = WelsaTro.ResourceHelper.GetString("c_new_cfg_txt");
+                this.m_domainGenerate_text = WelsaTro.ResourceHelper.GetString("c_new_cfg_txt");
                 return;
             }
             else
             {
-                this.ha = false;
+                this.m_domainGenerate_allowed = false;
             }
         }
 

@@ -59,7 +59,7 @@ namespace WelsaTro
             m_configured = m_owner.m_configured;
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
 
             if (updateState == true)
             {
@@ -152,6 +152,19 @@ namespace WelsaTro
             return (CSiennaDevice)this.m_owner;
         }
 
+        public override void UpdateState(byte cmnd)
+        {
+            m_device_state = GetMotorState(cmnd);
+            SetImageId();
+        }
+
+        public void SetImageId()
+        {
+            m_image_id = GetMotorImageId();
+            if (m_online && m_pos_blocked)
+                m_image_id = 15;
+        }
+
         void Init()
         {
             m_nid = m_owner.m_nid;
@@ -171,7 +184,7 @@ namespace WelsaTro
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
             m_group_count = m_owner.m_group_count;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
             m_has_sibling = false;
             m_elapsedTime = 0;
             m_pos_blocked = false;
@@ -364,19 +377,19 @@ namespace WelsaTro
         {
             if (m_online)
             {
-                genDomainNumberVisible = true;
+                m_domainGenerate_allowed = true;
                 if (m_configured)
                 {
-                    genDomainNumberText = ResourceHelper.GetString("c_extend_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 }
                 else
                 {
-                    genDomainNumberText = ResourceHelper.GetString("c_new_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
                 }
             }
             else
             {
-                genDomainNumberVisible = false;
+                m_domainGenerate_allowed = false;
             }
 
         }

@@ -47,7 +47,7 @@ namespace WelsaTro
             this.m_configured = this.m_owner.m_configured;
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.SetSwitch();
             if (updateState)
                 this.SetDeviceState();
@@ -113,6 +113,17 @@ namespace WelsaTro
             return this.m_owner;
         }
 
+        public override void UpdateState(byte cmnd)
+        {
+            m_device_state = GetSwitchState(cmnd);
+            SetImageId();
+        }
+
+        public void SetImageId()
+        {
+            m_image_id = GetOnOffImageId(23);
+        }
+
         public void SetBrightness(int dimmerSetting)
         {
             this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble(dimmerSetting * 100 / 63)));
@@ -138,7 +149,7 @@ namespace WelsaTro
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
             this.m_group_count = this.m_owner.m_group_count;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.m_has_sibling = false;
             this.SetSwitch();
             this.SetDeviceState();
@@ -249,17 +260,17 @@ namespace WelsaTro
             {
                 if (this.m_online)
                 {
-                    this.ha = true;
+                    this.m_domainGenerate_allowed = true;
                     if (this.m_configured)
-                        this.hb = ResourceHelper.GetString("c_extend_cfg_txt");
+                        this.m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                     else
-                        this.hb = ResourceHelper.GetString("c_new_cfg_txt");
+                        this.m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
                 }
                 else
-                    this.ha = false;
+                    this.m_domainGenerate_allowed = false;
             }
             else
-                this.ha = false;
+                this.m_domainGenerate_allowed = false;
         }
 
         private void SetSwitch()

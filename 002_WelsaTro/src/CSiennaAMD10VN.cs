@@ -42,7 +42,7 @@ namespace WelsaTro
 			m_configured		= m_owner.m_configured;
 			m_domainIsActive	= m_owner.m_domainIsActive;
 			m_parent			= m_owner.m_parent;
-			hc					= m_owner.hc;
+			m_channel_index	= m_owner.m_channel_index;
 			SetSwitch();
 
 			if (updateState)
@@ -108,6 +108,17 @@ namespace WelsaTro
 			return m_owner;
 		}
 
+		public override void UpdateState(byte cmnd)
+		{
+			m_device_state = GetSwitchState(cmnd);
+			SetImageId();
+		}
+
+		public void SetImageId()
+		{
+			m_image_id = GetOnOffImageId(23);
+		}
+
 		public void SetBrightness(int dimmerSetting)
 		{
 			m_brightness = Convert.ToInt32(Math.Round((double)((dimmerSetting * 100) / 200)));
@@ -135,7 +146,7 @@ namespace WelsaTro
 			m_domainIsActive	= m_owner.m_domainIsActive;
 			m_parent			= m_owner.m_parent;
 			m_group_count		= m_owner.m_group_count;
-			hc					= m_owner.hc;
+			m_channel_index	= m_owner.m_channel_index;
 			m_has_sibling		= false;
 			SetSwitch();
 			SetDeviceState();
@@ -257,19 +268,19 @@ namespace WelsaTro
 		{
 			if ( m_online)
 			{
-				m_domainGenerate_Allowed = true;
+				m_domainGenerate_allowed = true;
 				if ( m_configured)
 				{
-					m_domainGenerate_Text = ResourceHelper.GetString("c_extend_cfg_txt");
+					m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
 				}
 				else
 				{
-					m_domainGenerate_Text = ResourceHelper.GetString("c_new_cfg_txt");
+					m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
 				}
 			}
 			else
 			{
-				m_domainGenerate_Allowed = false;
+				m_domainGenerate_allowed = false;
 			}
 		}
 		private void	SetSwitch()

@@ -48,7 +48,7 @@ namespace WelsaTro
             this.m_configured = this.m_owner.m_configured;
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.SetSwitch();
             if (updateState)
                 this.SetDeviceState();
@@ -117,6 +117,17 @@ namespace WelsaTro
             return this.m_owner;
         }
 
+        public override void UpdateState(byte cmnd)
+        {
+            m_device_state = GetSwitchState(cmnd);
+            SetImageId();
+        }
+
+        public void SetImageId()
+        {
+            m_image_id = GetOnOffImageId(23);
+        }
+
         public void SetBrightness(int dimmerSetting)
         {
             int num;
@@ -158,7 +169,7 @@ namespace WelsaTro
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
             this.m_group_count = this.m_owner.m_group_count;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.m_has_sibling = false;
             this.SetSwitch();
             this.SetDeviceState();
@@ -313,14 +324,14 @@ namespace WelsaTro
         {
             if (this.m_online)
             {
-                this.ha = true;
+                this.m_domainGenerate_allowed = true;
                 if (this.m_configured)
-                    this.hb = ResourceHelper.GetString("c_extend_cfg_txt");
+                    this.m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 else
-                    this.hb = ResourceHelper.GetString("c_new_cfg_txt");
+                    this.m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
             }
             else
-                this.ha = false;
+                this.m_domainGenerate_allowed = false;
         }
 
         private void SetSwitch()

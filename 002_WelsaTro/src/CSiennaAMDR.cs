@@ -52,7 +52,7 @@ namespace WelsaTro
             this.m_configured = source.m_configured;
             this.m_domainIsActive = source.m_domainIsActive;
             this.m_parent = source.m_parent;
-            this.hc = source.hc;
+            this.m_channel_index = source.m_channel_index;
             if (updateState)
             {
                 this.SetDeviceState();
@@ -132,6 +132,17 @@ namespace WelsaTro
             return this.m_owner;
         }
 
+        public override void UpdateState(byte cmnd)
+        {
+            m_device_state = GetSwitchState(cmnd);
+            SetImageId();
+        }
+
+        public void SetImageId()
+        {
+            m_image_id = GetOnOffImageId(23);
+        }
+
         public void SetBrightness(int dimmerSetting)
         {
             this.m_brightness = System.Convert.ToInt32(Math.Round((double)((dimmerSetting & 63) * 100 / 63)));
@@ -156,7 +167,7 @@ namespace WelsaTro
             this.m_domainIsActive = source.m_domainIsActive;
             this.m_parent = source.m_parent;
             this.m_group_count = source.m_group_count;
-            this.hc = source.hc;
+            this.m_channel_index = source.m_channel_index;
             this.m_has_sibling = false;
             this.SetDeviceState();
             this.SetImageId();
@@ -258,18 +269,18 @@ namespace WelsaTro
         {
             if (SiennaDeviceUtils.GetSwVer(this.m_sw_ver) >= 8 && this.m_online)
             {
-                this.ha = true;
+                this.m_domainGenerate_allowed = true;
                 if (this.m_configured)
                 {
-                    this.hb = WelsaTro.ResourceHelper.GetString("c_extend_cfg_txt");
+                    this.m_domainGenerate_text = WelsaTro.ResourceHelper.GetString("c_extend_cfg_txt");
                     return;
                 }
-                this.hb = WelsaTro.ResourceHelper.GetString("c_new_cfg_txt");
+                this.m_domainGenerate_text = WelsaTro.ResourceHelper.GetString("c_new_cfg_txt");
                 return;
             }
             else
             {
-                this.ha = false;
+                this.m_domainGenerate_allowed = false;
             }
         }
 

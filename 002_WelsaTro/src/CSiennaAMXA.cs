@@ -40,7 +40,7 @@ namespace WelsaTro
 			m_configured		= m_owner.m_configured;
 			m_domainIsActive	= m_owner.m_domainIsActive;
 			m_parent			= m_owner.m_parent;
-			hc					= m_owner.hc;
+			m_channel_index	= m_owner.m_channel_index;
 			
 			if (updateState)
 			{
@@ -107,6 +107,17 @@ namespace WelsaTro
 			return m_owner;
 		}
 
+		public override void UpdateState(byte cmnd)
+		{
+			m_device_state = GetSwitchState(cmnd);
+			SetImageId();
+		}
+
+		public void SetImageId()
+		{
+			m_image_id = GetOnOffImageId(8);
+		}
+
 		
 		private void Init()
 		{
@@ -127,7 +138,7 @@ namespace WelsaTro
 			m_domainIsActive	= m_owner.m_domainIsActive;
 			m_parent			= m_owner.m_parent;
 			m_group_count		= m_owner.m_group_count;
-			hc					= m_owner.hc;
+			m_channel_index	= m_owner.m_channel_index;
 			m_has_sibling		= false;
 			SetDeviceState();
 			SetImageId();
@@ -260,19 +271,19 @@ namespace WelsaTro
 			int sw_ver = WelsaTro.SiennaDeviceUtils.GetSwVer(m_sw_ver);
 			if ( sw_ver >= 8 && m_online)
 			{
-				m_domainGenerate_Allowed = true;
+				m_domainGenerate_allowed = true;
 				if ( m_configured)
 				{
-					m_domainGenerate_Text = ResourceHelper.GetString("c_extend_cfg_txt");
+					m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
 				}
 				else
 				{
-					m_domainGenerate_Text = ResourceHelper.GetString("c_new_cfg_txt");
+					m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
 				}
 			}
 			else
 			{
-				m_domainGenerate_Allowed = false;
+				m_domainGenerate_allowed = false;
 			}
 		}
 

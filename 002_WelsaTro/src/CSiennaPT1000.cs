@@ -99,12 +99,12 @@ namespace WelsaTro
             m_configured = m_owner.m_configured;
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
             m_device_state = (byte)m_owner.m_device_state;
 
             //own updates;
             SetImageId();
-            m_device_name = Helpers.ResourceHelper.GetString("c_PT1000_label");
+            m_device_name = ResourceHelper.GetString("c_PT1000_label");
             SetTemperature();
             SetDeviceState();
             SetConfigure();
@@ -132,29 +132,29 @@ namespace WelsaTro
             string state = "";
             if (m_online == false)
             {
-                state = Helpers.ResourceHelper.GetString("c_device_offline");
+                state = ResourceHelper.GetString("c_device_offline");
 
             }
             else
             {
-                state = Helpers.ResourceHelper.GetString("c_device_online");
+                state = ResourceHelper.GetString("c_device_online");
                 if (m_configured == false)
                 {
-                    state += " / " + Helpers.ResourceHelper.GetString("c_dev_uncfg");
+                    state += " / " + ResourceHelper.GetString("c_dev_uncfg");
                 }
                 else
                 {
-                    state += " / " + Helpers.ResourceHelper.GetString("c_dev_cfg");
+                    state += " / " + ResourceHelper.GetString("c_dev_cfg");
                     switch (m_device_state)
                     {
                         case 0:
-                            state += " / " + Helpers.ResourceHelper.GetString("c_PT1000_off");
+                            state += " / " + ResourceHelper.GetString("c_PT1000_off");
                             break;
                         case 1:
-                            state += " / " + Helpers.ResourceHelper.GetString("c_PT1000_on");
+                            state += " / " + ResourceHelper.GetString("c_PT1000_on");
                             break;
                         default:
-                            state += " / " + Helpers.ResourceHelper.GetString("c_PT1000_off");
+                            state += " / " + ResourceHelper.GetString("c_PT1000_off");
                             break;
                     }
                 }
@@ -245,13 +245,13 @@ namespace WelsaTro
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
             m_group_count = m_owner.m_group_count;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
             m_has_sibling = false;
             m_device_state = m_owner.m_device_state;
 
                 SetImageId();
-                m_device_name = Helpers.ResourceHelper.GetString("c_PT1000_label");
-                m_label = Helpers.ResourceHelper.GetString("c_PT1000_label");
+                m_device_name = ResourceHelper.GetString("c_PT1000_label");
+                m_label = ResourceHelper.GetString("c_PT1000_label");
                 SetTemperature();
                 SetDeviceState();
                 SetConfigure();
@@ -268,7 +268,7 @@ namespace WelsaTro
         /// </summary>
         private void SetDeviceName()
         {
-            m_device_name = Helpers.ResourceHelper.GetString("c_PT1000_label");
+            m_device_name = ResourceHelper.GetString("c_PT1000_label");
         }
 
 
@@ -277,7 +277,7 @@ namespace WelsaTro
         /// </summary>
         private void SetDeviceLabel()
         {
-            m_label = Helpers.ResourceHelper.GetString("c_PT1000_label");
+            m_label = ResourceHelper.GetString("c_PT1000_label");
         }
 
 
@@ -361,16 +361,16 @@ namespace WelsaTro
 
                 if (m_configured == true)
                 {
-                    m_domain_generate_text = Helpers.ResourceHelper.GetString("c_extend_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 }
                 else
                 {
-                    m_domain_generate_text = Helpers.ResourceHelper.GetString("c_new_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
 
                 }
             }
      
-        m_domain_generate_allowed = temp;
+        m_domainGenerate_allowed = temp;
         }
         #endregion
 

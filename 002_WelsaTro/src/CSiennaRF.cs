@@ -142,7 +142,7 @@ namespace WelsaTro
 
             m_parent = ref_owner.m_parent;
 
-            hc = ref_owner.hc; // this used to handle PL channel
+            m_channel_index = ref_owner.m_channel_index; // this used to handle PL channel
 
             // setting types
             SetImageId();
@@ -201,6 +201,14 @@ namespace WelsaTro
         override public CSiennaDevice GetOwner()
         {
             return m_owner; // return the GW object
+        }
+
+        public void SetImageId()
+        {
+            if (m_masterDev)
+                m_image_id = m_online ? 62 : 63;
+            else
+                m_image_id = m_online ? 64 : 65;
         }
         override public ArrayList GetChannelAddr()
         {
@@ -376,7 +384,7 @@ namespace WelsaTro
             m_parent = ref_owner.m_parent;
             m_group_count = ref_owner.m_group_count;
 
-            hc = ref_owner.hc; // this used to handle PL channel
+            m_channel_index = ref_owner.m_channel_index; // this used to handle PL channel
 
             m_has_sibling = false;
             m_updating = false;

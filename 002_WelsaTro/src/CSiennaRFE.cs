@@ -80,7 +80,7 @@ namespace WelsaTro
             m_domainIsActive = ref_owner.m_domainIsActive;
             m_parent = ref_owner.m_parent;
 
-            hc = ref_owner.hc; // this used to handle PL channel
+            m_channel_index = ref_owner.m_channel_index; // this used to handle PL channel
 
             // setting types
             SetImageId();
@@ -248,7 +248,7 @@ namespace WelsaTro
             m_parent = ref_owner.m_parent;
             m_group_count = ref_owner.m_group_count;
 
-            hc = ref_owner.hc; // this used to handle PL channel
+            m_channel_index = ref_owner.m_channel_index; // this used to handle PL channel
 
             m_has_sibling = false;
             m_max_RF_channels = 100;

@@ -39,7 +39,7 @@ namespace WelsaTro
             m_configured = m_owner.m_configured;
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
             m_device_state = m_owner.m_device_state;
 
             SetSwitch();
@@ -146,7 +146,7 @@ namespace WelsaTro
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
             m_group_count = m_owner.m_group_count;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
             m_has_sibling = false;
             m_lastCommand = 1;
             m_device_state = m_owner.m_device_state;
@@ -252,24 +252,24 @@ namespace WelsaTro
             {
                 if (m_online)
                 {
-                    genDomainNumberVisible = true;
+                    m_domainGenerate_allowed = true;
                     if (m_configured)
                     {
-                        genDomainNumberText = ResourceHelper.GetString("c_extend_cfg_txt");
+                        m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                     }
                     else
                     {
-                        genDomainNumberText = ResourceHelper.GetString("c_new_cfg_txt");
+                        m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
                     }
                 }
                 else
                 {
-                    genDomainNumberVisible = false;
+                    m_domainGenerate_allowed = false;
                 }
             }
             else
             {
-                genDomainNumberVisible = false;
+                m_domainGenerate_allowed = false;
             }
 
         }

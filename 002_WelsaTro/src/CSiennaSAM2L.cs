@@ -51,12 +51,12 @@ namespace WelsaTro
             m_configured = m_owner.m_configured;
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
 
             m_device_state =   (byte)m_owner.m_device_state;
 
             // update label
-            m_device_name = Helpers.ResourceHelper.GetString("c_SAM2L_label");
+            m_device_name = ResourceHelper.GetString("c_SAM2L_label");
 
             //update childs
             for (int i = 0; i < m_owned_devices.Count; i++)
@@ -148,14 +148,14 @@ namespace WelsaTro
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
             m_group_count = m_owner.m_group_count;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
             m_has_sibling = false;
 
 
             m_device_state = m_owner.m_device_state;
 
 
-            string label_tpz = Helpers.ResourceHelper.GetString("c_SAM2L_label");
+            string label_tpz = ResourceHelper.GetString("c_SAM2L_label");
             m_device_name = label_tpz;
             m_label = label_tpz;
 
@@ -183,7 +183,7 @@ namespace WelsaTro
         /// </summary>
         private void SetDeviceName()
         {
-            m_device_name = Helpers.ResourceHelper.GetString("c_SAM2L_label");
+            m_device_name = ResourceHelper.GetString("c_SAM2L_label");
         }
 
 

@@ -47,7 +47,7 @@ namespace WelsaTro
             m_configured = dev.m_configured;
             m_domainIsActive = dev.m_domainIsActive;
             m_parent = dev.m_parent;
-            hc = dev.hc;
+            m_channel_index = dev.m_channel_index;
 
             m_device_state = dev.m_device_state;
             m_device_name = ResourceHelper.GetString("c_SAMD_label");
@@ -124,7 +124,7 @@ namespace WelsaTro
             m_domainIsActive = dev.m_domainIsActive;
             m_parent = dev.m_parent;
             m_group_count = dev.m_group_count;
-            hc = dev.hc;
+            m_channel_index = dev.m_channel_index;
             m_has_sibling = false;
 
             m_device_state = dev.m_device_state;

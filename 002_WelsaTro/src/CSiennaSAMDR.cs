@@ -39,7 +39,7 @@ namespace WelsaTro
 			m_configured		= m_owner.m_configured;
 			m_domainIsActive	= m_owner.m_domainIsActive;
 			m_parent			= m_owner.m_parent;
-			hc					= m_owner.hc;
+			m_channel_index	= m_owner.m_channel_index;
 
 			m_device_state		= m_owner.m_device_state;
 		
@@ -110,7 +110,7 @@ namespace WelsaTro
 			m_domainIsActive	= m_owner.m_domainIsActive;
 			m_parent			= m_owner.m_parent;
 			m_group_count		= m_owner.m_group_count;
-			hc					= m_owner.hc;
+			m_channel_index	= m_owner.m_channel_index;
 			m_has_sibling		= false;
 			m_device_state		= m_owner.m_device_state;
 		

@@ -48,7 +48,7 @@ namespace WelsaTro
             m_configured = dev.m_configured;
             m_domainIsActive = dev.m_domainIsActive;
             m_parent = dev.m_parent;
-            hc = dev.hc;
+            m_channel_index = dev.m_channel_index;
 
             m_device_state = dev.m_device_state;
             m_device_name = ResourceHelper.GetString("c_SAMDRU_label");
@@ -126,7 +126,7 @@ namespace WelsaTro
             m_domainIsActive = dev.m_domainIsActive;
             m_parent = dev.m_parent;
             m_group_count = dev.m_group_count;
-            hc = dev.hc;
+            m_channel_index = dev.m_channel_index;
             m_has_sibling = false;
 
             m_device_state = dev.m_device_state;

@@ -207,6 +207,15 @@ namespace WelsaTro
         {
             return m_owner;
         }
+
+        public void SetImageId()
+        {
+            string ownerType = m_owner.GetType().Name;
+            if (ownerType.Equals("CSiennaSMN") || ownerType.Equals("CSiennaSM2G"))
+                m_image_id = GetSwitchImageId(56, 50, 52, 54);
+            else
+                m_image_id = GetSwitchImageId(28, 30, 32, 26);
+        }
         #endregion
 
         #endregion
@@ -619,14 +628,14 @@ namespace WelsaTro
         {
             if (SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 4 && m_online)
             {
-                ha = true;
+                m_domainGenerate_allowed = true;
                 if (m_configured)
-                    hb = ResourceHelper.GetString("c_extend_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 else
-                    hb = ResourceHelper.GetString("c_new_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
             }
             else
-                ha = false;
+                m_domainGenerate_allowed = false;
         }
 
         private void SetAddress()

@@ -37,7 +37,7 @@ namespace WelsaTro
             m_configured = m_owner.m_configured;
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
             m_device_state = m_owner.m_device_state;
             
             //copy devices properties
@@ -149,6 +149,10 @@ namespace WelsaTro
         public override CSiennaDevice GetOwner() {
             return m_owner;
         }
+
+        public void SetImageId() {
+            m_image_id = GetSwitchImageId(28, 30, 32, 26);
+        }
         #endregion
         #region private members
         private void Init() {
@@ -168,7 +172,7 @@ namespace WelsaTro
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
             m_group_count = m_owner.m_group_count;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
             m_has_sibling = false;
             m_lastCommand = 1;
             m_device_state = m_owner.m_device_state;
@@ -367,14 +371,14 @@ namespace WelsaTro
 
         private void SetDomainGenerate() {
             if (SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 4 && m_online == true) {
-                domainGen_allowed = true;
+                m_domainGenerate_allowed = true;
                 if (this.m_configured == false) { //new
-                    domainGen_txt = ResourceHelper.GetString("c_new_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
                 } else { //existing device
-                    domainGen_txt = ResourceHelper.GetString("c_extend_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 }
             } else {
-                domainGen_allowed = false;
+                m_domainGenerate_allowed = false;
             }
         }
         #endregion

@@ -48,7 +48,7 @@ namespace WelsaTro
             m_configured = dev.m_configured;
             m_domainIsActive = dev.m_domainIsActive;
             m_parent = dev.m_parent;
-            hc = dev.hc;
+            m_channel_index = dev.m_channel_index;
             m_device_state = dev.m_device_state;
 
             SetSwitch();
@@ -230,6 +230,11 @@ namespace WelsaTro
             return m_owner;
         }
 
+        public void SetImageId()
+        {
+            m_image_id = GetSwitchImageId(34, 36, 38, 40);
+        }
+
         private void Init()
         {
             //Dev common
@@ -250,7 +255,7 @@ namespace WelsaTro
             m_domainIsActive = dev.m_domainIsActive;
             m_parent = dev.m_parent;
             m_group_count = dev.m_group_count;
-            hc = dev.hc;
+            m_channel_index = dev.m_channel_index;
             m_has_sibling = false;
 
             m_lastCommand = SiennaRocker.Push_On_A;
@@ -350,6 +355,11 @@ namespace WelsaTro
             {
                 m_label = ResourceHelper.GetString("c_SM1L_generic_label");
             }
+        }
+        //timer (minutes) is kept in the high nibble of the state
+        private void SetTimerValue()
+        {
+            m_timer_value = (byte)(m_device_state >> 4);
         }
         private void SetSwitch()
         {
@@ -476,19 +486,19 @@ namespace WelsaTro
             int fw_swver = SiennaDeviceUtils.GetSwVer(m_sw_ver);
             if (fw_swver >= 4 && m_online)
             {
-                m_extend_allowed = true;
+                m_domainGenerate_allowed = true;
                 if (m_configured)
                 {
-                    m_extend_text = ResourceHelper.GetString("c_extend_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 }
                 else
                 {
-                    m_extend_text = ResourceHelper.GetString("c_new_cfg_txt");
+                    m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
                 }
             }
             else
             {
-                m_extend_allowed = false;
+                m_domainGenerate_allowed = false;
             }
         }
 	}

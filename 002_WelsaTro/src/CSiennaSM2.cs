@@ -41,7 +41,7 @@ namespace WelsaTro
             m_configured = dev.m_configured;
             m_domainIsActive = dev.m_domainIsActive;
             m_parent = dev.m_parent;
-            hc = dev.hc;
+            m_channel_index = dev.m_channel_index;
             m_device_state1 = dev.m_device_state1;
             m_device_state2 = dev.m_device_state2;
             m_device_state = dev.m_device_state;
@@ -103,7 +103,7 @@ namespace WelsaTro
             m_domainIsActive = dev.m_domainIsActive;
             m_parent = dev.m_parent;
             m_group_count = dev.m_group_count;
-            hc = dev.hc;
+            m_channel_index = dev.m_channel_index;
             m_has_sibling = false;
 
             m_device_state1 = dev.m_device_state1;

@@ -39,7 +39,7 @@ namespace WelsaTro
       m_configured = device.m_configured;
       m_domainIsActive = device.m_domainIsActive;
       m_parent = device.m_parent;
-      hc = device.hc;
+      m_channel_index = device.m_channel_index;
       m_device_state = device.m_device_state;
 
       m_streetLighting = true;
@@ -50,7 +50,7 @@ namespace WelsaTro
       SetControl();
       SetConfigure();
       SetAddressChange();
-      this.ha = false;
+      this.m_domainGenerate_allowed = false;
     }
     public override ArrayList GetSiblingDevices()
     {
@@ -140,7 +140,7 @@ namespace WelsaTro
       m_domainIsActive = device.m_domainIsActive;
       m_parent = device.m_parent;
       m_group_count = device.m_group_count;
-      hc = device.hc;
+      m_channel_index = device.m_channel_index;
 
       m_has_sibling = false;
       m_device_state = device.m_device_state;
@@ -154,7 +154,7 @@ namespace WelsaTro
       SetControl();
       SetConfigure();
       SetAddressChange();
-      this.ha = false;
+      this.m_domainGenerate_allowed = false;
     }
 
     private void SetDeviceName()
@@ -243,7 +243,7 @@ namespace WelsaTro
 
     private void SetDomainGenerate()
     {
-      this.ha = false;
+      this.m_domainGenerate_allowed = false;
     }
     
     #endregion

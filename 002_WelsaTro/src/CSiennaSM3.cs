@@ -398,9 +398,9 @@ namespace WelsaTro
             {
                 this.m_domainGenerate_allowed = true;
                 if(this.m_configured)
-                    this.m_domain_menu_txt = ResourceHelper.GetString("c_extend_cfg_txt");
+                    this.m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 else
-                    this.m_domain_menu_txt = ResourceHelper.GetString("c_new_cfg_txt");
+                    this.m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
             }
             else
                 this.m_domainGenerate_allowed = false;

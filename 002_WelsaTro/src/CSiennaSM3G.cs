@@ -39,7 +39,7 @@ namespace WelsaTro
             this.m_configured = this.m_owner.m_configured;
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.m_device_state = this.m_owner.m_device_state;
 
             this.m_device_name = ResourceHelper.GetString("c_SM3G_label");
@@ -83,7 +83,7 @@ namespace WelsaTro
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
             this.m_group_count = this.m_owner.m_group_count;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.m_has_sibling = false;
             this.m_device_state = this.m_owner.m_device_state;
             string name = ResourceHelper.GetString("c_SM3G_label");

@@ -79,7 +79,7 @@ namespace WelsaTro
             m_configured = m_owner.m_configured;
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
 
             //own updates;
             SetImageId();
@@ -93,8 +93,8 @@ namespace WelsaTro
             {
                 switch (m_sw_type)
                 {
-                    case (byte)sw_type.SW_TYPE_RELAY:
-                    case (byte)sw_type.SW_TYPE_MARKED:
+                    case (byte)Helpers.sw_type.SW_TYPE_RELAY:
+                    case (byte)Helpers.sw_type.SW_TYPE_MARKED:
                         switch (m_sw_switch)
                         {
                             //SM1 marked 230/1boad
@@ -159,19 +159,19 @@ namespace WelsaTro
             string state = "";
             if (m_online == false)
             {
-                state = Helpers.ResourceHelper.GetString("c_device_offline");
+                state = ResourceHelper.GetString("c_device_offline");
 
             }
             else
             {
-                state = Helpers.ResourceHelper.GetString("c_device_online");
+                state = ResourceHelper.GetString("c_device_online");
                 if (m_configured == false)
                 {
-                    state += " / " + Helpers.ResourceHelper.GetString("c_dev_uncfg");
+                    state += " / " + ResourceHelper.GetString("c_dev_uncfg");
                 }
                 else
                 {
-                    state += " / " + Helpers.ResourceHelper.GetString("c_dev_cfg");
+                    state += " / " + ResourceHelper.GetString("c_dev_cfg");
                 }
             }
                     
@@ -193,6 +193,11 @@ namespace WelsaTro
             return m_owner;
         }
 
+        public void SetImageId()
+        {
+            m_image_id = m_online ? 50 : 51;
+        }
+
         public override System.Collections.ArrayList GetChannelAddr()
         {
             ArrayList rtnData = new ArrayList();
@@ -210,6 +215,17 @@ namespace WelsaTro
             return rtnData;
         }
 
+        // used when reading from an config_file, or sent to device
+        public void SetChannelData(byte gAddr, byte eAddr, byte eventId)
+        {
+            channel_data channel_attr = new channel_data();
+            channel_attr.addr_g = gAddr;
+            channel_attr.addr_e = eAddr;
+            channel_attr.event_id = eventId;
+
+            m_channels.Add(channel_attr);
+        }
+
         public override System.Collections.ArrayList GetChannelData()
         {
             ArrayList rtnData = new ArrayList();
@@ -221,7 +237,7 @@ namespace WelsaTro
                 CSiennaDevice dev = (CSiennaDevice)m_owned_devices[j];
                 structData.addr_g = (byte)dev.m_group_addr;
                 structData.addr_e = (byte)dev.m_element_addr;
-                structData.event_id = (byte)dev.hc;
+                structData.event_id = (byte)dev.m_channel_index;
 
                 rtnData.Add(structData);
             }
@@ -242,8 +258,8 @@ namespace WelsaTro
 
             switch (this.m_sw_type)
             {
-                case (byte)sw_type.SW_TYPE_RELAY:
-                case (byte)sw_type.SW_TYPE_MARKED:
+                case (byte)Helpers.sw_type.SW_TYPE_RELAY:
+                case (byte)Helpers.sw_type.SW_TYPE_MARKED:
                     switch (this.m_sw_switch)
                     {
                         //SM1 marked 230/1boad
@@ -259,7 +275,7 @@ namespace WelsaTro
                                 sm.m_element_addr = channel.addr_e;
 
                                 sm.m_device_state = channel.event_id;
-                                sm.hc = (int)channel.event_id;
+                                sm.m_channel_index = (int)channel.event_id;
 
                                 m_owned_devices.Add(sm);
 
@@ -279,7 +295,7 @@ namespace WelsaTro
                                     sm.m_element_addr = channel.addr_e;
 
                                     sm.m_device_state = channel.event_id;
-                                    sm.hc = (int)channel.event_id;
+                                    sm.m_channel_index = (int)channel.event_id;
 
                                     m_owned_devices.Add(sm);
 
@@ -303,7 +319,7 @@ namespace WelsaTro
                             sm.m_element_addr = channel.addr_e;
 
                             sm.m_device_state = channel.event_id;
-                            sm.hc = (int)channel.event_id;
+                            sm.m_channel_index = (int)channel.event_id;
 
 
                             m_owned_devices.Add(sm);
@@ -405,8 +421,8 @@ namespace WelsaTro
             bool rtnValue = false;
             switch (m_sw_type)
             {
-                case (byte)sw_type.SW_TYPE_RELAY:
-                case (byte)sw_type.SW_TYPE_MARKED:
+                case (byte)Helpers.sw_type.SW_TYPE_RELAY:
+                case (byte)Helpers.sw_type.SW_TYPE_MARKED:
                     switch (m_sw_switch)
                     {
                         case (byte)marked.M_dimming:
@@ -453,14 +469,14 @@ namespace WelsaTro
             m_domainIsActive = m_owner.m_domainIsActive;
             m_parent = m_owner.m_parent;
             m_group_count = m_owner.m_group_count;
-            hc = m_owner.hc;
+            m_channel_index = m_owner.m_channel_index;
             m_has_sibling = false;
             m_updating = false;
             m_numSetChannels = m_owner.m_device_state;
             m_msg_group_addr = m_owner.m_group_addr;
 
             //if 230/1 board
-            if ((m_sw_type == (byte)sw_type.SW_TYPE_230) || (m_sw_type == (byte)sw_type.SW_TYPE_1_10_VOLT))
+            if ((m_sw_type == (byte)Helpers.sw_type.SW_TYPE_230) || (m_sw_type == (byte)Helpers.sw_type.SW_TYPE_1_10_VOLT))
             {
                 m_device_state = 0;
 
@@ -487,8 +503,8 @@ namespace WelsaTro
         {
             switch (m_sw_type)
             {
-                case (byte)sw_type.SW_TYPE_RELAY:
-                case (byte)sw_type.SW_TYPE_MARKED:
+                case (byte)Helpers.sw_type.SW_TYPE_RELAY:
+                case (byte)Helpers.sw_type.SW_TYPE_MARKED:
                     switch (m_sw_switch)
                     {
                         case (byte)marked.M_dimming:
@@ -587,11 +603,11 @@ namespace WelsaTro
 
                 if (m_configured == true)
                 {
-                    m_domain_generate_text = Helpers.ResourceHelper.GetString("c_extend_cfg_txt");
+                    m_domain_generate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 }
                 else
                 {
-                    m_domain_generate_text = Helpers.ResourceHelper.GetString("c_new_cfg_txt");
+                    m_domain_generate_text = ResourceHelper.GetString("c_new_cfg_txt");
 
                 }
             }

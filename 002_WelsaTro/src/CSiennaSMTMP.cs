@@ -54,7 +54,7 @@ namespace WelsaTro
             this.m_configured = this.m_owner.m_configured;
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.m_device_state = this.m_owner.m_device_state;
 
 
@@ -137,7 +137,7 @@ namespace WelsaTro
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
             this.m_group_count = this.m_owner.m_group_count;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.m_has_sibling = false;
             this.m_device_state = this.m_owner.m_device_state;
             this.SetSwitch();
@@ -230,9 +230,9 @@ namespace WelsaTro
             {
                 this.m_domainGenerate_allowed = true;
                 if(this.m_configured)
-                    this.m_domain_menu_txt = ResourceHelper.GetString("c_extend_cfg_txt");
+                    this.m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 else
-                    this.m_domain_menu_txt = ResourceHelper.GetString("c_new_cfg_txt");
+                    this.m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
             }
             else
                 this.m_domainGenerate_allowed = false;

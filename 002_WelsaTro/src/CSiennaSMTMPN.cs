@@ -69,7 +69,7 @@ namespace WelsaTro
             this.m_configured = this.m_owner.m_configured;
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.m_device_state = this.m_owner.m_device_state;
             this.m_device_state1 = this.m_owner.m_device_state1;
             this.m_device_state2 = this.m_owner.m_device_state2;
@@ -207,7 +207,7 @@ namespace WelsaTro
             this.m_domainIsActive = this.m_owner.m_domainIsActive;
             this.m_parent = this.m_owner.m_parent;
             this.m_group_count = this.m_owner.m_group_count;
-            this.hc = this.m_owner.hc;
+            this.m_channel_index = this.m_owner.m_channel_index;
             this.m_has_sibling = false;
             this.m_device_state = this.m_owner.m_device_state;
             this.m_device_state1 = this.m_owner.m_device_state1;
@@ -301,9 +301,9 @@ namespace WelsaTro
             {
                 this.m_domainGenerate_allowed = true;
                 if(this.m_configured)
-                    this.m_domain_menu_txt = ResourceHelper.GetString("c_extend_cfg_txt");
+                    this.m_domainGenerate_text = ResourceHelper.GetString("c_extend_cfg_txt");
                 else
-                    this.m_domain_menu_txt = ResourceHelper.GetString("c_new_cfg_txt");
+                    this.m_domainGenerate_text = ResourceHelper.GetString("c_new_cfg_txt");
             }
             else
                 this.m_domainGenerate_allowed = false;

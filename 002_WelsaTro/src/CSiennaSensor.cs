@@ -61,6 +61,21 @@ namespace WelsaTro
             throw new System.NotImplementedException();
         }
 
+        //Image id of a switch for the switch positions 0..3, offline image = id + 1
+        protected int GetSwitchImageId(int pos0, int pos1, int pos2, int pos3)
+        {
+            int id;
+            switch (m_sw_switch)
+            {
+                case 0: id = pos0; break;
+                case 1: id = pos1; break;
+                case 2: id = pos2; break;
+                case 3: id = pos3; break;
+                default: return 73;
+            }
+            return m_online ? id : id + 1;
+        }
+
         public override string GetHwType()
         {
             throw new System.NotImplementedException();

@@ -99,7 +99,7 @@ namespace WelsaTro
       m_configured = device.m_configured;
       m_domainIsActive = device.m_domainIsActive;
       m_parent = device.m_parent;
-      hc = device.hc;
+      m_channel_index = device.m_channel_index;
 
       SetImageId();
       SetDeviceName();
@@ -161,6 +161,14 @@ namespace WelsaTro
     public override CSiennaDevice GetOwner()
     {
       return m_owner;
+    }
+
+    public void SetImageId()
+    {
+      if (m_masterDev)
+        m_image_id = m_online ? 66 : 67;
+      else
+        m_image_id = m_online ? 68 : 69;
     }
 
     public override ArrayList GetChannelAddr()
@@ -309,7 +317,7 @@ namespace WelsaTro
       m_configured = device.m_configured;
       m_domainIsActive = device.m_domainIsActive;
       m_group_count = device.m_group_count;
-      hc = device.hc;
+      m_channel_index = device.m_channel_index;
       m_parent = device.m_parent;
 
       m_has_sibling = false;
