@@ -1081,7 +1081,7 @@ public partial class CSiennaDeviceMgr
              event_id++;
              m_eventIdArray[selectedDevice.group_addr] = event_id;
 
-             if (m_programMode == ProgramMode.SIMULATION)
+             if (m_programMode == ProgramMode.DEMO)
              {
                  status = true;
              }
@@ -1113,7 +1113,7 @@ public partial class CSiennaDeviceMgr
             event_id++;
             m_eventIdArray[selectedDevice.group_addr] = event_id;
 
-            if (m_programMode == ProgramMode.SIMULATION)
+            if (m_programMode == ProgramMode.DEMO)
             {
                 status = true;
             }
@@ -1170,7 +1170,7 @@ public partial class CSiennaDeviceMgr
             event_id++;
             m_eventIdArray[device.group_addr] = event_id;
 
-            if (m_programMode == ProgramMode.SIMULATION)
+            if (m_programMode == ProgramMode.DEMO)
             {
                 status = true;
             }
@@ -1360,7 +1360,7 @@ public partial class CSiennaDeviceMgr
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_VALUE");
 
-             if (m_programMode == ProgramMode.SIMULATION)
+             if (m_programMode == ProgramMode.DEMO)
              {
                  status = true;
              }
@@ -1394,7 +1394,7 @@ public partial class CSiennaDeviceMgr
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_MOTOR_POS");
 
-             if (m_programMode == ProgramMode.SIMULATION)
+             if (m_programMode == ProgramMode.DEMO)
              {
                  status = true;
              }
@@ -1485,7 +1485,7 @@ public partial class CSiennaDeviceMgr
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_VALUE");
 
-             if (m_programMode == ProgramMode.SIMULATION)
+             if (m_programMode == ProgramMode.DEMO)
              {
                  status = true;
              }
@@ -1516,7 +1516,7 @@ public partial class CSiennaDeviceMgr
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_TEMP");
 
-            if (m_programMode == ProgramMode.SIMULATION)
+            if (m_programMode == ProgramMode.DEMO)
             {
                 status = true;
             }
@@ -1557,7 +1557,7 @@ public partial class CSiennaDeviceMgr
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_VALUE");
 
-             if (m_programMode == ProgramMode.SIMULATION)
+             if (m_programMode == ProgramMode.DEMO)
              {
                  status = true;
              }
@@ -1608,7 +1608,7 @@ public partial class CSiennaDeviceMgr
                 }
             }
 
-            if (m_programMode == ProgramMode.SIMULATION)
+            if (m_programMode == ProgramMode.DEMO)
             {
                 status = true;
             }
@@ -1644,7 +1644,7 @@ public partial class CSiennaDeviceMgr
 
             string selDevType = selectedDevice.GetType().Name;
 
-            if (m_programMode == ProgramMode.SIMULATION)
+            if (m_programMode == ProgramMode.DEMO)
             {
                 status = true;
             }
@@ -1773,7 +1773,7 @@ public partial class CSiennaDeviceMgr
         ArrayList allDevices;
         CSiennaDevice device;
 
-        if (m_programMode == ProgramMode.SIMULATION)
+        if (m_programMode == ProgramMode.DEMO)
         {
             status = true;
         }
@@ -1863,7 +1863,7 @@ public partial class CSiennaDeviceMgr
         domainId.id_high = domainNode.nv_selector_hi;
         domainId.id_random = domainNode.nv_selector_lo;
 
-        if (m_programMode == ProgramMode.SIMULATION)
+        if (m_programMode == ProgramMode.DEMO)
         {
             status = true;
         }
@@ -3829,8 +3829,8 @@ public partial class CSiennaDeviceMgr
         object obj;
         bool rtn = false;
 
-        readList = CXmlUtil.ImportFromFile(fileName);
-        int xmlVersion = CXmlUtil.m_version;
+        readList = Sienna.CXmlUtil.ImportFromFile(fileName);
+        int xmlVersion = Sienna.CXmlUtil.m_version;
 
         if (readList.Count > 0)
         {
@@ -4166,6 +4166,14 @@ public partial class CSiennaDeviceMgr
             m_commTestLogFile.Flush();
             m_commTestLogFile.Close();
             m_commTestLogFile = null;
+        }
+    }
+
+    public void UpdateCommTestLog(string message)
+    {
+        if (m_commTestLogFile != null)
+        {
+            m_commTestLogFile.WriteLine(message);
         }
     }
 

@@ -599,7 +599,7 @@ public class LonInterface
                 nid_structs newNid = ConvertNid(((nid_struct)nidArray[i]));
                 
                 newLonDevice.nid = newNid;
-                newLonDevice.group_id = Convert.ToUInt32(258 + m_lonDevices.Count);
+                newLonDevice.group_id = (int)Convert.ToUInt32(258 + m_lonDevices.Count);
                 m_lonDevices.Add(newLonDevice);
                 worker.ReportProgress(0, ResourceHelper.GetString("status_new_module"));
 
@@ -653,7 +653,7 @@ public class LonInterface
                 WelsaTro.CLonDevice newLonDevice = new WelsaTro.CLonDevice();
                 nids = ConvertNid(((nid_struct)nidArray[i]));
                 newLonDevice.nid = nids;
-                newLonDevice.group_id = Convert.ToUInt32(258 + m_lonDevices.Count);
+                newLonDevice.group_id = (int)Convert.ToUInt32(258 + m_lonDevices.Count);
                 m_lonDevices.Add(newLonDevice);
                 worker.ReportProgress(0, ResourceHelper.GetString("status_new_module"));
             }
@@ -688,7 +688,7 @@ public class LonInterface
         nid_structs nid_s = ConvertNid(neuronID);
 
         newLonDevice.nid = nid_s;
-        newLonDevice.group_id = Convert.ToUInt32(258 + m_lonDevices.Count);
+        newLonDevice.group_id = (int)Convert.ToUInt32(258 + m_lonDevices.Count);
         m_lonDevices.Add(newLonDevice);
 
         return newLonDevice;

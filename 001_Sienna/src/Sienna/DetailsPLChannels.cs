@@ -38,7 +38,7 @@ namespace Sienna
 		{
 			InitializeComponent();
 
-			this.Icon = ResourceHelper.GetAppIcon();
+			this.Icon = (Icon)ResourceHelper.GetAppIcon();
 
 			this.Text = ResourceHelper.GetString("txt_pl_channel_details_caption");
 

@@ -45,7 +45,7 @@ namespace Sienna
                 this.listView1.LabelEdit = true;
                 this.Text = m_name;
 
-                if (m_programMode == ProgramMode.demo)
+                if (m_programMode == ProgramMode.DEMO)
                 {
                     this.toolStripStatusLabel1.ForeColor = System.Drawing.Color.FromArgb(197, 55, 47);
                     this.toolStripStatusLabel1.Text = ResourceHelper.GetString("status_demo_version");
@@ -80,7 +80,7 @@ namespace Sienna
                 this.listView1.LabelEdit = true;
                 this.Text = m_name;
 
-                if (m_programMode == ProgramMode.demo)
+                if (m_programMode == ProgramMode.DEMO)
                 {
                     this.toolStripStatusLabel1.ForeColor = System.Drawing.Color.FromArgb(197, 55, 47);
                     this.toolStripStatusLabel1.Text = ResourceHelper.GetString("status_demo_version");
@@ -196,6 +196,67 @@ namespace Sienna
                 {
                     item.ForeColor = Color.Black;
                 }
+            }
+        }
+
+        private void listView1_MouseDown(object sender, MouseEventArgs e)
+        {
+            try
+            {
+                ListViewItem item = listView1.GetItemAt(e.X, e.Y);
+                listView1.ContextMenuStrip = null;
+                dimValueSlider.Visible = false;
+                labelDimValue.Visible = false;
+                tempValueSlider.Visible = false;
+                labelTempValue.Visible = false;
+                positionTrackBar.Visible = false;
+                labelPos.Visible = false;
+                if (item != null)
+                {
+                    item.Selected = true;
+                    // a left click works the module unless modules are being positioned
+                    bool leftClick = (e.Button == MouseButtons.Left && m_itemDrag == false);
+                    Rectangle bounds = item.Bounds;
+                    if (item.Tag is CSiennaActuator)
+                    {
+                        CSiennaActuator actuator = (CSiennaActuator)item.Tag;
+                        UpdateActuatorContextMenu(actuator);
+                        if (leftClick && actuator.dimValueSet_allowed)
+                        {
+                            ShowDimValueSlider(bounds.X, bounds.Y, actuator);
+                            if (actuator is CSiennaAMDU && m_niConnected && !bckgWorkerRefreshDimmer.IsBusy)
+                            {
+                                m_dimmer = (CSiennaAMDU)actuator;
+                                bckgWorkerRefreshDimmer.RunWorkerAsync(actuator);
+                            }
+                        }
+                        else if (leftClick && actuator.set_pos_allowed)
+                            ShowPositionTrackbar(bounds.X, bounds.Y, actuator);
+                        else if (leftClick && actuator.on_allowed)
+                            SendSwitchCommand();
+                    }
+                    else if (item.Tag is CSiennaSensor)
+                    {
+                        CSiennaSensor sensor = (CSiennaSensor)item.Tag;
+                        UpdateSensorContextMenu(sensor);
+                        if (leftClick && sensor.tempSet_allowed)
+                            ShowTempValueSlider(bounds.X, bounds.Y, sensor);
+                        else if (leftClick)
+                        {
+                            // the release follows in MouseUp or MouseLeave
+                            m_lastPosition = e.Location;
+                            m_DeviceView.SendCommand(item, listView1, listView2, true, m_lastPosition);
+                            m_cmdSent = true;
+                        }
+                    }
+                    else if (item.Tag is CSiennaGateway)
+                        UpdateGatewayContextMenu((CSiennaGateway)item.Tag);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.TargetSite.Name + "::" + ResourceHelper.GetString("error_sendCmd"),
+                                ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -372,7 +433,7 @@ namespace Sienna
             if (e.Button == MouseButtons.Left && m_itemDrag == true)
             {
                 if (((CSiennaDevice)((ListViewItem)e.Item).Tag).domainIsActive == false
-                    && m_programMode != ProgramMode.demo)
+                    && m_programMode != ProgramMode.DEMO)
                 {
                     MessageBox.Show(ResourceHelper.GetString("status_device_domain_inactive"),
                                 ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -686,7 +747,7 @@ namespace Sienna
             }
             else
             {
-                if (m_programMode == ProgramMode.demo)
+                if (m_programMode == ProgramMode.DEMO)
                 {
                     MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), 
                             MessageBoxButtons.OK, MessageBoxIcon.Information);

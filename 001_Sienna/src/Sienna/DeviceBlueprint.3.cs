@@ -33,7 +33,7 @@ namespace Sienna
             try
             {
                 // cancel operation in demo mode
-                if (DeviceBlueprint.m_programMode == ProgramMode.mode_demo)
+                if (DeviceBlueprint.m_programMode == ProgramMode.DEMO)
                 {
                     MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 }
@@ -172,7 +172,7 @@ namespace Sienna
                 }
                 else
                 {
-                    if (DeviceBlueprint.m_programMode == ProgramMode.mode_demo)
+                    if (DeviceBlueprint.m_programMode == ProgramMode.DEMO)
                     {
                         MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
@@ -248,7 +248,7 @@ namespace Sienna
                     }
                 }
             }
-            else if (m_programMode == ProgramMode.mode_demo)
+            else if (m_programMode == ProgramMode.DEMO)
             {
                 MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -289,7 +289,7 @@ namespace Sienna
                     }
                 }
             }
-            else if (m_programMode == ProgramMode.mode_demo)
+            else if (m_programMode == ProgramMode.DEMO)
             {
                 MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -333,7 +333,7 @@ namespace Sienna
                     this.toolStripStatusLabel1.Text = ResourceHelper.GetString("status_cmd_complete");
                 }
             }
-            else if (m_programMode == ProgramMode.mode_demo)
+            else if (m_programMode == ProgramMode.DEMO)
             {
                 MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -559,7 +559,7 @@ namespace Sienna
                         }
                     }
                 }
-                else if (m_programMode == ProgramMode.mode_demo)
+                else if (m_programMode == ProgramMode.DEMO)
                 {
                     MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
@@ -615,7 +615,7 @@ namespace Sienna
                         this.toolStripStatusLabel1.Text = ResourceHelper.GetString("status_cmd_complete");
 					}
 				}
-                else if (m_programMode == ProgramMode.mode_demo)
+                else if (m_programMode == ProgramMode.DEMO)
 				{
                     MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
@@ -684,7 +684,7 @@ namespace Sienna
                         }
                     }
 				}
-				else if (m_programMode == ProgramMode.mode_demo)
+				else if (m_programMode == ProgramMode.DEMO)
 				{
 					MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}

@@ -119,7 +119,7 @@ namespace Sienna
                 }
                 else
                 {
-                    if (m_programMode == ProgramMode.prAuto)
+                    if (m_programMode == ProgramMode.DEMO)
                     {
                         MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
@@ -168,7 +168,7 @@ namespace Sienna
             }
             else
             {
-                if (m_programMode == ProgramMode.prAuto)
+                if (m_programMode == ProgramMode.DEMO)
                 {
                     MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }

@@ -181,7 +181,7 @@ namespace Sienna {
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
             if (A_0) {
                 try {
-                    this.ew();
+                    this.DisposeComponents();
                     return;
                 }
                 finally {

@@ -138,8 +138,8 @@ namespace Sienna
             //
             // set app specific ilcon and ressources
             //
-            this.Icon = ResourceHelper.GetAppIcon();
-            this.listView1.BackgroundImage = ResourceHelper.GetBlueprintImage();
+            this.Icon = (Icon)ResourceHelper.GetAppIcon();
+            this.listView1.BackgroundImage = (Image)ResourceHelper.GetBlueprintImage();
 
             m_itemDrag = false;
 

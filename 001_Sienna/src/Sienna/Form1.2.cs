@@ -62,7 +62,7 @@ namespace Sienna
                 }
                 else
                 {
-                    if (m_programMode == ProgramMode.demoMode)
+                    if (m_programMode == ProgramMode.DEMO)
                         MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     else
                         MessageBox.Show(ResourceHelper.GetString("status_ni_error"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -313,7 +313,7 @@ namespace Sienna
                 }
                 else
                 {
-                    if (m_programMode == ProgramMode.demoMode)
+                    if (m_programMode == ProgramMode.DEMO)
                         MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     else
                         MessageBox.Show(ResourceHelper.GetString("status_ni_error"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -365,7 +365,7 @@ namespace Sienna
                 }
                 else
                 {
-                    if (m_programMode == ProgramMode.demoMode)
+                    if (m_programMode == ProgramMode.DEMO)
                         MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     else
                         MessageBox.Show(ResourceHelper.GetString("status_ni_error"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -449,7 +449,7 @@ namespace Sienna
             try
             {
                 
-                if (m_programMode == ProgramMode.demoMode)
+                if (m_programMode == ProgramMode.DEMO)
                 {
                     MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -600,7 +600,7 @@ namespace Sienna
                 }
                 else
                 {
-                    if (m_programMode == ProgramMode.demoMode)
+                    if (m_programMode == ProgramMode.DEMO)
                         MessageBox.Show(ResourceHelper.GetString("status_demo_mode"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     else
                         MessageBox.Show(ResourceHelper.GetString("status_ni_error"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -167,7 +167,7 @@ namespace Sienna
         {
           decimal newValue = dimmerValue.dimValue;
           int direction = (int) dimDown;
-          success = this.m_DeviceView.m_devMgr.SetDimmer((CSiennaDevice) tag.Tag, newValue, direction != 0);
+          success = this.m_DeviceView.m_devMgr.SetDimmer((CSiennaDevice) tag.Tag, newValue, (byte)direction);
         }
         if (!success)
           return;

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Data;
 using System.Collections;
 using Microsoft.Win32;
-using ExportUtilTest;
 using WelsaTro;
 using System.IO;
 
@@ -483,7 +482,7 @@ namespace Sienna
             }
             else
             {
-                if (m_programMode != ProgramMode.ReadOnly)
+                if (m_programMode != ProgramMode.DEMO)
                 {
                     labelActiveDomain.Text = ResourceHelper.GetString("c_active_domain") + m_DeviceView.GetDomainName(CSiennaDeviceMgr.m_activeDomain);
                     buttonInsertModule.Enabled = true;

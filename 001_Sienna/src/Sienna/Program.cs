@@ -8,6 +8,18 @@ using Sienna;
 
 namespace Sienna
 {
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.ThreadException += AppUtils.OnUnhandled;
+            Application.Run(new Form1());
+        }
+    }
+
     public partial class Form1 : Form
     {
         #region program startup functions
@@ -127,6 +139,7 @@ namespace Sienna
                 }
             }
     
+            SaveUserSettings();
         }
         private void Form1_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -304,7 +317,7 @@ namespace Sienna
                         Color colorM = System.Drawing.Color.FromArgb(197, 55, 47);
                         toolStripStatusLabelMessages.ForeColor = colorM;
 
-                        if (m_programMode == PROGRAM_MODE.NORMAL)
+                        if (m_programMode == ProgramMode.NORMAL)
                         {
                             toolStripStatusLabelMessages.Text = ResourceHelper.GetString("status_refresh_reqd");
 
@@ -383,7 +396,7 @@ namespace Sienna
                             }
                         }
 
-                        if (m_programMode == PROGRAM_MODE.NORMAL)
+                        if (m_programMode == ProgramMode.NORMAL)
                         {
                             this.Text = ResourceHelper.GetCaption() + ":  " + GetProjectName();
                         }
@@ -457,7 +470,7 @@ namespace Sienna
                 buttonUpdateDevices.ForeColor = colorU;
 
                 m_currentProject = "";
-                if (m_programMode == PROGRAM_MODE.NORMAL)
+                if (m_programMode == ProgramMode.NORMAL)
                 {
                     this.Text = ResourceHelper.GetCaption();
                 }
@@ -540,7 +553,7 @@ namespace Sienna
                 // and a call into XmlUtil module to write the tree
                 CXmlUtil.exportToXml(treeView1, m_currentProject, CSiennaDeviceMgr.m_activeDomain, false);
                 
-                if (m_programMode == PROGRAM_MODE.NORMAL)
+                if (m_programMode == ProgramMode.NORMAL)
                 {
                     this.Text = ResourceHelper.GetCaption() + ":  " + GetProjectName();
                 }
