@@ -108,7 +108,6 @@ namespace Sienna
             labelPosition.Visible = false;
             if (item != null)
             {
-                item.Selected = true;
                 UpdateContextMenu(((TreeNode)item.Tag).Tag, true);
             }
         }
