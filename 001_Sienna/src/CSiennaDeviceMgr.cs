@@ -1039,7 +1039,7 @@ public partial class CSiennaDeviceMgr
                     eAddr = Convert.ToString(sda.element_addr);
 
                     stringArray = new string[6] { "Gerät ", grpAddr, ", ", eAddr, ":\r\n", ResourceHelper.GetString("error_module_offline") };
-                    alarmMessage = string.Concat(stringArray);
+                    alarmMessage = statusMessage = string.Concat(stringArray);
                     UpdateAlarmLog(alarmMessage);
                 }
             }
@@ -1052,7 +1052,7 @@ public partial class CSiennaDeviceMgr
                     eAddr = Convert.ToString(sda.element_addr);
 
                     stringArray = new string[6] { "Gerät ", grpAddr, ", ", eAddr, ":\r\n", ResourceHelper.GetString("txt_module_online") };
-                    alarmMessage = string.Concat(stringArray);
+                    alarmMessage = statusMessage = string.Concat(stringArray);
                     UpdateAlarmLog(alarmMessage);
                 }
             }

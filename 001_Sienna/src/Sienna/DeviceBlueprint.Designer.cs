@@ -627,7 +627,7 @@ namespace Sienna
             this.timerValToolStripMenuItem1.Name = "timerValToolStripMenuItem1";
             this.timerValToolStripMenuItem1.Size = new System.Drawing.Size(187, 22);
             this.timerValToolStripMenuItem1.Text = "Zeit einstellen";
-            this.timerValToolStripMenuItem1.Click += new System.EventHandler(this.addrToolStripMenuItem_Click);
+            this.timerValToolStripMenuItem1.Click += new System.EventHandler(this.timerValToolStripMenuItem_Click);
             this.addrToolStripMenuItem2.Name = "addrToolStripMenuItem2";
             this.addrToolStripMenuItem2.Size = new System.Drawing.Size(187, 22);
             this.addrToolStripMenuItem2.Text = "Adresse ändern";

@@ -291,10 +291,10 @@ namespace Sienna
                     m_DeviceView.RefreshTreeView(treeView1.SelectedNode);
                     m_DeviceView.RefreshListView(treeView1.SelectedNode);
                 }
-                else if (treeView1.SelectedNode.Parent != null)
+                else if (m_rootNode != null)
                 {
-                    m_DeviceView.RefreshTreeView(treeView1.SelectedNode.Parent);
-                    m_DeviceView.RefreshListView(treeView1.SelectedNode.Parent);
+                    m_DeviceView.RefreshTreeView(m_rootNode);
+                    m_DeviceView.RefreshListView(m_rootNode);
                 }
                 // only need to update device icons - the form already displays fine
                 if (OwnedForms.Length > 0)
