@@ -1358,6 +1358,7 @@ public partial class CSiennaDeviceMgr
         selectedDevice.nv_selector_lo == m_activeDomain.id_random)
         {
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
+            m_eventIdArray[selectedDevice.group_addr] = (byte)(actuatorElement + 1);
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_VALUE");
 
              if (m_programMode == ProgramMode.DEMO)
@@ -1392,6 +1393,7 @@ public partial class CSiennaDeviceMgr
         selectedDevice.nv_selector_lo == m_activeDomain.id_random)
         {
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
+            m_eventIdArray[selectedDevice.group_addr] = (byte)(actuatorElement + 1);
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_MOTOR_POS");
 
              if (m_programMode == ProgramMode.DEMO)
@@ -1483,6 +1485,7 @@ public partial class CSiennaDeviceMgr
         selectedDevice.nv_selector_lo == m_activeDomain.id_random)
         {
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
+            m_eventIdArray[selectedDevice.group_addr] = (byte)(actuatorElement + 1);
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_VALUE");
 
              if (m_programMode == ProgramMode.DEMO)
@@ -1514,6 +1517,7 @@ public partial class CSiennaDeviceMgr
             selectedDevice.nv_selector_lo == m_activeDomain.id_random)
         {
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
+            m_eventIdArray[selectedDevice.group_addr] = (byte)(actuatorElement + 1);
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_TEMP");
 
             if (m_programMode == ProgramMode.DEMO)
@@ -1555,6 +1559,7 @@ public partial class CSiennaDeviceMgr
         selectedDevice.nv_selector_lo == m_activeDomain.id_random)
         {
             actuatorElement = (byte)m_eventIdArray[selectedDevice.group_addr];
+            m_eventIdArray[selectedDevice.group_addr] = (byte)(actuatorElement + 1);
             byte actuatorCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_VALUE");
 
              if (m_programMode == ProgramMode.DEMO)
@@ -1589,6 +1594,7 @@ public partial class CSiennaDeviceMgr
         {
             actuatorElement =(byte)m_eventIdArray[selectedDevice.group_addr];
             actuatorElement++;
+            m_eventIdArray[selectedDevice.group_addr] = actuatorElement;
             dimmerCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_VALUE");
             string selDevType = selectedDevice.GetType().Name;
             dimmerMinValue = SiennaDeviceUtils.GetDimmerMinValue();
@@ -1640,6 +1646,7 @@ public partial class CSiennaDeviceMgr
         if (selectedDevice.domain_id_low == m_activeDomain.id_low && selectedDevice.nv_selector_hi == m_activeDomain.id_high && selectedDevice.nv_selector_lo == m_activeDomain.id_random)
         {
             eventId = (byte)m_eventIdArray[selectedDevice.group_addr];
+            m_eventIdArray[selectedDevice.group_addr] = (byte)(eventId + 1);
             dimmerCmd = (byte)SiennaDeviceUtils.GetCmdValue("SET_DIM_VALUE");
 
             string selDevType = selectedDevice.GetType().Name;
@@ -2698,7 +2705,7 @@ public partial class CSiennaDeviceMgr
                     sensorState = (byte)rnd.Next(0, 255);
                 }
                 
-                m_eventIdArray.Insert(groupAddr, sensorState);
+                m_eventIdArray[groupAddr] = sensorState;
                 i++;
             }
             while(i < groupCount);

@@ -213,7 +213,6 @@ namespace Sienna
                 labelPos.Visible = false;
                 if (item != null)
                 {
-                    item.Selected = true;
                     // a left click works the module unless modules are being positioned
                     bool leftClick = (e.Button == MouseButtons.Left && m_itemDrag == false);
                     Rectangle bounds = item.Bounds;

@@ -198,6 +198,12 @@ namespace Sienna
             UserSettings.Default.Save();
         }
 
+        // the code reads OwnedForms as "the blueprint window is open"; Mono also counts an open MessageBox
+        public new Form[] OwnedForms
+        {
+            get { return (m_viewBlueprint != null && !m_viewBlueprint.IsDisposed) ? new Form[] { m_viewBlueprint } : new Form[0]; }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))

@@ -55,6 +55,7 @@ namespace Sienna
             TreeNode node = treeView1.GetNodeAt(e.X, e.Y);
             m_listViewClick = false;
             treeView1.ContextMenuStrip = null;
+            HideValueSliders();
             if (node != null)
             {
                 UpdateContextMenu(node.Tag, false);
@@ -100,12 +101,7 @@ namespace Sienna
             ListViewItem item = listView1.GetItemAt(e.X, e.Y);
             m_listViewClick = true;
             listView1.ContextMenuStrip = null;
-            dimValueSlider.Visible = false;
-            labelDimValue.Visible = false;
-            tempValueSlider.Visible = false;
-            labelTempValue.Visible = false;
-            positiontrackBar.Visible = false;
-            labelPosition.Visible = false;
+            HideValueSliders();
             if (item != null)
             {
                 UpdateContextMenu(((TreeNode)item.Tag).Tag, true);
@@ -145,6 +141,16 @@ namespace Sienna
                     ShowTempValueSlider(item.Bounds.X, item.Bounds.Y, (CSiennaSensor)device);
                 }
             }
+        }
+
+        private void HideValueSliders()
+        {
+            dimValueSlider.Visible = false;
+            labelDimValue.Visible = false;
+            tempValueSlider.Visible = false;
+            labelTempValue.Visible = false;
+            positiontrackBar.Visible = false;
+            labelPosition.Visible = false;
         }
 
         // chooses the context menu of a tree node or list item by what it stands for
@@ -272,8 +278,11 @@ namespace Sienna
                                          MessageBoxButtons.YesNo, MessageBoxIcon.Error);
                 if (result == DialogResult.Yes)
                 {
+                    // the list goes on with the parent node, or with the root when the parent went with the module
+                    TreeNode parent = node.Parent;
                     m_DeviceView.RemoveDevice(node.Tag, false);
-                    treeView1.SelectedNode = node.Parent;
+                    m_DeviceView.RefreshTreeView(m_rootNode);
+                    treeView1.SelectedNode = (parent.TreeView != null) ? parent : m_rootNode;
                     UpdateDisplayMethod();
                 }
             }
@@ -339,7 +348,7 @@ namespace Sienna
                 CLonDevice lonDevice = (CLonDevice)node.Tag;
                 CSiennaDevice obj = node.Tag as CSiennaDevice;
 
-                dlg.Picture = imageListLarge.Images[lonDevice.image_id];
+                dlg.Picture = lonDevice.image_id < imageListLarge.Images.Count ? imageListLarge.Images[lonDevice.image_id] : null;
                 dlg.Label = lonDevice.device_label;
                 dlg.LabelEdit = true;
                 dlg.Type += " " + lonDevice.device_name;
