@@ -155,6 +155,7 @@ namespace WelsaTro
                         args = new object[] { raw, inst, true };
                     raw.ownedDevices.Add(Activator.CreateInstance(t.type, args));
                 }
+                raw.m_device_name = ((CSiennaDevice)raw.ownedDevices[0]).m_device_name;   // the module's type, GetHwType
                 newDevices.AddRange(raw.ownedDevices);
             }
             return newDevices;
@@ -164,6 +165,14 @@ namespace WelsaTro
         public static ArrayList PopulateDeviceArray(ArrayList siennaDevices, ArrayList readList, int xmlVersion)
         {
             ArrayList devices = new ArrayList();
+            // a gateway's own group is saved with its master device (mAddr)
+            foreach (CSiennaDevice raw in siennaDevices)
+                foreach (object obj in readList)
+                {
+                    CSiennaFileObject fo = obj as CSiennaFileObject;
+                    if (fo != null && fo.m_masterDev && fo.m_nid.Equals(raw.nid))
+                        raw.group_addr = fo.m_msg_group_addr;
+                }
             PopulateDeviceArray(siennaDevices);
             foreach (CSiennaDevice raw in siennaDevices)
             {
