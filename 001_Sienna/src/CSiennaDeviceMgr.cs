@@ -3754,7 +3754,7 @@ public partial class CSiennaDeviceMgr
                     m_deviceArray.Remove(tmpSienDev);
                 }
 
-                i++;
+                if (!deviceFound) i++;
             }
 
             int j = 0;

@@ -22,7 +22,7 @@ public class JobTests2
     const string SMTMPN = "04A1B2000107 12 3 171 4 1 14 0 113 1 0 0 86 84 0";     // set point 21 C
 
     // the program started on the network with all modules found and their apartment active
-    static Form1 Start(SiennaNetwork net)
+    internal static Form1 Start(SiennaNetwork net)
     {
         Form1 form = net.StartForm();
         Button find = Get<Button>(form, "buttonFindDevices");
@@ -74,7 +74,7 @@ public class JobTests2
     }
 
     // a private event handler of the program, called as the control calls it
-    static void Handler(object form, string name, EventArgs e)
+    internal static void Handler(object form, string name, EventArgs e)
     {
         form.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, e });
     }
@@ -299,7 +299,7 @@ public class JobTests2
     }
 
     // the plan window as "Ansicht / Graphisch" opens it
-    static DeviceBlueprint Plan(Form1 form)
+    internal static DeviceBlueprint Plan(Form1 form)
     {
         Handler(form, "geographischToolStripMenuItem_Click", EventArgs.Empty);
         SiennaNetwork.Pump();

@@ -87,4 +87,34 @@ public class SlipTests
         Assert.Equal((byte)77, mgr.eventIdArray[1]);
         Assert.Equal((byte)33, mgr.eventIdArray[9]);
     }
+
+    [Fact]
+    public void DeletingAModuleRemovesAllItsDevices()
+    {
+        using (SiennaNetwork net = new SiennaNetwork("04A1B2000111 12 3 171 1 1 67 3 113 1 0 0 0 0 0"))  // AM2LC: two channels
+        {
+            CSiennaDeviceMgr mgr = net.OpenView().m_devMgr;
+            mgr.FindNewDevices(new BackgroundWorker { WorkerReportsProgress = true });
+            Assert.Equal(2, mgr.deviceArray.Count);
+            mgr.RemoveDevice((CSiennaDevice)mgr.deviceArray[0]);
+            Assert.Empty(mgr.deviceArray);
+        }
+    }
+
+    [Fact]
+    public void BlueprintThermostatDialogShowsTheModulesSetPoint()
+    {
+        using (SiennaNetwork net = new SiennaNetwork("04A1B2000107 12 3 171 4 1 14 0 113 1 0 0 86 84 0"))  // set point 21 C
+        {
+            Form1 form = JobTests2.Start(net);
+            foreach (CSiennaDevice device in net.View.m_devMgr.GetAllDevices())
+                device.posX = device.posY = 100;
+            DeviceBlueprint plan = JobTests2.Plan(form);
+            plan.blueprintView.Items.Cast<ListViewItem>().First(i => i.Tag is CSiennaSMTMPN).Selected = true;
+            int shown = 0;
+            net.AnswerDialogs((Action<Form>)(f => { shown = ((TemperatureSetting)f).tempValue; f.DialogResult = DialogResult.Cancel; }));
+            JobTests2.Handler(plan, "tempValToolStripMenuItem_Click", EventArgs.Empty);
+            Assert.Equal(21, shown);
+        }
+    }
 }

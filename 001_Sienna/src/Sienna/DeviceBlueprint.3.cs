@@ -225,13 +225,13 @@ namespace Sienna
                     if (deviceName.Equals("CSiennaSMTMPN"))
                     {
                         CSiennaSMTMPN SMTMPN = (CSiennaSMTMPN)device;
-                        if (SMTMPN.device_state2 < 5u)
+                        if (SMTMPN.setPoint < 5)
                         {
                             form.tempSetting = 5;
                         }
                         else
                         {
-                            if (SMTMPN.device_state2 > 30u)
+                            if (SMTMPN.setPoint > 30)
                             {
                                 // max temp
                                 form.tempSetting = 30;
