@@ -648,70 +648,9 @@ namespace Sienna
                 ListViewItem item = listView1.SelectedItems[0];
 
 		        CSiennaDevice obj = (CSiennaDevice)item.Tag;
-                String typeName = obj.GetType().Name;
 
                 dlg.Picture = imageList32.Images[((CLonDevice)obj).image_id];
-                dlg.Label = ((CLonDevice)obj).device_label;
-                dlg.LabelEdit = true;
-
-                string s = dlg.Type;
-                dlg.Type = s + " " + ((CLonDevice)obj).device_name;
-                s = dlg.State;
-                dlg.State = s + " " + obj.GetDeviceStatus();
-                dlg.DisplayChannelVis = m_DeviceView.DisplayChannelVis(obj);
-
-                if (m_DeviceView.DisplayChannelVis(obj) == true)
-                {
-                    ChannelData.m_channels = m_DeviceView.m_devMgr.GetGatewayChannels(obj);
-                    ChannelData.m_max_gateway_channels = SiennaDeviceUtils.GetMaxGatewayChannels(typeName);
-                }
-
-                dlg.NonStdPropertyVis = m_DeviceView.NonStdPropertyVis(obj);
-                dlg.NonStdProperty = m_DeviceView.GetNonStdProperty(obj);
-
-                s = dlg.NeuronId;
-                dlg.NeuronId = s + " " + m_DeviceView.GetNeuronId((CLonDevice)obj);
-
-                s = dlg.DomainId;
-                s = s + " " + Convert.ToString(obj.nv_selector_hi);
-                s = s + "." + Convert.ToString(obj.domain_id_low);
-                dlg.DomainId = s + "." + Convert.ToString(obj.nv_selector_lo);
-
-                s = dlg.GroupId;
-                if (obj.group_addr == SiennaDeviceUtils.GetGatewayGAddr())
-                {
-                    dlg.GroupId = s + " " + ResourceHelper.GetString("c_gateway_devices");
-                }
-                else
-                {
-                    dlg.GroupId = s + " " + AppUtils.GrpNameArray[obj.group_addr];
-                }
-
-                s = dlg.ElementId;
-                if (obj.element_addr == SiennaDeviceUtils.GetRFGatewayEAddr())
-                {
-                    dlg.ElementId = s + " " + ResourceHelper.GetString("c_RF_gateways");
-                }
-                else if (obj.element_addr == SiennaDeviceUtils.GetSerialGatewayEAddr())
-                {
-                    dlg.ElementId = s + " " + ResourceHelper.GetString("c_SERIAL_gateways");
-                }
-                else
-                {
-                    dlg.ElementId = s + " " + Convert.ToString(obj.element_addr);
-                }
-                
-                s = dlg.SWTypeNum;
-                dlg.SWTypeNum = s + " " + Convert.ToString(obj.sw_type);
-
-                s = dlg.SWVersNum;
-                dlg.SWVersNum = s + " " + m_DeviceView.GetSWVersion(obj);
-
-                s = dlg.HWVersNum;
-                dlg.HWVersNum = s + " " + Convert.ToString(obj.hw_ver);
-
-                s = dlg.HWTypeNum;
-                dlg.HWTypeNum = s + " " + obj.GetHwType();
+                FillDeviceDetails(dlg, m_DeviceView, obj);
  
 		        if (dlg.ShowDialog() == DialogResult.OK)
 		        {
@@ -727,6 +666,73 @@ namespace Sienna
                                         MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 	    }
+
+        // fills the properties dialog of a module (also used by the main window)
+        internal static void FillDeviceDetails(Devicedetails dlg, CDeviceView devView, CSiennaDevice obj)
+        {
+            String typeName = obj.GetType().Name;
+            dlg.Label = ((CLonDevice)obj).device_label;
+            dlg.LabelEdit = true;
+
+            string s = dlg.Type;
+            dlg.Type = s + " " + ((CLonDevice)obj).device_name;
+            s = dlg.State;
+            dlg.State = s + " " + obj.GetDeviceStatus();
+            dlg.DisplayChannelVis = devView.DisplayChannelVis(obj);
+
+            if (devView.DisplayChannelVis(obj) == true)
+            {
+                ChannelData.m_channels = devView.m_devMgr.GetGatewayChannels(obj);
+                ChannelData.m_max_gateway_channels = SiennaDeviceUtils.GetMaxGatewayChannels(typeName);
+            }
+
+            dlg.NonStdPropertyVis = devView.NonStdPropertyVis(obj);
+            dlg.NonStdProperty = devView.GetNonStdProperty(obj);
+
+            s = dlg.NeuronId;
+            dlg.NeuronId = s + " " + devView.GetNeuronId((CLonDevice)obj);
+
+            s = dlg.DomainId;
+            s = s + " " + Convert.ToString(obj.nv_selector_hi);
+            s = s + "." + Convert.ToString(obj.domain_id_low);
+            dlg.DomainId = s + "." + Convert.ToString(obj.nv_selector_lo);
+
+            s = dlg.GroupId;
+            if (obj.group_addr == SiennaDeviceUtils.GetGatewayGAddr())
+            {
+                dlg.GroupId = s + " " + ResourceHelper.GetString("c_gateway_devices");
+            }
+            else
+            {
+                dlg.GroupId = s + " " + AppUtils.GrpNameArray[obj.group_addr];
+            }
+
+            s = dlg.ElementId;
+            if (obj.element_addr == SiennaDeviceUtils.GetRFGatewayEAddr())
+            {
+                dlg.ElementId = s + " " + ResourceHelper.GetString("c_RF_gateways");
+            }
+            else if (obj.element_addr == SiennaDeviceUtils.GetSerialGatewayEAddr())
+            {
+                dlg.ElementId = s + " " + ResourceHelper.GetString("c_SERIAL_gateways");
+            }
+            else
+            {
+                dlg.ElementId = s + " " + Convert.ToString(obj.element_addr);
+            }
+            
+            s = dlg.SWTypeNum;
+            dlg.SWTypeNum = s + " " + Convert.ToString(obj.sw_type);
+
+            s = dlg.SWVersNum;
+            dlg.SWVersNum = s + " " + devView.GetSWVersion(obj);
+
+            s = dlg.HWVersNum;
+            dlg.HWVersNum = s + " " + Convert.ToString(obj.hw_ver);
+
+            s = dlg.HWTypeNum;
+            dlg.HWTypeNum = s + " " + obj.GetHwType();
+        }
 
         private void resetToolStripMenuItem_Click(object sender, EventArgs e)
         {

@@ -338,7 +338,7 @@ namespace Sienna
             ShowDeviceDetails();
         }
 
-        // properties of a module; a LON node of another system shows only its name, type and neuron id
+        // properties of a module as the blueprint shows them; a LON node of another system shows only its name, type and neuron id
         private void ShowDeviceDetails()
         {
             try
@@ -348,34 +348,16 @@ namespace Sienna
                 CLonDevice lonDevice = (CLonDevice)node.Tag;
                 CSiennaDevice obj = node.Tag as CSiennaDevice;
 
-                dlg.Picture = lonDevice.image_id < imageListLarge.Images.Count ? imageListLarge.Images[lonDevice.image_id] : null;
-                dlg.Label = lonDevice.device_label;
-                dlg.LabelEdit = true;
-                dlg.Type += " " + lonDevice.device_name;
-                dlg.NeuronId += " " + m_DeviceView.GetNeuronId(lonDevice);
                 if (obj != null)
                 {
-                    dlg.State += " " + obj.GetDeviceStatus();
-                    dlg.DisplayChannelVis = m_DeviceView.DisplayChannelVis(obj);
-                    if (m_DeviceView.DisplayChannelVis(obj))
-                    {
-                        ChannelData.m_channels = m_DeviceView.m_devMgr.GetGatewayChannels(obj);
-                        ChannelData.m_max_gateway_channels = SiennaDeviceUtils.GetMaxGatewayChannels(obj.GetType().Name);
-                    }
-                    dlg.NonStdPropertyVis = m_DeviceView.NonStdPropertyVis(obj);
-                    dlg.NonStdProperty = m_DeviceView.GetNonStdProperty(obj);
-                    dlg.DomainId += " " + obj.nv_selector_hi + "." + obj.domain_id_low + "." + obj.nv_selector_lo;
-                    dlg.GroupId += " " + (obj.group_addr == SiennaDeviceUtils.GetGatewayGAddr() ? ResourceHelper.GetString("c_gateway_devices") : AppUtils.GrpNameArray[obj.group_addr]);
-                    if (obj.element_addr == SiennaDeviceUtils.GetRFGatewayEAddr())
-                        dlg.ElementId += " " + ResourceHelper.GetString("c_RF_gateways");
-                    else if (obj.element_addr == SiennaDeviceUtils.GetSerialGatewayEAddr())
-                        dlg.ElementId += " " + ResourceHelper.GetString("c_SERIAL_gateways");
-                    else
-                        dlg.ElementId += " " + obj.element_addr;
-                    dlg.SWTypeNum += " " + obj.sw_type;
-                    dlg.SWVersNum += " " + m_DeviceView.GetSWVersion(obj);
-                    dlg.HWVersNum += " " + obj.hw_ver;
-                    dlg.HWTypeNum += " " + obj.GetHwType();
+                    DeviceBlueprint.FillDeviceDetails(dlg, m_DeviceView, obj);
+                }
+                else
+                {
+                    dlg.Label = lonDevice.device_label;
+                    dlg.LabelEdit = true;
+                    dlg.Type += " " + lonDevice.device_name;
+                    dlg.NeuronId += " " + m_DeviceView.GetNeuronId(lonDevice);
                 }
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
