@@ -185,7 +185,8 @@ public class JobTests
         "04A1B200010B 0   0  0   6   1   64   0  113 1  0    0   0   0   0",    // AM1 not configured
         "0500C3D4E5F6 foreign" };
 
-    // 1. Start: the interface chosen in the dialog is connected, saved on exit and reconnected at the next start
+    // 1. Start: the interface chosen in the dialog is connected, saved on exit and reconnected at the next start,
+    // which reopens the last project
     [Fact]
     public void StartConnectsTheChosenInterfaceAndTheNextStartReconnectsIt()
     {
@@ -195,6 +196,10 @@ public class JobTests
             Form1 form = net.StartForm("");
             Assert.True(SiennaNetwork.Get<bool>(form, "m_niConnected"));
             Assert.True(SiennaNetwork.Get<Button>(form, "buttonFindDevices").Enabled);
+            ClickAndWait(form, "buttonFindDevices");
+            string project = Path.Combine(net.Dir, "Haus.xml");
+            net.AnswerDialogs(project, DialogResult.No);  // saved, no save prompt at exit
+            Click(form, "speichernToolStripMenuItem");
             form.Close();
             Assert.Equal(SiennaNetwork.Interface, UserSettings.Default.NetworkInterface);
 
@@ -202,7 +207,9 @@ public class JobTests
             next.Show();
             SiennaNetwork.Pump();
             Assert.True(SiennaNetwork.Get<bool>(next, "m_niConnected"));
-            Assert.Single(net.Dialogs);
+            Assert.Equal(project, SiennaNetwork.Get<string>(next, "m_currentProject"));
+            Assert.Equal("SIENNA:  Haus.xml", next.Text);
+            Assert.Equal(3, net.Dialogs.Count);
         }
     }
 

@@ -306,7 +306,7 @@ public class JobTests2
         return Get<DeviceBlueprint>(form, "m_viewBlueprint");
     }
 
-    // 21. The default plan and a module dragged onto it are kept with the project
+    // 21. The default plan, a plan image read in and a module dragged onto it are kept with the project
     [Fact]
     public void ModulePlacedOnThePlanIsKeptInTheProject()
     {
@@ -317,6 +317,11 @@ public class JobTests2
             Handler(plan, "standardToolStripMenuItem_Click", EventArgs.Empty);
             Assert.Equal(ResourceHelper.GetString("txt_blueprint_caption"), plan.Text);
             Assert.Null(net.View.m_blueprintImage);
+            string image = Path.Combine(net.Dir, "Plan.png");
+            using (Bitmap bitmap = new Bitmap(64, 48)) bitmap.Save(image, System.Drawing.Imaging.ImageFormat.Png);
+            net.AnswerDialogs(image, DialogResult.OK);  // the image, then the hint on its size
+            Handler(plan, "neuToolStripMenuItem_Click", EventArgs.Empty);
+            Assert.Equal("Plan", plan.Text);
 
             Get<CheckBox>(plan, "ModecheckBox").Checked = true;
             ListViewItem item = plan.iconListView.Items.Cast<ListViewItem>().First(i => i.Tag is CSiennaAM1);
@@ -328,6 +333,7 @@ public class JobTests2
             net.AnswerDialogs(project);
             Handler(form, "speichernToolStripMenuItem_Click", EventArgs.Empty);
             Assert.Contains("posX=\"120\" posY=\"80\"", File.ReadAllText(project));
+            Assert.True(File.Exists(Path.Combine(net.Dir, "Wohnung.png")));
 
             net.AnswerDialogs(project);
             Handler(form, "öffnenToolStripMenuItem_Click", EventArgs.Empty);
@@ -335,7 +341,9 @@ public class JobTests2
             ListViewItem placed = plan.blueprintView.Items.Cast<ListViewItem>().Single();
             Assert.Equal(new[] { 120, 80 }, new[] { ((CSiennaAM1)placed.Tag).posX, ((CSiennaAM1)placed.Tag).posY });
             Assert.Equal(new[] { "SM1" }, plan.iconListView.Items.Cast<ListViewItem>().Select(i => i.Text));
-            Assert.Equal(2, net.Dialogs.Count);  // the file dialogs
+            Assert.Equal("Wohnung", plan.Text);
+            Assert.Equal(new Size(64, 48), net.View.m_blueprintImage.Size);
+            Assert.Equal(4, net.Dialogs.Count);  // the file dialogs and the size hint
         }
     }
 

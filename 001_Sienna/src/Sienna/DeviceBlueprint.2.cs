@@ -464,7 +464,7 @@ namespace Sienna
 
                     string fileName = openFileDialog1.FileName;
                     string appDataFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                    appDataFolder = appDataFolder + @"\" + Application.CompanyName + @"\" + Application.ProductName;
+                    appDataFolder = Path.Combine(appDataFolder, Application.CompanyName, Application.ProductName);
 
                     if (!Directory.Exists(appDataFolder))
                     {
@@ -476,7 +476,7 @@ namespace Sienna
 
                     while (true)
                     {
-                        targetName = appDataFolder + @"\tmpImage" + Convert.ToString(ctr) + @".jpg";
+                        targetName = Path.Combine(appDataFolder, @"tmpImage" + Convert.ToString(ctr) + @".jpg");
                         if (!File.Exists(targetName))
                         {
                             break;
@@ -514,7 +514,7 @@ namespace Sienna
                     m_DeviceView.m_blueprintImage = listView1.BackgroundImage;
                     m_DeviceView.m_imageFile = fileName;
 
-                    int start = fileName.LastIndexOf("\\");
+                    int start = fileName.LastIndexOf(Path.DirectorySeparatorChar);
                     int ende = fileName.LastIndexOf(".");
                     if (start >= 0)
                     {

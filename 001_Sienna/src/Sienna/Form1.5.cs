@@ -761,7 +761,7 @@ namespace Sienna
                     m_programMode = ProgramMode.DEMO;
                     CSiennaDeviceMgr.m_programMode = ProgramMode.DEMO;
                     DeviceBlueprint.m_programMode = ProgramMode.DEMO;
-                    string str = Application.StartupPath + "\\" + ResourceHelper.GetString("c_demo_file");
+                    string str = Path.Combine(Application.StartupPath, ResourceHelper.GetString("c_demo_file"));
                     if (File.Exists(str))
                     {
                         PreloadConfigData(str);
@@ -831,7 +831,7 @@ namespace Sienna
                 if (!string.IsNullOrEmpty(m_currentProject))
                 {
                     string str;
-                    if (m_currentProject.IndexOf("\\") >= 0)
+                    if (Path.IsPathRooted(m_currentProject))
                     {
                         str = m_currentProject;
                     }
@@ -856,7 +856,7 @@ namespace Sienna
                 {
                     str = Application.StartupPath + "\\" + ResourceHelper.GetString("c_demo_file");
                 }
-                else if (m_currentProject.IndexOf("\\") >= 0)
+                else if (Path.IsPathRooted(m_currentProject))
                 {
                     str = m_currentProject;
                 }
@@ -878,7 +878,7 @@ namespace Sienna
             int dotLoc = m_currentProject.LastIndexOf(".");
             if (dotLoc >= 0)
             {
-                int backslash = m_currentProject.LastIndexOf("\\");
+                int backslash = m_currentProject.LastIndexOf(Path.DirectorySeparatorChar);
                 if (backslash >= 0)
                 {
                     projectName = m_currentProject.Substring(backslash + 1);

@@ -354,7 +354,7 @@ namespace Sienna
                             String sLocalFile = "";
 
                             sTmpFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-                            sTmpFolder += "\\" + Application.CompanyName + "\\" + Application.ProductName;
+                            sTmpFolder = Path.Combine(sTmpFolder, Application.CompanyName, Application.ProductName);
                             if (!Directory.Exists(sTmpFolder))
                             {
                                 Directory.CreateDirectory(sTmpFolder);
@@ -364,7 +364,7 @@ namespace Sienna
 
                             while (true)
                             {
-                                sLocalFile = sTmpFolder + "\\" + "tmpImage" + Convert.ToString(iPiece) + ".jpg";
+                                sLocalFile = Path.Combine(sTmpFolder, "tmpImage" + Convert.ToString(iPiece) + ".jpg");
                                 if (File.Exists(sLocalFile))
                                 {
                                     bFile = true;
@@ -384,7 +384,7 @@ namespace Sienna
 
                             m_DeviceView.m_imageFile = sTmpFile;
 
-                            int iPos = sImageFile.LastIndexOf("\\");
+                            int iPos = sImageFile.LastIndexOf(Path.DirectorySeparatorChar);
                             int iExt = sImageFile.LastIndexOf(".");
                             if (iPos >= 0)
                             {
