@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Threading;
 
 public struct nid_struct { public byte nid_bit0, nid_bit1, nid_bit2, nid_bit3, nid_bit4, nid_bit5; }
@@ -47,21 +48,21 @@ namespace SIClassLibrary
             STATUS_OFF = 9, STATUS_ON = 10, STATUS_STOP = 11, STATUS_GO_DOWN = 15, STATUS_GO_UP = 16,
             SET_VALUE = 17, REPORT_VALUE = 18, SET_DIM_VALUE = 19, REPORT_DIM_VALUE = 20, SET_MOTOR_POS = 21,
             REPORT_MOTOR_POS = 22, SET_TEMP = 25, REPORT_SET_TEMP = 27, REPORT_CURRENT = 30, REPORT_THRESHOLD = 31,
-            REPORT_CHANNEL = 32, REPORT_RFE_STATE = 0x36;
+            REPORT_CHANNEL = 32, REPORT_RFE_STATE = 0x36, REPORT_PL_STATE = 0x37;
 
         // what a module does, chosen by its base type (ShutterPos reports its position as a value, ShutterPosN as motor position)
-        enum Kind { Other, Switch, Current, CurrentN, Dimmer, DimmerRU, Shutter, ShutterPos, ShutterPosN, Sensor, ShutterSensor, Thermostat, Combo, Gateway, PT1000 }
+        enum Kind { Other, Switch, Current, CurrentN, Dimmer, DimmerRU, Shutter, ShutterPos, ShutterPosN, Sensor, ShutterSensor, Thermostat, Combo, Gateway, PT1000, EnOcean }
 
         class Module
         {
             public nid_struct nid;
-            public bool foreign, powered = true;
+            public bool foreign, powered = true, timed;  // timed: SM1LT, SAM1LT report their timer as the state's high nibble
             public Kind kind;
             public byte dom, hi, lo, grp, ele, type, swType, swVer, hwVer, swSw, st, st1, st2, st3;
             public byte lastEvent, timer, subnet, node;
             public ushort threshold;
             public short[] pt = { 10, 600, 50, 0, 0 };  // PT1000 min/max send time, send delta, offset, calibration count
-            public ArrayList channels = new ArrayList();  // gateway channels as byte[] {g, e}; RFE also 8-byte RF entries
+            public ArrayList channels = new ArrayList();  // gateway channels as byte[] {g, e}; RFE: 8-byte RF, 4-byte PL entries
             public DateTime runStart;  // shutter run from runFrom to runTo (positions 0..200)
             public int runFrom, runTo;
         }
@@ -187,8 +188,8 @@ namespace SIClassLibrary
                 for (int i = 0; i < m.channels.Count; i++)
                 {
                     byte[] ch = (byte[])m.channels[i];
-                    if (chCode == 0 && ch.Length == 8)  // RFE: RF channels come as explicit messages
-                        msgs.Add(Explicit(m, REPORT_RFE_STATE, ch));
+                    if (chCode == 0 && ch.Length > 2)  // RFE: RF and PL channels come as explicit messages
+                        msgs.Add(Explicit(m, ch.Length == 8 ? REPORT_RFE_STATE : REPORT_PL_STATE, ch));
                     else if (chCode != 0 && ch.Length == 2)
                         Emit(m, m.grp, ch[1], REPORT_CHANNEL, (byte)(i + 1), ch[0], 0, msgs);
                 }
@@ -247,6 +248,17 @@ namespace SIClassLibrary
                     if (i >= 0) m.channels.RemoveAt(i); else m.channels.Add(new byte[] { gAddr, eAddr });
                     m.st = (byte)m.channels.Count;
                 }
+                else if (m.kind == Kind.EnOcean && gAddr >= 0x90)
+                {
+                    // PL channels {g, 0, e, value}: 0xE0 | g assigns one, 0xA0 | g deletes it, 0x90 deletes them all
+                    for (int i = m.channels.Count - 1; i >= 0; i--)
+                    {
+                        byte[] ch = (byte[])m.channels[i];
+                        if (ch.Length == 4 && (gAddr == 0x90 || (ch[0] == (gAddr & 0x0F) && ch[2] == eAddr)))
+                            m.channels.RemoveAt(i);
+                    }
+                    if (gAddr >= 0xE0) m.channels.Add(new byte[] { (byte)(gAddr & 0x0F), 0, eAddr, 0xFF });  // 0xFF: no value yet
+                }
                 else if (m.kind == Kind.DimmerRU && eAddr == 0x80)
                     m.st = (byte)((m.st & 0x0F) | ((gAddr / 20) << 4));
                 else if (m.kind == Kind.DimmerRU && eAddr == 0x81)
@@ -293,8 +305,12 @@ namespace SIClassLibrary
             lock (m_lock)
             {
                 Module m = Reach(nid);
-                if (m != null)
-                    m.channels.Add(new byte[] { data.byte0, data.byte1, data.byte2, data.byte3, data.byte4, data.byte5, data.byte6, data.byte7 });
+                if (m == null) return;
+                byte[] ch = { data.byte0, data.byte1, data.byte2, data.byte3, data.byte4, data.byte5, data.byte6, data.byte7 };
+                if (ch[0] != 0)
+                    m.channels.Add(ch);
+                else  // group 0 frees the slot of the same transmitter (the entry as reported, but for its group)
+                    m.channels.Remove(m.channels.Cast<byte[]>().FirstOrDefault(x => x.Length == 8 && x.Skip(1).SequenceEqual(ch.Skip(1))));
             }
         }
 
@@ -334,6 +350,7 @@ namespace SIClassLibrary
                 d.sw_switch = m.swSw; d.sw_type = m.swType; d.sw_ver = m.swVer; d.hw_ver = m.hwVer;
                 d.device_state = m.st; d.device_state1 = (byte)Position(m);
                 d.device_state2 = m.st2; d.device_state3 = m.st3;
+                if (m.timed) d.device_state = (byte)(m.timer << 4 | m.st & 0x0F);
             }
             return d;
         }
@@ -491,6 +508,7 @@ namespace SIClassLibrary
 
         LDVEventArgs Explicit(Module m, byte code, byte[] b)
         {
+            Array.Resize(ref b, 8);
             LDVEventArgs a = new LDVEventArgs();
             a.Kind = LDVMsgKind.Explicit;
             a.Nid = m.nid;
@@ -630,6 +648,8 @@ namespace SIClassLibrary
                 m.dom = b[0]; m.hi = b[1]; m.lo = b[2]; m.grp = b[3]; m.ele = b[4]; m.type = b[5]; m.swType = b[6];
                 m.swVer = b[7]; m.hwVer = b[8]; m.swSw = b[9]; m.st = b[10]; m.st1 = b[11]; m.st2 = b[12]; m.st3 = b[13];
                 m.kind = KindOf(m.type, m.swType);
+                m.timed = m.type == 2 || (m.type == 96 && m.swType == 1);
+                if (m.timed) m.timer = (byte)(m.st >> 4);
                 for (int i = 15; i < t.Length; i++)
                 {
                     string[] kv = t[i].Split('=');
@@ -651,6 +671,7 @@ namespace SIClassLibrary
                 case 13: case 14: return Kind.Thermostat;                             // SMTMP, SMTMPN
                 case 15: return Kind.PT1000;
                 case 32: case 34: case 36: return Kind.Gateway;                       // RF, Serial, SMN
+                case 33: return Kind.EnOcean;                                         // RFE
                 case 64: case 66: case 71: return Kind.Switch;                        // AM1, AM1A, AM1P
                 case 67: return swType == 0 ? Kind.Current : swType == 1 ? Kind.CurrentN : swType == 2 ? Kind.Switch : Kind.Other;
                 case 68: return swType == 1 ? Kind.Dimmer : Kind.Other;               // AMDN

@@ -19,6 +19,7 @@ public class JobTests2
     const string AM1C = "04A1B2000102 12 3 171 1 2 67 0 113 1 0 1 179 1 0 threshold=652";  // load 435 mA, alarm at 150 W
     const string PT1000 = "04A1B200010A 12 3 171 4 2 15 0 113 1 0 0 102 8 0";
     const string RF = "04A1B2000109 12 3 171 5 0 32 0 113 1 0 2 0 0 0 channel=1.1 channel=2.1";  // RF gateway
+    const string RFE = "04A1B200010C 12 3 171 7 0 33 0 113 1 0 0 0 0 0";  // EnOcean gateway
     const string SMTMPN = "04A1B2000107 12 3 171 4 1 14 0 113 1 0 0 86 84 0";     // set point 21 C
 
     // the program started on the network with all modules found and their apartment active
@@ -242,11 +243,12 @@ public class JobTests2
         }
     }
 
-    // 17. A channel learnt by the RF gateway and a channel reset are shown after the gateway is refreshed
+    // 17. A channel learnt by the RF gateway and a channel reset are shown after the gateway is refreshed; so are the
+    // RF and PL channels assigned to the EnOcean gateway
     [Fact]
     public void GatewayChannelLearnAndReset()
     {
-        using (SiennaNetwork net = new SiennaNetwork(RF))
+        using (SiennaNetwork net = new SiennaNetwork(RF, RFE))
         {
             Form1 form = Start(net);
             CSiennaRF rf = Device<CSiennaRF>(net);
@@ -259,6 +261,16 @@ public class JobTests2
             Handler(form, "refreshToolStripMenuItem_Click", EventArgs.Empty);
             WaitForWorker(form, "bcgWorkerRefreshDevice", 12000);
             Assert.Equal(new[] { "2.1", "3.2" }, rf.GetChannelAddr().Cast<channel_addr>().Select(c => c.addr_g + "." + c.addr_e));
+
+            CSiennaRFE rfe = Device<CSiennaRFE>(net);  // group B, device set 3, as the channel dialogs write it
+            net.View.m_devMgr.WriteRFChannel(rfe, new rfe_channel_data { byte0 = 2, byte2 = 3, byte3 = 0xff });
+            net.View.m_devMgr.SetRotarySwitches(rfe, 2 | 0xe0, 3);
+            WaitForWorker(net.View.m_devMgr, "m_bckgWorkerSendNIDMsg");
+            Select(form, rfe);
+            Handler(form, "refreshToolStripMenuItem_Click", EventArgs.Empty);
+            WaitForWorker(form, "bcgWorkerRefreshDevice", 12000);
+            Assert.Equal("2.3", string.Join(" ", rfe.GetRFChannelData().Cast<rfe_channel_data>().Select(c => c.byte0 + "." + c.byte2)));
+            Assert.Equal("2.3", string.Join(" ", rfe.GetChannelData().Cast<pl_channel_data>().Select(c => c.byte0 + "." + c.byte2)));
             Assert.Empty(net.Dialogs);
         }
     }
