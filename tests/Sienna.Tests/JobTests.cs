@@ -1,4 +1,5 @@
-// SiennaNetwork (below) is the shared network setup; t2's JobTests2.cs uses it too.
+// Jobs 1-11, 20 and 22 and the rules they rest on, and SiennaNetwork (below): the stand-in network and the program
+// started on it, which JobTests2.cs uses too.
 using System;
 using System.Collections.Generic;
 using System.IO;

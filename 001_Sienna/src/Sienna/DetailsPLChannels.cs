@@ -401,7 +401,7 @@ namespace Sienna
 			readByte2 = pl_channel.byte0;
 			readByte = pl_channel.byte2;
 
-			msg = string.Format(ResourceHelper.GetString("c_delete_rfe_pl_channel_confirm"), ConvertGroupAddr(readByte2), readByte);
+			msg = string.Format(ResourceHelper.GetString("c_delete_rfe_pl_channel_confirm"), ConvertGroupAddr(readByte2), readByte & 0x7F);
 			msg += "\r\n" + ResourceHelper.GetString("c_refresh_rfe_data");
 			if (MessageBox.Show(msg, ResourceHelper.GetString("c_verify_reset_ch_caption"), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.OK)
 			{
