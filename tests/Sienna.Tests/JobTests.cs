@@ -86,7 +86,6 @@ public class SiennaNetwork : IDisposable
                     Dialogs.Add(f.Text + ": " + (f.GetType().Name == "MessageBoxForm" ? Get<string>(f, "msgbox_text") : ""));
                     object answer = m_answers.Count > 0 ? m_answers.Dequeue() : DialogResult.Cancel;
                     f.BeginInvoke((Action)(() => Answer(f, answer)));  // outside the tick: Mono holds a timer while it ticks
-                    GC.SuppressFinalize(f);  // the program never disposes some; Mono's finalizer would touch the disposed owner
                 }
         };
         m_dialogTimer.Start();
@@ -516,8 +515,10 @@ public class JobTests
             {
                 Form1 form = net.StartForm();
                 string shown = null;
+                Form dialog = null;
                 Action<Form> enter = f =>
                 {
+                    dialog = f;
                     MaskedTextBox box = SiennaNetwork.Get<MaskedTextBox>(f, "LKeyMaskedTextBox");
                     box.Focus();
                     box.Text = "1a2b3c4";
@@ -528,6 +529,7 @@ public class JobTests
                 if (ChooseNetworkInterface.m_activated) net.AnswerDialogs(DialogResult.OK);  // "enter a new key?"
                 net.AnswerDialogs(enter, DialogResult.OK);
                 Click(form, "ActivateProductToolStripMenuItem");
+                Assert.True(dialog.IsDisposed);  // it owns the message box: undisposed, Mono's finalizer ends the program
                 if (ChooseNetworkInterface.m_activated) net.AnswerDialogs(DialogResult.OK);
                 net.AnswerDialogs(look);
                 Click(form, "ActivateProductToolStripMenuItem");

@@ -221,8 +221,9 @@ public class JobTests2
             Assert.Equal(new[] { ResourceHelper.GetString("c_verify_reset_caption") + ": " + ResourceHelper.GetString("c_verify_reset") }, net.Dialogs);
 
             CSiennaAM1 am1 = Device<CSiennaAM1>(net);
-            TreeNode node = (TreeNode)Select(form, am1).Tag;
-            Handler(form, "treeView1_AfterLabelEdit", new NodeLabelEditEventArgs(node, "Flur"));
+            ListViewItem item = Select(form, am1);
+            TreeNode node = (TreeNode)item.Tag;
+            Handler(form, "listView1_AfterLabelEdit", new LabelEditEventArgs(item.Index, "Flur\n"));  // Return, as Mono hands it over
             Assert.Equal("Flur", node.Text);
             Assert.Equal("Flur", am1.device_label);
 
@@ -334,6 +335,9 @@ public class JobTests2
             net.AnswerDialogs(image, DialogResult.OK);  // the image, then the hint on its size
             Handler(plan, "neuToolStripMenuItem_Click", EventArgs.Empty);
             Assert.Equal("Plan", plan.Text);
+            net.AnswerDialogs(DialogResult.OK);  // printed: the page gets the screen
+            Handler(plan, "printToolStripMenuItem_Click", EventArgs.Empty);
+            Assert.Equal(Screen.PrimaryScreen.Bounds.Size, Get<Bitmap>(plan, "m_memImage").Size);
 
             Get<CheckBox>(plan, "ModecheckBox").Checked = true;
             ListViewItem item = plan.iconListView.Items.Cast<ListViewItem>().First(i => i.Tag is CSiennaAM1);
@@ -355,7 +359,7 @@ public class JobTests2
             Assert.Equal(new[] { "SM1" }, plan.iconListView.Items.Cast<ListViewItem>().Select(i => i.Text));
             Assert.Equal("Wohnung", plan.Text);
             Assert.Equal(new Size(64, 48), net.View.m_blueprintImage.Size);
-            Assert.Equal(4, net.Dialogs.Count);  // the file dialogs and the size hint
+            Assert.Equal(5, net.Dialogs.Count);  // the file and print dialogs and the size hint
         }
     }
 
@@ -371,10 +375,9 @@ public class JobTests2
                 device.posX = device.posY = 100 + 100 * device.element_addr;
             DeviceBlueprint plan = Plan(form);
             ListView view = plan.blueprintView;
-            Func<Type, MouseEventArgs> click = type =>  // the list selects the item before the handler runs
+            Func<Type, MouseEventArgs> click = type =>  // Mono selects the item after the handler
             {
                 ListViewItem item = view.Items.Cast<ListViewItem>().First(i => i.Tag.GetType() == type);
-                item.Selected = true;
                 Rectangle icon = view.GetItemRect(item.Index, ItemBoundsPortion.Icon);
                 return new MouseEventArgs(MouseButtons.Left, 1, icon.X + icon.Width / 2, icon.Y + 2, 0);
             };

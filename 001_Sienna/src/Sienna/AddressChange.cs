@@ -106,6 +106,9 @@ namespace Sienna
 			// Load language ressource text
 			// and designed form fields
 			InitializeComponent();
+			// masks before the caller's address: Mono drops a text set before the mask
+			maskedTextBoxGruppe.Mask = ">L";	// upper case string input
+			maskedTextBoxUntergruppe.Mask = "099";
 
 			// load values of language resources
 			AddressChange owner = this;
@@ -274,8 +277,6 @@ namespace Sienna
 		//*** modify load component ***
 		private void AddressChange_Load(object sender, EventArgs e)
 		{
-			maskedTextBoxGruppe.Mask = ">L";	// upper case string input
-			maskedTextBoxUntergruppe.Mask = "099";
 			maskedTextBoxUntergruppe.ValidatingType = typeof(int);
 			maskedTextBoxGruppe.ValidatingType = typeof(string);
 

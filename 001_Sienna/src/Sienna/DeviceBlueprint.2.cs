@@ -213,6 +213,7 @@ namespace Sienna
                 labelPos.Visible = false;
                 if (item != null)
                 {
+                    item.Selected = true;  // Mono selects the clicked item only after this handler
                     // a left click works the module unless modules are being positioned
                     bool leftClick = (e.Button == MouseButtons.Left && m_itemDrag == false);
                     Rectangle bounds = item.Bounds;
@@ -382,6 +383,7 @@ namespace Sienna
     	        newlabel = e.Label;
                 if (newlabel != null)
                 {
+                    newlabel = newlabel.TrimEnd('\r', '\n');  // Mono's label editor hands over the Return
                     if (newlabel.Length > 0)
                     {
                         CLonDevice dev = (CLonDevice)(CSiennaDevice)item.Tag;
@@ -572,7 +574,16 @@ namespace Sienna
                 printDoc.DefaultPageSettings.Margins = currMargins;
 
                 SendKeys.SendWait("{PRTSC}");
-                m_memImage = (Bitmap)Clipboard.GetDataObject().GetData("Bitmap");
+                IDataObject clipboard = Clipboard.GetDataObject();
+                m_memImage = (clipboard != null) ? (Bitmap)clipboard.GetData("Bitmap") : null;
+                if (m_memImage == null)
+                {
+                    // no screen shot on the clipboard (Mono): take the screen as PrtSc would
+                    Rectangle screen = Screen.PrimaryScreen.Bounds;
+                    m_memImage = new Bitmap(screen.Width, screen.Height);
+                    using (Graphics g = Graphics.FromImage(m_memImage))
+                        g.CopyFromScreen(screen.Location, Point.Empty, screen.Size);
+                }
 
                 printDoc.PrintPage += new PrintPageEventHandler(PrintAPage);
                 printDoc.Print();

@@ -683,6 +683,7 @@ namespace Sienna
                             AM2POSN.device_state2 = setRuntimeFrm.runTime;
                         }
                     }
+                    setRuntimeFrm.Dispose();
 				}
 				else if (m_programMode == ProgramMode.DEMO)
 				{

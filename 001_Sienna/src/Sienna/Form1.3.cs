@@ -267,28 +267,30 @@ namespace Sienna
       {
         if (this.m_niConnected)
         {
-          SetRuntime setRuntime = new SetRuntime();
-          CSiennaDevice tag = (CSiennaDevice) ((TreeNode) this.listView1.SelectedItems[0].Tag).Tag;
-          string name = ((object) tag).GetType().Name;
-          if (name.Equals("CSiennaAM2POS"))
+          using (SetRuntime setRuntime = new SetRuntime())
           {
-            CSiennaAM2POS csiennaAm2Pos = (CSiennaAM2POS) tag;
-            setRuntime.runTime = ((CSiennaDevice) csiennaAm2Pos).device_state2;
-            if (setRuntime.ShowDialog() != DialogResult.OK)
-              return;
-            this.m_DeviceView.m_devMgr.SetRuntime(tag, setRuntime.runTime);
-            ((CSiennaDevice) csiennaAm2Pos).device_state2 = setRuntime.runTime;
-          }
-          else
-          {
-            if (!name.Equals("CSiennaAM2POSN"))
-              return;
-            CSiennaAM2POSN csiennaAm2Posn = (CSiennaAM2POSN) tag;
-            setRuntime.runTime = ((CSiennaDevice) csiennaAm2Posn).device_state2;
-            if (setRuntime.ShowDialog() != DialogResult.OK)
-              return;
-            this.m_DeviceView.m_devMgr.SetRuntime(tag, setRuntime.runTime);
-            ((CSiennaDevice) csiennaAm2Posn).device_state2 = setRuntime.runTime;
+            CSiennaDevice tag = (CSiennaDevice) ((TreeNode) this.listView1.SelectedItems[0].Tag).Tag;
+            string name = ((object) tag).GetType().Name;
+            if (name.Equals("CSiennaAM2POS"))
+            {
+              CSiennaAM2POS csiennaAm2Pos = (CSiennaAM2POS) tag;
+              setRuntime.runTime = ((CSiennaDevice) csiennaAm2Pos).device_state2;
+              if (setRuntime.ShowDialog() != DialogResult.OK)
+                return;
+              this.m_DeviceView.m_devMgr.SetRuntime(tag, setRuntime.runTime);
+              ((CSiennaDevice) csiennaAm2Pos).device_state2 = setRuntime.runTime;
+            }
+            else
+            {
+              if (!name.Equals("CSiennaAM2POSN"))
+                return;
+              CSiennaAM2POSN csiennaAm2Posn = (CSiennaAM2POSN) tag;
+              setRuntime.runTime = ((CSiennaDevice) csiennaAm2Posn).device_state2;
+              if (setRuntime.ShowDialog() != DialogResult.OK)
+                return;
+              this.m_DeviceView.m_devMgr.SetRuntime(tag, setRuntime.runTime);
+              ((CSiennaDevice) csiennaAm2Posn).device_state2 = setRuntime.runTime;
+            }
           }
         }
         else if (this.m_programMode == ProgramMode.DEMO)

@@ -132,6 +132,7 @@ namespace Sienna
 				channelDlg.owner = node;
 
 				DialogResult result = channelDlg.ShowDialog();
+				channelDlg.Dispose();
 				UpdateDisplayMethod();
 			}
 			catch (Exception ex)
@@ -167,6 +168,7 @@ namespace Sienna
 				channelDlg.owner = node;
 
 				DialogResult result = channelDlg.ShowDialog();
+				channelDlg.Dispose();
 				UpdateDisplayMethod();
 			}
 			catch (Exception ex)

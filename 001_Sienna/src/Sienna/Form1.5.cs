@@ -531,6 +531,10 @@ namespace Sienna
             else
             {
                 m_DeviceView.RefreshTreeView(m_rootNode);
+                if (treeView1.SelectedNode != null && treeView1.SelectedNode.TreeView == null)
+                {
+                    treeView1.SelectedNode = m_rootNode;  // Mono keeps a selected node that the refresh removed
+                }
                 m_DeviceView.RefreshTreeView(treeView1.SelectedNode);
                 m_DeviceView.RefreshListView(treeView1.SelectedNode);
                 treeView1.Refresh();

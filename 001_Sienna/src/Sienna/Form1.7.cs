@@ -66,8 +66,9 @@ namespace Sienna
         {
             if (e.Label != null)
             {
-                if (e.Label.Length > 0)
-                    RenameNode((TreeNode)listView1.Items[e.Item].Tag, e.Label);
+                string label = e.Label.TrimEnd('\r', '\n');  // Mono's label editor hands over the Return
+                if (label.Length > 0)
+                    RenameNode((TreeNode)listView1.Items[e.Item].Tag, label);
                 else
                     e.CancelEdit = true;
             }

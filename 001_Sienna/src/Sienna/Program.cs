@@ -744,6 +744,7 @@ namespace Sienna
             {
                 licenseKey.ShowDialog();
             }
+            licenseKey.Dispose();
         }
         private void hilfeToolStripMenuItem_Click(object sender, EventArgs e)
         {

@@ -19,6 +19,7 @@ namespace Sienna
         public SetRuntime()
         {
             InitializeComponent();
+            maskedTextBoxRuntime.Mask = "000";  // before the caller's run time: Mono drops a text set before the mask
             Icon = (Icon) ResourceHelper.GetAppIcon();
             Text = ResourceHelper.GetString("txt_set_runtime_caption");
             buttonCancel.Text = ResourceHelper.GetString("txt_btnCancel");
@@ -122,7 +123,6 @@ namespace Sienna
 
         private void SetRuntime_Load(object sender, System.EventArgs e)
         {
-            maskedTextBoxRuntime.Mask = "000";
             validInputs = true;
         }
 
