@@ -1387,7 +1387,7 @@ public partial class CDeviceView {
             }
             else
             {
-                var str = System.Convert.ToString(num2);
+                var str = TimerSetting.timerMinutes[num2];
                 nonStdPropString = ResourceHelper.GetString("c_timer_setting") + str + ResourceHelper.GetString("c_minutes");
             }
         }

@@ -21,6 +21,7 @@ public class JobTests2
     const string RF = "04A1B2000109 12 3 171 5 0 32 0 113 1 0 2 0 0 0 channel=1.1 channel=2.1";  // RF gateway
     const string RFE = "04A1B200010C 12 3 171 7 0 33 0 113 1 0 0 0 0 0";  // EnOcean gateway
     const string SMTMPN = "04A1B2000107 12 3 171 4 1 14 0 113 1 0 0 86 84 0";     // set point 21 C
+    const string SM1LT = "04A1B200010D 12 3 171 2 0 2 0 113 1 1 128 0 0 0";       // timer at list position 8: 15 min
 
     // the program started on the network with all modules found and their apartment active
     internal static Form1 Start(SiennaNetwork net)
@@ -178,11 +179,12 @@ public class JobTests2
         }
     }
 
-    // 15. The shutter's run time and the dimmer's parameters are written to the module and read back
+    // 15. The shutter's run time and the dimmer's parameters are written to the module and read back; the timer
+    // dialogs and Eigenschaften show the minutes of the SM1LT's timer
     [Fact]
     public void RuntimeAndDimmerSettings()
     {
-        using (SiennaNetwork net = new SiennaNetwork(AMDRU, AM2POSN))
+        using (SiennaNetwork net = new SiennaNetwork(AMDRU, AM2POSN, SM1LT))
         {
             Form1 form = Start(net);
             CSiennaAM2POSN shutter = Device<CSiennaAM2POSN>(net);
@@ -200,6 +202,22 @@ public class JobTests2
             Assert.False(dimmer.off_wo_curve);
             Assert.Equal(ResourceHelper.GetString("status_refresh_done"), form.toolStripStatusLabelMessages.Text);
             Assert.Empty(net.Dialogs);
+
+            CSiennaSM1LT timer = Device<CSiennaSM1LT>(net);
+            Assert.EndsWith(" 15" + ResourceHelper.GetString("c_minutes"), net.View.GetNonStdProperty(timer));
+            object shown = null;
+            Action<Form> read = f => { shown = Get<ListBox>(f, "listBox1").SelectedItem; f.DialogResult = DialogResult.Cancel; };
+            Select(form, timer);
+            net.AnswerDialogs(read);
+            Handler(form, "timerValToolStripMenuItem_Click", EventArgs.Empty);
+            Assert.Equal("15", shown);
+            timer.posX = timer.posY = 100;
+            DeviceBlueprint plan = Plan(form);
+            plan.blueprintView.Items.Cast<ListViewItem>().First(i => i.Tag == timer).Selected = true;
+            shown = null;
+            net.AnswerDialogs(read);
+            Handler(plan, "timerValToolStripMenuItem_Click", EventArgs.Empty);
+            Assert.Equal("15", shown);
         }
     }
 

@@ -151,13 +151,13 @@ namespace Sienna
                     form = new TimerSetting();
                     item = this.listView1.SelectedItems[0];
                     device = (CSiennaDevice)item.Tag;
-                    if (device.device_state == 0)
+                    if (device.device_state >> 4 == 0)
                     {
                         value = ResourceHelper.GetString("c_timer_inactive");
                     }
                     else
                     {
-                        value = Convert.ToString(device.device_state);
+                        value = TimerSetting.timerMinutes[device.device_state >> 4];
                     }
                     form.timerSetting = value;
                     if (form.ShowDialog() == DialogResult.OK)

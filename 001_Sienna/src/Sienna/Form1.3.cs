@@ -76,7 +76,7 @@ namespace Sienna
             }
             else
             {
-              str = Convert.ToString(currentTimer);
+              str = TimerSetting.timerMinutes[currentTimer];
             }
             timerDialog.timerSetting = str;
           }

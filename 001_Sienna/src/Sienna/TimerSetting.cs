@@ -15,6 +15,14 @@ namespace Sienna
         private ListBox listBox1;
         private System.ComponentModel.Container components;
 
+        // Minuten je Listenposition: das Modul hält die Position (0 = inaktiv) im High-Nibble seines Zustands
+        public static readonly string[] timerMinutes =
+            {
+                "Continuos operation", "1", "2", "3", "5", "8", "10", "12",
+                "15", "20", "25", "30", "45", "60", "90",
+                "120"
+            };
+
         public TimerSetting()
         {
             InitializeComponent();
@@ -102,12 +110,7 @@ namespace Sienna
             listBox1.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, (byte) (0));
             listBox1.ForeColor = Color.Black;
             listBox1.FormattingEnabled = true;
-            listBox1.Items.AddRange(new object[]
-                                        {
-                                            "Continuos operation", "1", "2", "3", "5", "8", "10", "12",
-                                            "15", "20", "25", "30", "45", "60", "90",
-                                            "120"
-                                        });
+            listBox1.Items.AddRange(timerMinutes);
             listBox1.Location = new Point(23, 47);
             listBox1.Name = "listBox1";
             listBox1.Size = new Size(120, 121);
