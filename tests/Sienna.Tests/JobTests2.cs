@@ -251,14 +251,26 @@ public class JobTests2
             Assert.DoesNotContain(am1, net.View.m_devMgr.GetAllDevices().Cast<object>());
 
             CSiennaSM1 sm1 = Device<CSiennaSM1>(net);
-            net.View.m_devMgr.SetRotarySwitches(sm1, 2, 0);  // as its dialog does
+            Select(form, sm1);
+            bool keptOpen = false;
+            net.AnswerDialogs((Action<Form>)(f =>
+            {
+                Get<MaskedTextBox>(f, "maskedTextBoxUntergruppe").Text = "200";  // out of range
+                Get<Button>(f, "buttonOK").PerformClick();
+                keptOpen = f.DialogResult == DialogResult.None;
+                Get<MaskedTextBox>(f, "maskedTextBoxGruppe").Text = "B";
+                Get<MaskedTextBox>(f, "maskedTextBoxUntergruppe").Text = "0";
+                Get<Button>(f, "buttonOK").PerformClick();
+            }));
+            Handler(form, "addrToolStripMenuItem_Click", EventArgs.Empty);
+            Assert.True(keptOpen);
             WaitForWorker(net.View.m_devMgr, "m_bckgWorkerSendNIDMsg");
             Assert.Equal(2, Module(sm1).group_addr);
             tree.Nodes[0].Collapse();
             tree.Nodes[0].ExpandAll();
             Assert.Equal(new[] { "Sienna-System", "Domain 12.171", "Gruppe B", "Hauptmodule", "SM1", "Nicht konfigurierte Module",
                 "Gruppe A", "Untergruppe 1", "AM1 Schaltaktor" }, SiennaNetwork.TreeTexts(tree.Nodes));
-            Assert.Equal(2, net.Dialogs.Count);
+            Assert.Equal(3, net.Dialogs.Count);
         }
     }
 

@@ -158,7 +158,6 @@ namespace Sienna
 			// buttonOK
 			// 
 			this.buttonOK.BackColor = System.Drawing.Color.White;
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.buttonOK.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.buttonOK.Location = new System.Drawing.Point(17, 242);
 			this.buttonOK.Name = "buttonOK";
@@ -166,6 +165,7 @@ namespace Sienna
 			this.buttonOK.TabIndex = 2;
 			this.buttonOK.Text = "OK";
 			this.buttonOK.UseVisualStyleBackColor = true;
+			this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
 			// 
 			// buttonCancel
 			// 
@@ -506,6 +506,37 @@ namespace Sienna
 					e.Cancel = true;
 				}	// if range
 			}	// if else (valid input)
+		}
+
+		// OK: the fields' type validation runs once more (Mono's MaskedTextBox raises no TypeValidationCompleted
+		// when it loses the focus); an out-of-range address keeps the dialog open
+		private void buttonOK_Click(object sender, EventArgs e)
+		{
+			if (ValidateAddress(maskedTextBoxGruppe, maskedTextBoxGruppe_TypeValidationCompleted) &&
+				ValidateAddress(maskedTextBoxUntergruppe, maskedTextBoxUntergruppe_TypeValidationCompleted))
+			{
+				DialogResult = DialogResult.OK;
+			}
+		}
+
+		// the field's text parsed to its ValidatingType, as the MaskedTextBox hands it to the handler
+		// returns false if the handler cancelled
+		private bool ValidateAddress(MaskedTextBox field, TypeValidationEventHandler handler)
+		{
+			object value = null;
+			if (field.MaskCompleted)
+			{
+				try
+				{
+					value = System.Convert.ChangeType(field.Text, field.ValidatingType);
+				}
+				catch (FormatException)
+				{
+				}
+			}
+			TypeValidationEventArgs args = new TypeValidationEventArgs(field.ValidatingType, value != null, value, null);
+			handler(field, args);
+			return !args.Cancel;
 		}
 
 		// Event-behavior Key mouseclick on Gruppe
