@@ -202,6 +202,8 @@ public class JobTests
             Click(form, "speichernToolStripMenuItem");
             form.Close();
             Assert.Equal(SiennaNetwork.Interface, UserSettings.Default.NetworkInterface);
+            string image = Path.Combine(net.Dir, "Haus.png");  // the project's plan image
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(32, 24)) bitmap.Save(image);
 
             Form1 next = net.Form = new Form1();
             next.Show();
@@ -209,6 +211,10 @@ public class JobTests
             Assert.True(SiennaNetwork.Get<bool>(next, "m_niConnected"));
             Assert.Equal(project, SiennaNetwork.Get<string>(next, "m_currentProject"));
             Assert.Equal("SIENNA:  Haus.xml", next.Text);
+            Assert.Equal(new System.Drawing.Size(32, 24), SiennaNetwork.Get<CDeviceView>(next, "m_DeviceView").m_blueprintImage.Size);
+            Assert.Equal("Haus", DeviceBlueprint.m_name);
+            Click(next, "speichernToolStripMenuItem");
+            Assert.True(File.Exists(image));
             Assert.Equal(3, net.Dialogs.Count);
         }
     }

@@ -721,16 +721,7 @@ namespace Sienna
                     m_DeviceView.AddNodesRecursive(childNodes);
                 }
                 // see if there is an associated image
-                int dotLoc = m_currentProject.LastIndexOf(".");
-                if (dotLoc >= 0)
-                {
-                    string target = m_currentProject.Substring(0, dotLoc);
-                    target += ".jpg";
-                    if (File.Exists(target))
-                    {
-                        m_DeviceView.m_blueprintImage = Image.FromFile(target);
-                    }
-                }
+                LoadBlueprintImage();
                 if (m_programMode == ProgramMode.DEMO)
                 {
                     this.Text = ResourceHelper.GetCaption() + " Demo:  " + GetProjectName(); 

@@ -238,9 +238,6 @@ namespace Sienna
         private void öffnenToolStripMenuItem_Click(object sender, EventArgs e)
         {
             String sFilename = null;
-            String sTmpFolder = null;
-            int iPiece = 0;
-            String sTmpFile = null;
 
             // display a File Open dialog
             try
@@ -345,56 +342,7 @@ namespace Sienna
                         }
 
 
-                        // Update the Blueprint background image(s) if applicable
-                        String sImageFile = GetImageFileName();
-
-                        if (sImageFile.Length > 0)
-                        {
-                            // Copy the file to a temporary file in the application data folder
-                            String sLocalFile = "";
-
-                            sTmpFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-                            sTmpFolder = Path.Combine(sTmpFolder, Application.CompanyName, Application.ProductName);
-                            if (!Directory.Exists(sTmpFolder))
-                            {
-                                Directory.CreateDirectory(sTmpFolder);
-                            }
-                            iPiece = 0;
-                            bool bFile = false;
-
-                            while (true)
-                            {
-                                sLocalFile = Path.Combine(sTmpFolder, "tmpImage" + Convert.ToString(iPiece) + ".jpg");
-                                if (File.Exists(sLocalFile))
-                                {
-                                    bFile = true;
-                                    iPiece++;
-                                }
-                                else
-                                {
-                                    bFile = false;
-                                    iPiece++;
-                                    break;
-                                }
-                            }
-                            sTmpFile = sLocalFile;
-                            File.Copy(sImageFile, sTmpFile,true);
-
-                            m_DeviceView.m_blueprintImage = Image.FromFile(sTmpFile);
-
-                            m_DeviceView.m_imageFile = sTmpFile;
-
-                            int iPos = sImageFile.LastIndexOf(Path.DirectorySeparatorChar);
-                            int iExt = sImageFile.LastIndexOf(".");
-                            if (iPos >= 0)
-                            {
-                                DeviceBlueprint.m_name = sImageFile.Substring(iPos + 1, (iExt - iPos - 1));
-                            }
-                            else
-                            {
-                                DeviceBlueprint.m_name = sImageFile.Substring(0, (iExt - 1));
-                            }
-                        }
+                        LoadBlueprintImage();
 
                         if (m_programMode == ProgramMode.NORMAL)
                         {
@@ -426,6 +374,69 @@ namespace Sienna
                 MessageBox.Show(exc.TargetSite.Name + "::" + ResourceHelper.GetString("error_fileopen"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
+        }
+
+        // Update the Blueprint background image(s) if applicable
+        // (Öffnen and the project reopened at start); an open plan window shows it at once
+        private void LoadBlueprintImage()
+        {
+            String sTmpFolder = null;
+            int iPiece = 0;
+            String sTmpFile = null;
+            String sImageFile = GetImageFileName();
+
+            if (sImageFile.Length > 0)
+            {
+                // Copy the file to a temporary file in the application data folder
+                String sLocalFile = "";
+
+                sTmpFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+                sTmpFolder = Path.Combine(sTmpFolder, Application.CompanyName, Application.ProductName);
+                if (!Directory.Exists(sTmpFolder))
+                {
+                    Directory.CreateDirectory(sTmpFolder);
+                }
+                iPiece = 0;
+                bool bFile = false;
+
+                while (true)
+                {
+                    sLocalFile = Path.Combine(sTmpFolder, "tmpImage" + Convert.ToString(iPiece) + ".jpg");
+                    if (File.Exists(sLocalFile))
+                    {
+                        bFile = true;
+                        iPiece++;
+                    }
+                    else
+                    {
+                        bFile = false;
+                        iPiece++;
+                        break;
+                    }
+                }
+                sTmpFile = sLocalFile;
+                File.Copy(sImageFile, sTmpFile,true);
+
+                m_DeviceView.m_blueprintImage = Image.FromFile(sTmpFile);
+
+                m_DeviceView.m_imageFile = sTmpFile;
+
+                int iPos = sImageFile.LastIndexOf(Path.DirectorySeparatorChar);
+                int iExt = sImageFile.LastIndexOf(".");
+                if (iPos >= 0)
+                {
+                    DeviceBlueprint.m_name = sImageFile.Substring(iPos + 1, (iExt - iPos - 1));
+                }
+                else
+                {
+                    DeviceBlueprint.m_name = sImageFile.Substring(0, (iExt - 1));
+                }
+
+                if (this.OwnedForms.Length > 0)
+                {
+                    m_viewBlueprint.bckgImage = m_DeviceView.m_blueprintImage;
+                }
+            }
         }
         private void schließenToolStripMenuItem_Click(object sender, EventArgs e)
         {
