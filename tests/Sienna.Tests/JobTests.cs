@@ -215,6 +215,7 @@ public class JobTests
             Assert.Equal("Haus", DeviceBlueprint.m_name);
             Click(next, "speichernToolStripMenuItem");
             Assert.True(File.Exists(image));
+            Assert.False(File.Exists(Path.ChangeExtension(image, ".jpg")));  // kept as it came, not as a stale .jpg beside it
             Assert.Equal(3, net.Dialogs.Count);
         }
     }

@@ -401,7 +401,7 @@ namespace Sienna
 
                 while (true)
                 {
-                    sLocalFile = Path.Combine(sTmpFolder, "tmpImage" + Convert.ToString(iPiece) + ".jpg");
+                    sLocalFile = Path.Combine(sTmpFolder, "tmpImage" + Convert.ToString(iPiece) + Path.GetExtension(sImageFile));
                     if (File.Exists(sLocalFile))
                     {
                         bFile = true;
