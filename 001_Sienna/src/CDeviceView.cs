@@ -116,7 +116,7 @@ public partial class CDeviceView {
         {
             var pNode = m_displayTree.Nodes[0];
             var nodeColl = pNode.Nodes;
-            var target = nodeColl.GetEnumerator();
+            var target = new ArrayList(nodeColl).GetEnumerator();
             while (target.MoveNext())
             {
                 node = (TreeNode) target.Current;
