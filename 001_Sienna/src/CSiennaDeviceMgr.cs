@@ -1060,7 +1060,7 @@ public partial class CSiennaDeviceMgr
             m_device_index++;
         }
 
-        if (m_device_index == m_deviceArray.Count)
+        if (m_device_index >= m_deviceArray.Count)
         {
             m_device_index = 0;
         }
@@ -2162,6 +2162,7 @@ public partial class CSiennaDeviceMgr
                             actuatorDevice.UpdateState(sensorCommand);
                             stateValue = actuatorDevice.device_state;
                                 if (objType.Name.Equals("CSiennaAM2"))
+                                lock (m_stateChangeArray)
                                 {
                                     if ((stateValue != SiennaDeviceUtils.GetActuatorStateValue("AM2_GO_UP")) &&
                                         (stateValue != SiennaDeviceUtils.GetActuatorStateValue("AM2_GO_DOWN")) &&
@@ -2229,6 +2230,7 @@ public partial class CSiennaDeviceMgr
                             bStateUpdated = (stateValue != oldState) ? true : bStateUpdated;
 
                             if (objType.Name.Equals("CSiennaAM2"))
+                            lock (m_stateChangeArray)
                             {
                                 if ((stateValue != SiennaDeviceUtils.GetActuatorStateValue("AM2_GO_UP")) &&
                                     (stateValue != SiennaDeviceUtils.GetActuatorStateValue("AM2_GO_DOWN")) &&
@@ -2642,7 +2644,7 @@ public partial class CSiennaDeviceMgr
                 int index = m_addressArray.IndexOf(0);
                 if (m_lonInterface.SetAddress((byte)(index + 1), (byte)groupAddr, 1) == true)
                 {
-                    m_addressArray.Insert(index, groupAddr);
+                    m_addressArray[index] = groupAddr;
                 }            
             }
             i++;
@@ -2747,11 +2749,11 @@ public partial class CSiennaDeviceMgr
                     i++;
                 }
                 while (i < m_domainNameArray.Count && !itemFound);
+            }
 
-                if (!itemFound)
-                {
-                    m_domainNameArray.Add(nodeDevice);
-                }
+            if (!itemFound)
+            {
+                m_domainNameArray.Add(nodeDevice);
             }
         }
         else if (type.Equals("Group"))
@@ -4329,7 +4331,7 @@ public partial class CSiennaDeviceMgr
                     do
                     {
                         devgroupAddr = (int)availableDevgroups[devgroup];
-                        resultFlag = DevGroupHasMixedDeviceTypes(m_activeDomain, groupAddr, devgroupAddr);
+                        resultFlag = DevGroupHasMixedDeviceTypes(m_activeDomain, groupAddr, devgroupAddr) || resultFlag;
                         devgroup++;
                     }
                     while (devgroup < availableDevgroups.Count);
@@ -5001,6 +5003,7 @@ public partial class CSiennaDeviceMgr
         nvData.event_id = 0;
 
         i = 0;
+        lock (m_stateChangeArray)
         if (m_stateChangeArray.Count > 0)
         {
             do
@@ -5025,7 +5028,9 @@ public partial class CSiennaDeviceMgr
             {
                 i = 0;
                 isTimerActive = false;
-                do
+                lock (m_stateChangeArray)
+                {
+                while ((i < m_stateChangeArray.Count) && (isTimerActive == false))
                 {
                     am2Device = ((CSiennaAM2)m_stateChangeArray[i]);
                     if (((CSiennaAM2)am2Device).elapsedTime >= 120)
@@ -5042,15 +5047,19 @@ public partial class CSiennaDeviceMgr
                         nvData.cmd = (byte)SiennaDeviceUtils.GetCmdValue("STOP");
                         nvData.event_id = 0;
                         nvData.payload = 0;
-                        ((Sienna.Form1)Application.OpenForms["Form1"]).RefreshDisplayMethod(nvData, true);
                     }
                     i++;
                 }
-                while ((i < m_stateChangeArray.Count) && (isTimerActive == false));
 
                 if(isTimerActive == true)
                 {
                     m_stateChangeArray.Remove(activeDevice);
+                }
+                }
+
+                if (isTimerActive == true)
+                {
+                    ((Sienna.Form1)Application.OpenForms["Form1"]).RefreshDisplayMethod(nvData, true);
                 }
 
                 stateArrayLength++;
