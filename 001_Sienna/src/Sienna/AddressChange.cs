@@ -425,6 +425,7 @@ namespace Sienna
 			{
 				toolTipError.ToolTipTitle = ResourceHelper.GetString("error_invalid_entry");
 				toolTipError.Show(errorString, maskedTextBoxGruppe, 0, -20, 3000);
+				e.Cancel = true;
 			}
 			else
 			{
@@ -494,6 +495,7 @@ namespace Sienna
 				// error Invalid Type: not int
 				toolTipError.ToolTipTitle = ResourceHelper.GetString("error_invalid_entry");
 				toolTipError.Show(dropLanguageText, maskedTextBoxUntergruppe, 0, -20, 3000);
+				e.Cancel = true;
 			}
 			else
 			{
