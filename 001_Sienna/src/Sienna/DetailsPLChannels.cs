@@ -626,14 +626,14 @@ namespace Sienna
 			{
 				MessageBox.Show(ResourceHelper.GetString("error_refresh"), ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
-				this.buttonDelete.Enabled = true;
+				this.buttonDelete.Enabled = this.dataGridViewPL.Rows.Count > 0;
 				this.buttonDeleteAll.Enabled = true;
 				this.buttonAdd.Enabled = true;
 				this.buttonRefresh.Enabled = true;
 			}
 			else if (e.Cancelled)
 			{
-				this.buttonDelete.Enabled = true;
+				this.buttonDelete.Enabled = this.dataGridViewPL.Rows.Count > 0;
 				this.buttonDeleteAll.Enabled = true;
 				this.buttonAdd.Enabled = true;
 				buttonRefresh.Enabled = true;
