@@ -336,6 +336,9 @@ namespace Sienna
         {
             string deviceClassName = device.GetType().Name;
 
+            // the whole range of the designer, an AMDRU narrows it to its dim limits below
+            dimValueSlider.SetRange(0, 100);
+
             if (deviceClassName.Equals("CSiennaAMDR"))
             {
                 CSiennaAMDR amdr = (CSiennaAMDR)device;           
