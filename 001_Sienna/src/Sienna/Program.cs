@@ -101,7 +101,16 @@ namespace Sienna
                         
                     if (res == DialogResult.Yes)
                     {
+                        String sPrevProject = m_currentProject;
+                        m_currentProject = "";
                         speichernUnterToolStripMenuItem_Click(sender, e);
+                        if (m_currentProject.Length == 0)
+                        {
+                            // the Save As dialog was cancelled, keep the form open
+                            m_currentProject = sPrevProject;
+                            e.Cancel = true;
+                            return;
+                        }
                         if (m_niConnected)
                         {
                             m_DeviceView.m_devMgr.CloseNetworkInterface();
