@@ -208,8 +208,8 @@ namespace Sienna
 
 		private void maskedTextBoxCmd_Validated(object sender, EventArgs e)
 		{
-			if (Convert.ToInt16(maskedTextBoxCmd.Text) >= 0 && Convert.ToInt16(maskedTextBoxCmd.Text) <= 255) {
-				validInputs = true;
+			if (IsByteText(maskedTextBoxCmd.Text)) {
+				validInputs = IsByteText(maskedTextBoxPayload.Text);
 			} else {
 				MessageBox.Show(ResourceHelper.GetString("error_invalid_command"), ResourceHelper.GetCaption(),
 					            MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -225,13 +225,19 @@ namespace Sienna
 
 		private void maskedTextBoxPayload_Validated(object sender, EventArgs e)
 		{
-			if (Convert.ToInt16(maskedTextBoxPayload.Text) >= 0 && Convert.ToInt16(maskedTextBoxPayload.Text) <= 255) {
-				validInputs = true;
+			if (IsByteText(maskedTextBoxPayload.Text)) {
+				validInputs = IsByteText(maskedTextBoxCmd.Text);
 			} else {
 				MessageBox.Show(ResourceHelper.GetString("error_invalid_command"), ResourceHelper.GetCaption(),
 					            MessageBoxButtons.OK, MessageBoxIcon.Error);
 				validInputs = false;
 			}
+		}
+
+		private static bool IsByteText(string text)
+		{
+			short value;
+			return Int16.TryParse(text, out value) && value >= 0 && value <= 255;
 		}
 
 		//
