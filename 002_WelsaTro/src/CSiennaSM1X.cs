@@ -186,9 +186,10 @@ namespace WelsaTro
                         break;
                 }
             }
-            if (m_element_addr == 0x00)
+            string defaultSuffix = "\r\n" + ResourceHelper.GetString("c_sw_default_label");
+            if (m_element_addr == 0x00 && (m_device_name == null || !m_device_name.EndsWith(defaultSuffix, StringComparison.Ordinal)))
             {
-                m_device_name = m_device_name + "\r\n" + ResourceHelper.GetString("c_sw_default_label");
+                m_device_name = m_device_name + defaultSuffix;
             }
         }
         private void SetDeviceLabel()
