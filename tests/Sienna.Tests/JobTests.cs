@@ -321,7 +321,8 @@ public class JobTests
     }
 
     // 6. Save the modules found as a project, close it (no save), open it again, save it as another file and save it
-    // again (the same project each time), then exit: the save prompt, cancelled, keeps the window open
+    // again (the same project each time), then exit: the save prompt, cancelled, keeps the window open; so does its
+    // file dialog, cancelled
     [Fact]
     public void SaveCloseOpenSaveAsSaveAndExitPrompt()
     {
@@ -351,7 +352,10 @@ public class JobTests
 
             form.Close();
             Assert.True(form.Visible);
-            Assert.Equal(new[] { "SIENNA: Sollen die Änderungen gespeichert werden?", "SIENNA: Sollen die Änderungen gespeichert werden?" },
+            net.AnswerDialogs(DialogResult.Yes, DialogResult.Cancel);  // save, but cancel the file dialog
+            form.Close();
+            Assert.True(form.Visible);
+            Assert.Equal(Enumerable.Repeat("SIENNA: Sollen die Änderungen gespeichert werden?", 3),
                 net.Dialogs.Where(d => d.StartsWith("SIENNA")));
         }
     }

@@ -22,6 +22,7 @@ public class JobTests2
     const string RFE = "04A1B200010C 12 3 171 7 0 33 0 113 1 0 0 0 0 0";  // EnOcean gateway
     const string SMTMPN = "04A1B2000107 12 3 171 4 1 14 0 113 1 0 0 86 84 0";     // set point 21 C
     const string SM1LT = "04A1B200010D 12 3 171 2 0 2 0 113 1 1 128 0 0 0";       // timer at list position 8: 15 min
+    const string AMDR = "04A1B200010E 12 3 171 2 2 68 0 113 1 1 13 0 0 0";        // on at 4 %
 
     // the program started on the network with all modules found and their apartment active
     internal static Form1 Start(SiennaNetwork net)
@@ -68,6 +69,12 @@ public class JobTests2
         item.Selected = true;
         Handler(form, "listView1_MouseDown", new MouseEventArgs(MouseButtons.Right, 1, item.Bounds.X + 1, item.Bounds.Y + 1, 0));
         return item;
+    }
+
+    // a left click on the list item, which shows a dimmer's slider
+    static void Click(Form1 form, ListViewItem item)
+    {
+        Handler(form, "listView1_MouseUp", new MouseEventArgs(MouseButtons.Left, 1, item.Bounds.X + 1, item.Bounds.Y + 1, 0));
     }
 
     static System.Collections.Generic.IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
@@ -130,15 +137,18 @@ public class JobTests2
     [Fact]
     public void SetDimValueAndShutterPosition()
     {
-        using (SiennaNetwork net = new SiennaNetwork(AMDRU, AM2POSN))
+        using (SiennaNetwork net = new SiennaNetwork(AMDRU, AM2POSN, AMDR))
         {
             Form1 form = Start(net);
             CSiennaAMDRU dimmer = Device<CSiennaAMDRU>(net);
-            Select(form, dimmer);
-            Get<TrackBar>(form, "dimValueSlider").Value = 30;
+            TrackBar slider = Get<TrackBar>(form, "dimValueSlider");
+            Click(form, Select(form, dimmer));
+            slider.Value = 30;
             Handler(form, "dimValueSlider_MouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             Assert.Equal(60, Module(dimmer).device_state1);
             Assert.Equal(30, dimmer.brightness);
+            Click(form, Select(form, Device<CSiennaAMDR>(net)));  // below the AMDRU's lower dim limit, 10 %
+            Assert.Equal(4, slider.Value);
 
             CSiennaAM2POSN shutter = Device<CSiennaAM2POSN>(net);
             Select(form, shutter);
@@ -221,7 +231,7 @@ public class JobTests2
         }
     }
 
-    // 16. Reset a module, rename and delete a module, change a module's address
+    // 16. Reset a module, rename a module and the apartment, delete a module, change a module's address
     [Fact]
     public void ResetRenameDeleteAndAddress()
     {
@@ -244,6 +254,7 @@ public class JobTests2
             Handler(form, "listView1_AfterLabelEdit", new LabelEditEventArgs(item.Index, "Flur\n"));  // Return, as Mono hands it over
             Assert.Equal("Flur", node.Text);
             Assert.Equal("Flur", am1.device_label);
+            Handler(form, "treeView1_AfterLabelEdit", new NodeLabelEditEventArgs(tree.Nodes[0].Nodes[0], "Wohnung"));
 
             net.AnswerDialogs(DialogResult.Yes);
             Handler(form, "löschenToolStripMenuItem_Click", EventArgs.Empty);
@@ -258,6 +269,10 @@ public class JobTests2
                 Get<MaskedTextBox>(f, "maskedTextBoxUntergruppe").Text = "200";  // out of range
                 Get<Button>(f, "buttonOK").PerformClick();
                 keptOpen = f.DialogResult == DialogResult.None;
+                Get<MaskedTextBox>(f, "maskedTextBoxGruppe").Text = "";  // empty
+                Get<MaskedTextBox>(f, "maskedTextBoxUntergruppe").Text = "0";
+                Get<Button>(f, "buttonOK").PerformClick();
+                keptOpen &= f.DialogResult == DialogResult.None;
                 Get<MaskedTextBox>(f, "maskedTextBoxGruppe").Text = "B";
                 Get<MaskedTextBox>(f, "maskedTextBoxUntergruppe").Text = "0";
                 Get<Button>(f, "buttonOK").PerformClick();
@@ -268,8 +283,9 @@ public class JobTests2
             Assert.Equal(2, Module(sm1).group_addr);
             tree.Nodes[0].Collapse();
             tree.Nodes[0].ExpandAll();
-            Assert.Equal(new[] { "Sienna-System", "Domain 12.171", "Gruppe B", "Hauptmodule", "SM1", "Nicht konfigurierte Module",
+            Assert.Equal(new[] { "Sienna-System", "Wohnung", "Gruppe B", "Hauptmodule", "SM1", "Nicht konfigurierte Module",
                 "Gruppe A", "Untergruppe 1", "AM1 Schaltaktor" }, SiennaNetwork.TreeTexts(tree.Nodes));
+            Assert.Contains("\r\nWohnung\r\n", Select(form, sm1).ToolTipText);  // name, apartment, group, device set
             Assert.Equal(3, net.Dialogs.Count);
         }
     }
