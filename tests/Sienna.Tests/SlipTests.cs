@@ -8,7 +8,7 @@ using Sienna;
 using WelsaTro;
 using Xunit;
 
-// Lines mended because they gave a wrong result in the jobs (issue 7).
+// Lines mended because they gave a wrong result in the jobs.
 public class SlipTests
 {
     static object Field(object owner, string name)
