@@ -21,7 +21,7 @@ namespace Sienna
         /// <param name="e">Event-specific data handled by event handler. Not used.</param>
         private void setThresholdToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AlarmThreshold t = null;
+            AlarmThreshold alarmThreshold = null;
             CSiennaDevice device = null;
             Type deviceType = null;
             String deviceTypeStr = null;
@@ -37,7 +37,7 @@ namespace Sienna
             {
                 if (m_niConnected)
                 {
-                    t = new AlarmThreshold();
+                    alarmThreshold = new AlarmThreshold();
                     itm = listView1.SelectedItems[0];
                     device = (CSiennaDevice)itm.Tag;
                     deviceType = device.GetType();
@@ -48,20 +48,20 @@ namespace Sienna
                         intVal = (Convert.ToInt16(SiennaDeviceUtils.GetPowerValue(d1c.threshold, true)));
                         if (intVal < 5)
                         {
-                            t.thresholdSetting = 5;
+                            alarmThreshold.thresholdSetting = 5;
                         }
                         else if (intVal > 2300)
                         {
-                            t.thresholdSetting = 2300;
+                            alarmThreshold.thresholdSetting = 2300;
                         }
                         else
                         {
-                            t.thresholdSetting = intVal;
+                            alarmThreshold.thresholdSetting = intVal;
                         }
 
-                        if (t.ShowDialog() == DialogResult.OK)
+                        if (alarmThreshold.ShowDialog() == DialogResult.OK)
                         {
-                            threshVal = (ushort)SiennaDeviceUtils.GetCurrentValue(Convert.ToDecimal(t.thresholdValue));
+                            threshVal = (ushort)SiennaDeviceUtils.GetCurrentValue(Convert.ToDecimal(alarmThreshold.thresholdValue));
                             m_DeviceView.m_devMgr.SetAlarmThreshold(device, threshVal);
                             d1c.threshold = threshVal;
                         }
@@ -73,21 +73,21 @@ namespace Sienna
 
                         if (intVal < 5)
                         {
-                            t.thresholdSetting = 5;
+                            alarmThreshold.thresholdSetting = 5;
                             //whole number of Watt in device(the maximum is 2300 Watt)
                         }
                         else if (intVal > 2300)
                         {
-                            t.thresholdSetting = 2300;
+                            alarmThreshold.thresholdSetting = 2300;
                         }
                         else
                         {
-                            t.thresholdSetting = intVal;
+                            alarmThreshold.thresholdSetting = intVal;
                         }
 
-                        if (t.ShowDialog() == DialogResult.OK)
+                        if (alarmThreshold.ShowDialog() == DialogResult.OK)
                         {
-                            threshVal = (ushort)SiennaDeviceUtils.GetCurrentValue(Convert.ToDecimal(t.thresholdValue));
+                            threshVal = (ushort)SiennaDeviceUtils.GetCurrentValue(Convert.ToDecimal(alarmThreshold.thresholdValue));
                             m_DeviceView.m_devMgr.SetAlarmThreshold(device, threshVal);
                             d1cn.threshold = threshVal;
                         }
@@ -98,20 +98,20 @@ namespace Sienna
                         threshInt = d2lc.threshold;
                         if (threshInt < 5)
                         {
-                            t.thresholdSetting = 5;
+                            alarmThreshold.thresholdSetting = 5;
                         }
                         else if (threshInt > 2300)
                         {
-                            t.thresholdSetting = 2300;
+                            alarmThreshold.thresholdSetting = 2300;
                         }
                         else
                         {
-                            t.thresholdSetting = threshInt;
+                            alarmThreshold.thresholdSetting = threshInt;
                         }
 
-                        if (t.ShowDialog() == DialogResult.OK)
+                        if (alarmThreshold.ShowDialog() == DialogResult.OK)
                         {
-                            threshVal = (ushort)Convert.ToInt16(t.thresholdValue);
+                            threshVal = (ushort)Convert.ToInt16(alarmThreshold.thresholdValue);
                             m_DeviceView.m_devMgr.SetAlarmThreshold(device, threshVal);
                             d2lc.threshold = threshVal;
                         }
@@ -271,80 +271,70 @@ namespace Sienna
         /// <param name="e">Event-specific data handled by event handler. Not used.</param>
         private void dimValueToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DimmerValue t = new DimmerValue();
+            DimmerValue dimmerValue = new DimmerValue();
             ListViewItem itm = listView1.SelectedItems[0];
             CSiennaDevice device = (CSiennaDevice)itm.Tag;
             int val;
             string deviceType = device.GetType().Name;
              val = 0;
-             bool flag = false;
+             bool newDimmer = false;
             if (deviceType.Equals("CSiennaAMDR"))
             {
                 CSiennaAMDR d = (CSiennaAMDR)device;
-                decimal dimVal = (Decimal)d.brightness;
-                t.dimValue = dimVal;
+                dimmerValue.dimValue = d.brightness;
                 val = d.brightness;
             }
             else if (deviceType.Equals("CSiennaAMDU"))
             {
                 CSiennaAMDU d = (CSiennaAMDU)device;
-                decimal dimVal = (Decimal)d.brightness;
-                t.dimValue = dimVal;
+                dimmerValue.dimValue = d.brightness;
                 val = d.brightness;
             }
             else if (deviceType.Equals("CSiennaAMD"))
             {
                 CSiennaAMD d = (CSiennaAMD)device;
-                decimal dimVal = (Decimal)d.brightness;
-                t.dimValue = dimVal;
+                dimmerValue.dimValue = d.brightness;
                 val = d.brightness;
             }
             else if (deviceType.Equals("CSiennaAMDN"))
             {
                 CSiennaAMDN d = (CSiennaAMDN)device;
-                decimal dimVal = (Decimal)d.brightness;
-                t.dimValue = dimVal;
+                dimmerValue.dimValue = d.brightness;
                 val = d.brightness;
-                flag = true;
+                newDimmer = true;
             }
             else if (deviceType.Equals("CSiennaAMD10V"))
             {
                 CSiennaAMD10V d = (CSiennaAMD10V)device;
-                decimal dimVal = (Decimal)d.brightness;
-                t.dimValue = dimVal;
+                dimmerValue.dimValue = d.brightness;
                 val = d.brightness;
             }
             else if (deviceType.Equals("CSiennaAMD10VN"))
             {
                 CSiennaAMD10VN d = (CSiennaAMD10VN)device;
-                decimal dimVal = (Decimal)d.brightness;
-                t.dimValue = dimVal;
+                dimmerValue.dimValue = d.brightness;
                 val = d.brightness;
-                flag = true;
+                newDimmer = true;
             }
-            if (t.ShowDialog() == DialogResult.OK)
+            if (dimmerValue.ShowDialog() == DialogResult.OK)
             {
-                decimal d1 = (decimal)val;
-                byte b;
-                if (t.dimValue > d1)
+                byte controlByte;
+                if (dimmerValue.dimValue > val)
                 {
-                    b = 0;
+                    controlByte = 0;
                 }
                 else
                 {
-                    b = 1;
+                    controlByte = 1;
                 }
-                byte controlByte = b;
                 bool success;
-                if (flag)
+                if (newDimmer)
                 {
-                    decimal d1v = t.dimValue;
-                    success = m_DeviceView.m_devMgr.SetDimmerNew(device, d1v);
+                    success = m_DeviceView.m_devMgr.SetDimmerNew(device, dimmerValue.dimValue);
                 }
                 else
                 {
-                    decimal d1v = t.dimValue;
-                    success = m_DeviceView.m_devMgr.SetDimmer(device, d1v, controlByte);
+                    success = m_DeviceView.m_devMgr.SetDimmer(device, dimmerValue.dimValue, controlByte);
                 }
                 if (success)
                 {
@@ -388,7 +378,7 @@ namespace Sienna
                     string deviceType;
                     CSiennaDevice device = (CSiennaDevice)lpItem.Tag;
                     deviceType = device.GetType().Name;
-                    bool flag = false;
+                    bool newDimmer = false;
                     if (deviceType.Equals("CSiennaAMDR"))
                     {
                         val = ((CSiennaAMDR)lpItem.Tag).brightness;
@@ -404,7 +394,7 @@ namespace Sienna
                     else if (deviceType.Equals("CSiennaAMDN"))
                     {
                         val = ((CSiennaAMDN)lpItem.Tag).brightness;
-                        flag = true;
+                        newDimmer = true;
                     }
                     else if (deviceType.Equals("CSiennaAMD10V"))
                     {
@@ -413,7 +403,7 @@ namespace Sienna
                     else if (deviceType.Equals("CSiennaAMD10VN"))
                     {
                         val = ((CSiennaAMD10VN)lpItem.Tag).brightness;
-                        flag = true;
+                        newDimmer = true;
                     }
                     if (deviceType.Equals("CSiennaAMDU") && dimValueSlider.Value < 34)
                     {
@@ -424,25 +414,22 @@ namespace Sienna
                         dimValueSlider.Value = 0;
                     }
                     bool success;
-                    byte b;
+                    byte controlByte;
                     if (dimValueSlider.Value > val)
                     {
-                        b = 0;
+                        controlByte = 0;
                     }
                     else
                     {
-                        b = 1;
+                        controlByte = 1;
                     }
-                    byte controlByte = b;
-                    if (flag)
+                    if (newDimmer)
                     {
-                        decimal d1 = (decimal)dimValueSlider.Value;
-                        success = m_DeviceView.m_devMgr.SetDimmerNew(device, d1);
+                        success = m_DeviceView.m_devMgr.SetDimmerNew(device, dimValueSlider.Value);
                     }
                     else
                     {
-                        decimal d1 = (decimal)dimValueSlider.Value;
-                        success = m_DeviceView.m_devMgr.SetDimmer(device, d1, controlByte);
+                        success = m_DeviceView.m_devMgr.SetDimmer(device, dimValueSlider.Value, controlByte);
                     }
                     if (success)
                     {
