@@ -77,7 +77,7 @@ namespace Sienna
 
         private void bckgWorkerUpdateDevices_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            string what;
+            string location;
             if (e.Error != null)
             {
                 string caption = ResourceHelper.GetCaption();
@@ -97,14 +97,14 @@ namespace Sienna
                 listView1.Refresh();
                 if (treeView1.SelectedNode != null)
                 {
-                    what = treeView1.SelectedNode.FullPath.Replace(ResourceHelper.GetLocationTxt(), " ");
-                    what = what.Replace(",", ", ");
+                    location = treeView1.SelectedNode.FullPath.Replace(ResourceHelper.GetLocationTxt(), " ");
+                    location = location.Replace(",", ", ");
                 }
                 else
                 {
-                    what = "";
+                    location = "";
                 }
-                toolStripStatusLabelLocation.Text = what;
+                toolStripStatusLabelLocation.Text = location;
                 if (OwnedForms.Length > 0)    // this means the blueprint window is open
                 {
                     m_viewBlueprint.refreshReqd = false; // already just did the refresh
@@ -299,9 +299,7 @@ namespace Sienna
                 // only need to update device icons - the form already displays fine
                 if (OwnedForms.Length > 0)
                 {
-                    ListView what = m_viewBlueprint.blueprintView;
-                    ListView what2 = m_viewBlueprint.iconListView;
-                    m_DeviceView.RefreshBlueprint(what, what2);
+                    m_DeviceView.RefreshBlueprint(m_viewBlueprint.blueprintView, m_viewBlueprint.iconListView);
                 }
             }
         }
@@ -539,22 +537,22 @@ namespace Sienna
                 m_DeviceView.RefreshListView(treeView1.SelectedNode);
                 treeView1.Refresh();
                 listView1.Refresh();
-                string what;
+                string location;
                 if (treeView1.SelectedNode != null)
                 {
-                    what = treeView1.SelectedNode.FullPath.Replace(ResourceHelper.GetLocationTxt(), " ");
-                    what = what.Replace(",", ", ");
+                    location = treeView1.SelectedNode.FullPath.Replace(ResourceHelper.GetLocationTxt(), " ");
+                    location = location.Replace(",", ", ");
                 }
                 else
                 {
-                    what = "";
+                    location = "";
                 }
                 
                 if (OwnedForms.Length > 0)    // this means the blueprint window is open
                 {
                     m_DeviceView.RefreshBlueprint(m_viewBlueprint.blueprintView, m_viewBlueprint.iconListView);
                 }
-                toolStripStatusLabelLocation.Text = what;
+                toolStripStatusLabelLocation.Text = location;
                 toolStripStatusLabelMessages.ForeColor = Color.Black;
                 toolStripStatusLabelMessages.Text = ResourceHelper.GetString("status_refresh_done");
                 m_DeviceView.m_devMgr.CheckForActiveDomain();
