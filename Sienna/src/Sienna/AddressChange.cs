@@ -297,8 +297,8 @@ namespace Sienna
 			else labelMultiChannel.Visible = false;
 	
 			//--- modify group and device set label, if multi channel 
-			string label1 = null;
-			string label2 = null;
+			string deviceSetLabel = null;
+			string groupLabel = null;
 			// set group address limit
 			int channel_idx, channel_idx_pre, grp_lIdx;
 			int grp_rIdx;
@@ -330,32 +330,32 @@ namespace Sienna
 					// - group-address is consistitent
 					// -only device-address is changed
 					// create label-text
-					label1 = ResourceHelper.GetString("c_channel");
-					label1 += " " + System.Convert.ToString(m_idx) + ": ";
-					label1 += ResourceHelper.GetString("txt_eLabel_start");
-					label1 += System.Convert.ToString(channel_idx_pre);
-					label1 += ResourceHelper.GetString("txt_eLabel_middle");
-					label1 +=System.Convert.ToString(grp_rIdx);
-					label1 +=ResourceHelper.GetString("txt_eLabel_end");
-					label2 =ResourceHelper.GetString("c_channel");
-					label2 +=" " + System.Convert.ToString(m_idx) + ": ";
-					label2 +=labelGruppe.Text;
+					deviceSetLabel = ResourceHelper.GetString("c_channel");
+					deviceSetLabel += " " + System.Convert.ToString(m_idx) + ": ";
+					deviceSetLabel += ResourceHelper.GetString("txt_eLabel_start");
+					deviceSetLabel += System.Convert.ToString(channel_idx_pre);
+					deviceSetLabel += ResourceHelper.GetString("txt_eLabel_middle");
+					deviceSetLabel +=System.Convert.ToString(grp_rIdx);
+					deviceSetLabel +=ResourceHelper.GetString("txt_eLabel_end");
+					groupLabel =ResourceHelper.GetString("c_channel");
+					groupLabel +=" " + System.Convert.ToString(m_idx) + ": ";
+					groupLabel +=labelGruppe.Text;
 				}
 				else
 				{
-					label1 = ResourceHelper.GetString("c_channel");
-					label1 += " " + System.Convert.ToString(m_idx) + ": ";
-					label1 += labelUntergruppe.Text;
-					label2 = ResourceHelper.GetString("c_channel");
-					label2 += " " + System.Convert.ToString(m_idx) + ": ";
-					label2 += ResourceHelper.GetString("txt_gLabel_start");
-					label2 += ConvertGroupAddr(channel_idx);
-					label2 += ResourceHelper.GetString("txt_gLabel_middle");
-					label2 += ConvertGroupAddr(grp_lIdx);
-					label2 += ResourceHelper.GetString("txt_gLabel_end");
+					deviceSetLabel = ResourceHelper.GetString("c_channel");
+					deviceSetLabel += " " + System.Convert.ToString(m_idx) + ": ";
+					deviceSetLabel += labelUntergruppe.Text;
+					groupLabel = ResourceHelper.GetString("c_channel");
+					groupLabel += " " + System.Convert.ToString(m_idx) + ": ";
+					groupLabel += ResourceHelper.GetString("txt_gLabel_start");
+					groupLabel += ConvertGroupAddr(channel_idx);
+					groupLabel += ResourceHelper.GetString("txt_gLabel_middle");
+					groupLabel += ConvertGroupAddr(grp_lIdx);
+					groupLabel += ResourceHelper.GetString("txt_gLabel_end");
 				}
-				labelUntergruppe.Text = label1;
-				labelGruppe.Text = label2;
+				labelUntergruppe.Text = deviceSetLabel;
+				labelGruppe.Text = groupLabel;
 			}
 			else
 			{
@@ -457,7 +457,7 @@ namespace Sienna
 
 		private void maskedTextBoxUntergruppe_TypeValidationCompleted(object sender, TypeValidationEventArgs e)
 		{
-			string dropLanguageText;		// target-string
+			string errorString;		// target-string
 			int minlimit, maxlimit;					// range for device set address
 			// set device address range
 			if(m_siblings>1)
@@ -482,19 +482,19 @@ namespace Sienna
 			}
 
 			// first modify error-Message
-			dropLanguageText =ResourceHelper.GetString("error_invalid_element_start");
-			dropLanguageText += System.Convert.ToString(minlimit);
-			dropLanguageText +=  ResourceHelper.GetString("error_invalid_element_middle");
-			dropLanguageText += System.Convert.ToString(maxlimit);
-			dropLanguageText += ResourceHelper.GetString("error_invalid_element_end");
+			errorString =ResourceHelper.GetString("error_invalid_element_start");
+			errorString += System.Convert.ToString(minlimit);
+			errorString +=  ResourceHelper.GetString("error_invalid_element_middle");
+			errorString += System.Convert.ToString(maxlimit);
+			errorString += ResourceHelper.GetString("error_invalid_element_end");
 		
-			// dropLanguageText: prepared modificated error_text
+			// errorString: prepared modificated error_text
 
 			if (!e.IsValidInput)
 			{
 				// error Invalid Type: not int
 				toolTipError.ToolTipTitle = ResourceHelper.GetString("error_invalid_entry");
-				toolTipError.Show(dropLanguageText, maskedTextBoxUntergruppe, 0, -20, 3000);
+				toolTipError.Show(errorString, maskedTextBoxUntergruppe, 0, -20, 3000);
 				e.Cancel = true;
 			}
 			else
@@ -504,7 +504,7 @@ namespace Sienna
 				{
 					// error device set address value is out of range
 					toolTipError.ToolTipTitle = ResourceHelper.GetString("error_invalid_entry");
-					toolTipError.Show(dropLanguageText, maskedTextBoxUntergruppe, 0, -20, 3000);
+					toolTipError.Show(errorString, maskedTextBoxUntergruppe, 0, -20, 3000);
 					e.Cancel = true;
 				}	// if range
 			}	// if else (valid input)
