@@ -50,11 +50,11 @@ namespace Sienna
 		}
 		
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			try
 			{
-				if (A_0)
+				if (disposing)
 				{
 					if (this.components != null)
 					{
@@ -64,7 +64,7 @@ namespace Sienna
 			}
 			finally
 			{
-				base.Dispose(A_0);
+				base.Dispose(disposing);
 			}
 		}
 		
