@@ -135,14 +135,12 @@ public partial class CSiennaDeviceMgr
 
     public void AddNewDevices(BackgroundWorker worker)
     {
-        int groups, group;
+        int group;
         int numLonDevices;
         CSiennaDevice device, parentDevice;
         int c, i;
         ArrayList newSiennaDevices;
-        int m;
         int groupAddr;
-        bool domainIsAct;
         ArrayList availableGroups;
 
         numLonDevices = m_lonInterface.m_lonDevices.Count;
@@ -238,7 +236,7 @@ public partial class CSiennaDeviceMgr
         int c, i;
         ArrayList newSiennaDevices;
         CLonDevice newLonDevice;
-        int groups, group;
+        int group;
 
         // attach Sienna device (CLonDevice) to CSiennaDeviceMgr
         newLonDevice = m_lonInterface.AddNewLonDevice(neuronID);
@@ -325,7 +323,7 @@ public partial class CSiennaDeviceMgr
     public void RefreshAllDevices(BackgroundWorker worker)
     {
         int device;
-        int group, groups;
+        int group;
         ArrayList availableGroups;
         int groupAddr;
         CSiennaDevice deviceObject, parentDevice;
@@ -490,7 +488,6 @@ public partial class CSiennaDeviceMgr
 
     public void GetSerialGatewayData(BackgroundWorker worker)
     {
-        int device;
         CSiennaDevice deviceObject;
         int countDown;
         int maxChans;
@@ -546,7 +543,7 @@ public partial class CSiennaDeviceMgr
     {
         int device;
         CSiennaDevice deviceObject;
-        CSiennaRF rfDevice, rfMasterDevice;
+        CSiennaRF rfDevice;
         int countDown;
         ArrayList deviceArray;
         int maxChans;
@@ -710,7 +707,6 @@ public partial class CSiennaDeviceMgr
         ArrayList availableGroups;
         int groupAddr;
         string deviceType;
-        CSiennaDevice parentDevice;
         string parentDeviceType;
         bool domainIsAct;
 
@@ -1200,7 +1196,6 @@ public partial class CSiennaDeviceMgr
         AutoResetEvent autoEvent;
 
         CSiennaDevice parDev;
-        string parDevType;
 
         sienna_domain oldDomain = new sienna_domain();
         sienna_domain newDom = new sienna_domain();
@@ -1328,10 +1323,7 @@ public partial class CSiennaDeviceMgr
 
     public void SetAlarmThreshold(CSiennaDevice selectedDevice, UInt16 threshold)
     {
-        AutoResetEvent autoEvent;
-        Timer getDimmerStatusTimer;
         send_msg_struct send;
-        byte actuatorElement;
 
         send = new send_msg_struct();
         send.device = selectedDevice;
@@ -1579,7 +1571,6 @@ public partial class CSiennaDeviceMgr
     {
         int fromRange = 100;
         byte dimPower;
-        byte dimDelay;
         bool status = false;
         int toRange = SiennaDeviceUtils.GetDimmerMaxValue();
         byte actuatorElement;
@@ -1778,7 +1769,6 @@ public partial class CSiennaDeviceMgr
         int cnt, c;
         CSiennaDevice parentDevice;
         ArrayList allDevices;
-        CSiennaDevice device;
 
         if (m_programMode == ProgramMode.DEMO)
         {
@@ -1864,7 +1854,6 @@ public partial class CSiennaDeviceMgr
         int cnt, c;
         CSiennaDevice parentDevice;
         ArrayList allDevices;
-        CSiennaDevice device;
 
         domainId.id_low = domainNode.domain_id_low;
         domainId.id_high = domainNode.nv_selector_hi;
@@ -2064,7 +2053,6 @@ public partial class CSiennaDeviceMgr
         bool bOnWoCurve;
         byte maxDimLevel;
         byte minDimLevel;
-        byte speedFac;
         byte oldSpeedFac;
         byte oldDimCurve;
         byte switchType;
@@ -2277,7 +2265,6 @@ public partial class CSiennaDeviceMgr
         allDevices = GetAllDevices();
         cnt = allDevices.Count;
 
-        string selDevType;
         for (device = 0; device < cnt; device++)
         {
             obj = (CSiennaDevice)allDevices[device];
@@ -2717,7 +2704,6 @@ public partial class CSiennaDeviceMgr
     public void UpdateNameArrays(CSiennaNode nodeDevice)
     {
         CSiennaNode tmpCSiennaNode;
-        int domainCount,groupCount,devgroupCount;
         int i;
         string type = nodeDevice.m_nodeType;
         bool itemFound;
@@ -2981,7 +2967,6 @@ public partial class CSiennaDeviceMgr
         CSiennaSMN smnDevice;
         CSiennaSerial serialDevice;
         CSiennaRF rfDevice;
-        ArrayList smnDevices;
 
         groupArray = new ArrayList();
 
@@ -3106,7 +3091,6 @@ public partial class CSiennaDeviceMgr
         CSiennaDevice device;
         int i;
         ArrayList devGroupArray;
-        int devgroupAddr;
         int count;
         ArrayList allDevices;
 
@@ -3312,7 +3296,6 @@ public partial class CSiennaDeviceMgr
         bool dualChanMode = false;
         CSiennaSMN sm8Device;
 
-        int maxGatewayChannels = 0;
 
         string deviceType = selectedDevice.GetType().Name;
         if (deviceType.Equals("CSiennaSMN"))
@@ -3720,7 +3703,6 @@ public partial class CSiennaDeviceMgr
         CLonDevice lonDev = null;
         CLonDevice lonDev1 = null;
         CSiennaDevice lonDev2 = null;
-        CLonDevice tmpLonDev = null;
         Exception excpt = null;
 
         try
@@ -3845,7 +3827,6 @@ public partial class CSiennaDeviceMgr
         {
             FillArrays(readList);
             m_deviceArray = SiennaDeviceUtils.PopulateDeviceArray(m_lonInterface.m_siennaDevices, readList, xmlVersion);
-            sienna_domain activeDomain  = new sienna_domain();
 
             i = 0;
             if (readList.Count > 0)
@@ -4089,7 +4070,6 @@ public partial class CSiennaDeviceMgr
         string logPath;
         string timeMin;
         string timeString;
-        string logDate;
         string logFileName;
         DateTime logTime;
 
@@ -4307,7 +4287,6 @@ public partial class CSiennaDeviceMgr
     {
         bool resultFlag = false;
         int group, devgroup;
-        int num;
         ArrayList availableGroups;
         ArrayList availableDevgroups;
         int groupAddr;
@@ -4986,12 +4965,11 @@ public partial class CSiennaDeviceMgr
     {
         CSiennaAM2 am2;
         int stateArrayLength;
-        int actDevicePos, i;
+        int i;
         bool isTimerActive;
         nv_update_struct nvData;
         CSiennaAM2 am2Device;
 
-        actDevicePos = 0;
         CSiennaAM2 activeDevice = null;
 
         nvData = new nv_update_struct();
@@ -5072,7 +5050,6 @@ public partial class CSiennaDeviceMgr
     private void bcgWorkerSendNIDMsg_DoWork(object sender, DoWorkEventArgs e)
     {
         CSiennaDevice device;
-        byte timerValue;
         byte switchPosition;
         byte grpAddr;
         byte elmAddr;
