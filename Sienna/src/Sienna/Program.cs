@@ -406,19 +406,16 @@ namespace Sienna
                     Directory.CreateDirectory(sTmpFolder);
                 }
                 iPiece = 0;
-                bool bFile = false;
 
                 while (true)
                 {
                     sLocalFile = Path.Combine(sTmpFolder, "tmpImage" + Convert.ToString(iPiece) + Path.GetExtension(sImageFile));
                     if (File.Exists(sLocalFile))
                     {
-                        bFile = true;
                         iPiece++;
                     }
                     else
                     {
-                        bFile = false;
                         iPiece++;
                         break;
                     }
