@@ -5011,17 +5011,17 @@ public partial class CSiennaDeviceMgr
                 while ((i < m_stateChangeArray.Count) && (isTimerActive == false))
                 {
                     am2Device = ((CSiennaAM2)m_stateChangeArray[i]);
-                    if (((CSiennaAM2)am2Device).elapsedTime >= 120)
+                    if (am2Device.elapsedTime >= 120)
                     {
                         // send stop command to CSiennaAM2 device
-                        ((CSiennaAM2)am2Device).elapsedTime = 0;
+                        am2Device.elapsedTime = 0;
                         isTimerActive = true;
                         activeDevice = am2Device;
 
-                        nvData.selector_lo = ((CSiennaDevice)am2Device).nv_selector_lo;
-                        nvData.selector_hi = ((CSiennaDevice)am2Device).nv_selector_hi;
-                        nvData.addr_g = ((CSiennaDevice)am2Device).group_addr;
-                        nvData.addr_e = ((CSiennaDevice)am2Device).element_addr;
+                        nvData.selector_lo = am2Device.nv_selector_lo;
+                        nvData.selector_hi = am2Device.nv_selector_hi;
+                        nvData.addr_g = am2Device.group_addr;
+                        nvData.addr_e = am2Device.element_addr;
                         nvData.cmd = (byte)SiennaDeviceUtils.GetCmdValue("STOP");
                         nvData.event_id = 0;
                         nvData.payload = 0;
