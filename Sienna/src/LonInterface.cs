@@ -404,9 +404,7 @@ public class LonInterface
             else
                 myDevice.configured = false;
 
-            byte temp;
-            temp = (byte)myDevice.sw_switch;
-            myDevice.sw_switch = (byte)(myDevice.sw_ver_upgrade | temp);
+            myDevice.sw_switch = (byte)(myDevice.sw_ver_upgrade | myDevice.sw_switch);
  
         }
         else
@@ -483,9 +481,7 @@ public class LonInterface
             else
                 myDevice.configured = false;
 
-            byte temp;
-            temp = (byte)myDevice.sw_switch;
-            myDevice.sw_switch = (byte)(myDevice.sw_ver_upgrade | temp);
+            myDevice.sw_switch = (byte)(myDevice.sw_ver_upgrade | myDevice.sw_switch);
         }
         else
         {
@@ -529,9 +525,7 @@ public class LonInterface
             else
                 siennaDevice.configured = false;
 
-            byte temp;
-            temp = (byte)siennaDevice.sw_switch;
-            siennaDevice.sw_switch = (byte)(siennaDevice.sw_ver_upgrade | temp);
+            siennaDevice.sw_switch = (byte)(siennaDevice.sw_ver_upgrade | siennaDevice.sw_switch);
         }
         else
         {
