@@ -200,9 +200,9 @@ public partial class CDeviceView {
     public void AddChildNodes(TreeNode currentNode)
     {
         CSiennaNode nodeTag;
-        int j = 0, imageId, num2, num11;
+        int j = 0, imageId, num2, groupImageId;
         CLonDevice logicalDev;
-        string domain;
+        string domainName;
         TreeNode childNode;
         int i;
         string groupName;
@@ -219,20 +219,20 @@ public partial class CDeviceView {
         if (currentNode != null && currentNode.Tag.GetType().Name.Equals("CSiennaNode")) {
             nodeTag = (CSiennaNode) currentNode.Tag;
             sienna_domain checkDomain;
-            var tagNodeLabel = nodeTag.m_nodeType;
-            if (tagNodeLabel.Equals("System")) {
+            var nodeType = nodeTag.m_nodeType;
+            if (nodeType.Equals("System")) {
 				ArrayList domains = m_devMgr.GetDomains();
 				if (currentNode.Nodes.Count != 0) {
 					j = 0;
 					if (0 < currentNode.Nodes.Count) {
 						do {
-							var chknodeLabel = currentNode.Nodes[j].Text;
+							var domainLabel = currentNode.Nodes[j].Text;
 							nodeTag = (CSiennaNode) currentNode.Nodes[j].Tag;
 							checkDomain = default;
 							checkDomain.id_low = nodeTag.domain_id_low;
 							checkDomain.id_high = nodeTag.nv_selector_hi;
 							checkDomain.id_random = nodeTag.nv_selector_lo;
-							if (chknodeLabel.Equals("<dummy>") || !domains.Contains(checkDomain)) {
+							if (domainLabel.Equals("<dummy>") || !domains.Contains(checkDomain)) {
 								currentNode.Nodes.RemoveAt(j);
 								j = j - 1;
 							}
@@ -258,19 +258,19 @@ public partial class CDeviceView {
 						do {
 							sienna_domain tempDomain = (sienna_domain) domains[j];
 							if (!groupCheck.Contains(tempDomain)) {
-								domain = this.GetDomainName(tempDomain);
+								domainName = this.GetDomainName(tempDomain);
 								imageId = this.GetDomainImageIndex(tempDomain);
 								nodeTag = new CSiennaNode("Domain");
 								nodeTag.domain_id_low = tempDomain.id_low;
 								nodeTag.nv_selector_hi = tempDomain.id_high;
 								nodeTag.nv_selector_lo = tempDomain.id_random;
-								nodeTag.nodeLabel = domain;
-								groupDummyNode = new TreeNode(domain);
+								nodeTag.nodeLabel = domainName;
+								groupDummyNode = new TreeNode(domainName);
 								currentNode.Nodes.Add(groupDummyNode);
 								groupDummyNode.Tag = nodeTag;
 								groupDummyNode.ImageIndex = imageId;
 								groupDummyNode.SelectedImageIndex = imageId;
-								groupDummyNode.ToolTipText = domain;
+								groupDummyNode.ToolTipText = domainName;
 								nodeTag = new CSiennaNode("Group");
 								nodeTag.nodeLabel = "<dummy>";
 								childNode = new TreeNode("<dummy>");
@@ -285,19 +285,19 @@ public partial class CDeviceView {
 					if (0 < domains.Count) {
 						do {
 							sienna_domain newDomain = (sienna_domain) domains[i];
-							domain = this.GetDomainName(newDomain);
+							domainName = this.GetDomainName(newDomain);
 							j = this.GetDomainImageIndex(newDomain);
 							nodeTag = new CSiennaNode("Domain");
 							nodeTag.domain_id_low = newDomain.id_low;
 							nodeTag.nv_selector_hi = newDomain.id_high;
 							nodeTag.nv_selector_lo = newDomain.id_random;
-							nodeTag.nodeLabel = domain;
-							childNode = new TreeNode(domain);
+							nodeTag.nodeLabel = domainName;
+							childNode = new TreeNode(domainName);
 							currentNode.Nodes.Add(childNode);
 							childNode.Tag = nodeTag;
 							childNode.ImageIndex = j;
 							childNode.SelectedImageIndex = j;
-							childNode.ToolTipText = domain;
+							childNode.ToolTipText = domainName;
 							nodeTag = new CSiennaNode("Group");
 							nodeTag.nodeLabel = "<dummy>";
 							groupDummyNode = new TreeNode("<dummy>");
@@ -307,7 +307,7 @@ public partial class CDeviceView {
 						} while (i < domains.Count);
 					}
 				}
-			} else if (tagNodeLabel.Equals("Domain")) {
+			} else if (nodeType.Equals("Domain")) {
 				checkDomain = default;
                 checkDomain.id_low = nodeTag.domain_id_low;
                 checkDomain.id_high = nodeTag.nv_selector_hi;
@@ -363,21 +363,19 @@ public partial class CDeviceView {
 								}
 								nodeTag = new CSiennaNode("Group");
 								nodeTag.domain_id_low = checkDomain.id_low;
-								byte high = checkDomain.id_high;
-								nodeTag.nv_selector_hi = high;
-								byte id_random = checkDomain.id_random;
-								nodeTag.nv_selector_lo = id_random;
+								nodeTag.nv_selector_hi = checkDomain.id_high;
+								nodeTag.nv_selector_lo = checkDomain.id_random;
 								nodeTag.group_addr = (byte) groupIndex;
 								nodeTag.nodeLabel = groupName;
-								var label2 = GetDomainName(checkDomain);
-								label = label2 + "\r\n" + groupName;
+								var domainLabel = GetDomainName(checkDomain);
+								label = domainLabel + "\r\n" + groupName;
 								TreeNode groupChildNode = new TreeNode(groupName);
 								currentNode.Nodes.Add(groupChildNode);
 								groupChildNode.Tag = nodeTag;
 								groupChildNode.ImageIndex = num2;
 								groupChildNode.SelectedImageIndex = num2;
 								groupChildNode.ToolTipText = label;
-								if (high != 0xff) {
+								if (checkDomain.id_high != 0xff) {
 									nodeTag = new CSiennaNode("DevGroup");
 									nodeTag.nodeLabel = "<dummy>";
 									devGroupDummyNode = new TreeNode("<dummy>");
@@ -399,29 +397,27 @@ public partial class CDeviceView {
 							label = this.GetGroupName(checkDomain, groupIndex);
 							if (groupIndex >= 0x101)
 							{
-								num11 = SiennaDeviceUtils.GetImageId("FOREIGN_DEVICE");
+								groupImageId = SiennaDeviceUtils.GetImageId("FOREIGN_DEVICE");
 							}
 							else
 							{
-								num11 = AppUtils.GetGroupImageIndex();
+								groupImageId = AppUtils.GetGroupImageIndex();
 							}
 							nodeTag = new CSiennaNode("Group");
 							nodeTag.domain_id_low = checkDomain.id_low;
-							byte high2 = checkDomain.id_high;
-							nodeTag.nv_selector_hi = high2;
-							byte id_random2 = checkDomain.id_random;
-							nodeTag.nv_selector_lo = id_random2;
+							nodeTag.nv_selector_hi = checkDomain.id_high;
+							nodeTag.nv_selector_lo = checkDomain.id_random;
 							nodeTag.group_addr = (byte) groupIndex;
 							nodeTag.nodeLabel = label;
-							var label2 = this.GetDomainName(checkDomain);
-							groupName = label2 + "\r\n" + label;
+							var domainLabel = this.GetDomainName(checkDomain);
+							groupName = domainLabel + "\r\n" + label;
 							groupNode = new TreeNode(label);
 							currentNode.Nodes.Add(groupNode);
 							groupNode.Tag = nodeTag;
-							groupNode.ImageIndex = num11;
-							groupNode.SelectedImageIndex = num11;
+							groupNode.ImageIndex = groupImageId;
+							groupNode.SelectedImageIndex = groupImageId;
 							groupNode.ToolTipText = groupName;
-							if (byte.Parse(high2.ToString()) != 0xff)
+							if (byte.Parse(checkDomain.id_high.ToString()) != 0xff)
 							{
 								nodeTag = new CSiennaNode("DevGroup");
 								nodeTag.nodeLabel = "<dummy>";
@@ -438,13 +434,12 @@ public partial class CDeviceView {
 						} while (num2 < groups.Count);
                     }
                 }
-            } else if (tagNodeLabel.Equals("Group")) {
+            } else if (nodeType.Equals("Group")) {
                 if (currentNode.Parent != null) {
                     groupDomain = default;
                     groupDomain.id_low = nodeTag.domain_id_low;
                     groupDomain.id_high = nodeTag.nv_selector_hi;
-                    byte id_random2 = nodeTag.nv_selector_lo;
-                    groupDomain.id_random = id_random2;
+                    groupDomain.id_random = nodeTag.nv_selector_lo;
                     int addr = nodeTag.group_addr;
                     ArrayList devSets = m_devMgr.GetDevgroups(groupDomain, addr);
                     if (currentNode.Nodes.Count != 0) {
@@ -482,13 +477,12 @@ public partial class CDeviceView {
                                     nodeTag = new CSiennaNode("DevGroup");
                                     nodeTag.domain_id_low = groupDomain.id_low;
                                     nodeTag.nv_selector_hi = groupDomain.id_high;
-                                    var nvSelectLo = groupDomain.id_random;
-                                    nodeTag.nv_selector_lo = nvSelectLo;
+                                    nodeTag.nv_selector_lo = groupDomain.id_random;
                                     nodeTag.group_addr = (byte) addr;
                                     nodeTag.element_addr = (byte) element;
                                     nodeTag.nodeLabel = devGroupName;
-                                    var label2 = this.GetDomainName(groupDomain);
-                                    label = label2 + "\r\n" + this.GetGroupName(groupDomain, addr);
+                                    var domainLabel = this.GetDomainName(groupDomain);
+                                    label = domainLabel + "\r\n" + this.GetGroupName(groupDomain, addr);
                                     label = label + "\r\n" + devGroupName;
                                     TreeNode deviceSetChildNode = new TreeNode(devGroupName);
                                     currentNode.Nodes.Add(deviceSetChildNode);
@@ -508,22 +502,22 @@ public partial class CDeviceView {
                     } else {
 	                    i = 0;
                         if (0 < devSets.Count) {
-                            var nn = groupDomain.id_low;
-                            var nn2 = groupDomain.id_high;
-                            var nn3 = groupDomain.id_random;
-                            var nn4 = (byte) addr;
+                            var domainIdLow = groupDomain.id_low;
+                            var domainIdHigh = groupDomain.id_high;
+                            var domainIdRandom = groupDomain.id_random;
+                            var groupAddr = (byte) addr;
                             do {
                                 int devSetIndex = (int) devSets[i];
                                 devGroupName = GetDevGroupName(groupDomain, addr, devSetIndex);
                                 nodeTag = new CSiennaNode("DevGroup");
-                                nodeTag.domain_id_low = nn;
-                                nodeTag.nv_selector_hi = nn2;
-                                nodeTag.nv_selector_lo = nn3;
-                                nodeTag.group_addr = nn4;
+                                nodeTag.domain_id_low = domainIdLow;
+                                nodeTag.nv_selector_hi = domainIdHigh;
+                                nodeTag.nv_selector_lo = domainIdRandom;
+                                nodeTag.group_addr = groupAddr;
                                 nodeTag.element_addr = (byte) devSetIndex;
                                 nodeTag.nodeLabel = devGroupName;
-                                var label2 = this.GetDomainName(groupDomain);
-                                label = label2 + "\r\n" + this.GetGroupName(groupDomain, addr);
+                                var domainLabel = this.GetDomainName(groupDomain);
+                                label = domainLabel + "\r\n" + this.GetGroupName(groupDomain, addr);
                                 label = label + "\r\n" + devGroupName;
                                 childNode = new TreeNode(devGroupName);
                                 currentNode.Nodes.Add(childNode);
@@ -541,21 +535,21 @@ public partial class CDeviceView {
                         }
                     }
                 }
-            } else if (tagNodeLabel.Equals("DevGroup") && currentNode.Parent != null && currentNode.Parent.Parent != null) {
+            } else if (nodeType.Equals("DevGroup") && currentNode.Parent != null && currentNode.Parent.Parent != null) {
                 sienna_domain domainScan = default;
                 domainScan.id_low = nodeTag.domain_id_low;
                 domainScan.id_high = nodeTag.nv_selector_hi;
                 domainScan.id_random = nodeTag.nv_selector_lo;
-                int num10 = nodeTag.group_addr;
+                int groupAddr = nodeTag.group_addr;
                 j = nodeTag.element_addr;
-                ArrayList elementCollection = m_devMgr.GetElements(domainScan, num10, j);
+                ArrayList elementCollection = m_devMgr.GetElements(domainScan, groupAddr, j);
                 if (currentNode.Nodes.Count != 0) {
 	                i = 0;
                     if (0 < currentNode.Nodes.Count) {
                         do {
-                            var handle = currentNode.Nodes[i].Text;
+                            var deviceLabel = currentNode.Nodes[i].Text;
                             logicalDev = (CSiennaDevice) currentNode.Nodes[i].Tag;
-                            if (handle.Equals("<dummy>") || !elementCollection.Contains(logicalDev)) {
+                            if (deviceLabel.Equals("<dummy>") || !elementCollection.Contains(logicalDev)) {
                                 currentNode.Nodes.RemoveAt(i);
 								i = i - 1;
 							}
@@ -585,8 +579,8 @@ public partial class CDeviceView {
 								label = logicalDev.device_label;
 								int image = logicalDev.image_id;
 								groupName = label + "\r\n" + this.GetDomainName(domainScan);
-								groupName = groupName + "\r\n" + this.GetGroupName(domainScan, num10);
-								groupName = groupName + "\r\n" + this.GetDevGroupName(domainScan, num10, j);
+								groupName = groupName + "\r\n" + this.GetGroupName(domainScan, groupAddr);
+								groupName = groupName + "\r\n" + this.GetDevGroupName(domainScan, groupAddr, j);
 								childNode = new TreeNode(label);
 								currentNode.Nodes.Add(childNode);
 								childNode.Tag = logicalDev;
@@ -605,8 +599,8 @@ public partial class CDeviceView {
 			                label = logicalDev.device_label;
 			                int image = logicalDev.image_id;
 			                groupName = label + "\r\n" + this.GetDomainName(domainScan);
-			                groupName = groupName + "\r\n" + this.GetGroupName(domainScan, num10);
-			                groupName = groupName + "\r\n" + this.GetDevGroupName(domainScan, num10, j);
+			                groupName = groupName + "\r\n" + this.GetGroupName(domainScan, groupAddr);
+			                groupName = groupName + "\r\n" + this.GetDevGroupName(domainScan, groupAddr, j);
 			                childNode = new TreeNode(label);
 			                currentNode.Nodes.Add(childNode);
 			                childNode.Tag = logicalDev;
