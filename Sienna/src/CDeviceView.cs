@@ -109,28 +109,26 @@ public partial class CDeviceView {
     /// 
     public void RefreshTreeView(bool adminMode)
     {
-        TreeNode node;
-        CSiennaNode csNodeTag;
+        TreeNode domainNode;
+        CSiennaNode domainTag;
 
         if (m_displayTree.GetNodeCount(true) > 0)
         {
-            var pNode = m_displayTree.Nodes[0];
-            var nodeColl = pNode.Nodes;
-            var target = new ArrayList(nodeColl).GetEnumerator();
-            while (target.MoveNext())
+            var rootNode = m_displayTree.Nodes[0];
+            var domainEnumerator = new ArrayList(rootNode.Nodes).GetEnumerator();
+            while (domainEnumerator.MoveNext())
             {
-                node = (TreeNode) target.Current;
-                csNodeTag = (CSiennaNode) node.Tag;
-                if (csNodeTag.domain_id_low == CSiennaDeviceMgr.m_activeDomain.id_low &&
-                        csNodeTag.nv_selector_hi == CSiennaDeviceMgr.m_activeDomain.id_high &&
-                        csNodeTag.nv_selector_lo == CSiennaDeviceMgr.m_activeDomain.id_random)
+                domainNode = (TreeNode) domainEnumerator.Current;
+                domainTag = (CSiennaNode) domainNode.Tag;
+                if (domainTag.domain_id_low == CSiennaDeviceMgr.m_activeDomain.id_low &&
+                        domainTag.nv_selector_hi == CSiennaDeviceMgr.m_activeDomain.id_high &&
+                        domainTag.nv_selector_lo == CSiennaDeviceMgr.m_activeDomain.id_random)
                 {
-                    System.Drawing.Color clr = System.Drawing.Color.LightGray;
-                    node.BackColor = clr;
+                    domainNode.BackColor = System.Drawing.Color.LightGray;
                 }
                 else
                 {
-                    pNode.Nodes.Remove(node);
+                    rootNode.Nodes.Remove(domainNode);
                 }
             }
         }
@@ -155,20 +153,20 @@ public partial class CDeviceView {
             {
                 if (rootNode.IsExpanded)
                 {
-                    string[] str = new string[rootNode.GetNodeCount(true)];
-                    int num = MyRefresh_GetExpanded(rootNode, str, 0);
-                    var strArray = new string[num];
-                    Array.Copy(str, 0, strArray, 0, num);
+                    string[] expandedPaths = new string[rootNode.GetNodeCount(true)];
+                    int expandedCount = MyRefresh_GetExpanded(rootNode, expandedPaths, 0);
+                    var expandedNodes = new string[expandedCount];
+                    Array.Copy(expandedPaths, 0, expandedNodes, 0, expandedCount);
                     AddChildNodes(rootNode);
                     rootNode.Expand();
-                    int num3 = 0;
-                    while (num3 < rootNode.Nodes.Count)
+                    int childIndex = 0;
+                    while (childIndex < rootNode.Nodes.Count)
                     {
-                        if (rootNode.Nodes[num3].Nodes.Count > 0)
+                        if (rootNode.Nodes[childIndex].Nodes.Count > 0)
                         {
-                            MyRefresh_Expand(rootNode.Nodes[num3], strArray);
+                            MyRefresh_Expand(rootNode.Nodes[childIndex], expandedNodes);
                         }
-                        num3 = num3 + 1;
+                        childIndex = childIndex + 1;
                     }
                 }
                 else
@@ -664,15 +662,14 @@ public partial class CDeviceView {
         {
             try
             {
-                var str = currentNode.FullPath.Replace(ResourceHelper.GetLocationTxt(), " ");
-                str = str.Replace(",", ", ");
-                CDisplayUtil.UpdateLocationPanel(str);
-                int num = 0;
-                while (num < currentNode.Nodes.Count)
+                var locationText = currentNode.FullPath.Replace(ResourceHelper.GetLocationTxt(), " ");
+                locationText = locationText.Replace(",", ", ");
+                CDisplayUtil.UpdateLocationPanel(locationText);
+                int childIndex = 0;
+                while (childIndex < currentNode.Nodes.Count)
                 {
-                    var nde = currentNode.Nodes[num];
-                    AddListItems(nde);
-                    num = num + 1;
+                    AddListItems(currentNode.Nodes[childIndex]);
+                    childIndex = childIndex + 1;
                 }
             }
             catch (Exception exception)
@@ -714,65 +711,65 @@ public partial class CDeviceView {
     {
         try
         {
-            int num2;
-            int num = 0;
-            TreeNode node;
-            TreeNode node2;
-            bool flag2;
+            int childIndex;
+            int itemIndex = 0;
+            TreeNode listedNode;
+            TreeNode itemNode;
+            bool keepItem;
             ListViewItem item;
-            TreeNode node3;
-            bool flag;
-            while (num < m_displayList.Items.Count)
+            TreeNode childNode;
+            bool notListed;
+            while (itemIndex < m_displayList.Items.Count)
             {
-                flag2 = false;
-                node2 = (TreeNode) m_displayList.Items[num].Tag;
+                keepItem = false;
+                itemNode = (TreeNode) m_displayList.Items[itemIndex].Tag;
                 if (currentNode.Parent != null)
                 {
-                    int num3;
-                    if (!currentNode.Nodes.Contains(node2) && !currentNode.Parent.Nodes.Contains(node2))
+                    int containsNode;
+                    if (!currentNode.Nodes.Contains(itemNode) && !currentNode.Parent.Nodes.Contains(itemNode))
                     {
-                        num3 = 0;
+                        containsNode = 0;
                     }
                     else
                     {
-                        num3 = 1;
+                        containsNode = 1;
                     }
-                    flag2 = (byte) num3 != 0;
+                    keepItem = (byte) containsNode != 0;
                 }
                 else
                 {
-                    flag2 = currentNode.Nodes.Contains(node2);
+                    keepItem = currentNode.Nodes.Contains(itemNode);
                 }
-                if (!flag2)
+                if (!keepItem)
                 {
-                    m_displayList.Items.RemoveAt(num);
-                    num = num - 1;
+                    m_displayList.Items.RemoveAt(itemIndex);
+                    itemIndex = itemIndex - 1;
                 }
-                num = num + 1;
+                itemIndex = itemIndex + 1;
             }
-            num2 = 0;
-            while (num2 < currentNode.Nodes.Count)
+            childIndex = 0;
+            while (childIndex < currentNode.Nodes.Count)
             {
-                flag = true;
-                node3 = currentNode.Nodes[num2];
-                var num3 = 0;
-                while (num3 < m_displayList.Items.Count)
+                notListed = true;
+                childNode = currentNode.Nodes[childIndex];
+                var listIndex = 0;
+                while (listIndex < m_displayList.Items.Count)
                 {
-                    node = (TreeNode) m_displayList.Items[num3].Tag;
-                    if (node3.Equals(node))
+                    listedNode = (TreeNode) m_displayList.Items[listIndex].Tag;
+                    if (childNode.Equals(listedNode))
                     {
-                        flag = false;
-                        item = m_displayList.Items[num3];
-                        item.Text = node.Text;
-                        item.ImageIndex = node.ImageIndex;
+                        notListed = false;
+                        item = m_displayList.Items[listIndex];
+                        item.Text = listedNode.Text;
+                        item.ImageIndex = listedNode.ImageIndex;
                     }
-                    num3 = num3 + 1;
+                    listIndex = listIndex + 1;
                 }
-                if (flag)
+                if (notListed)
                 {
-                    this.AddListItems(node3);
+                    this.AddListItems(childNode);
                 }
-                num2 = num2 + 1;
+                childIndex = childIndex + 1;
             }
         }
         catch (Exception exception)
@@ -2454,14 +2451,14 @@ public partial class CDeviceView {
             {
                 ExpandedNodes[StartIndex] = Node.FullPath;
                 StartIndex = StartIndex + 1;
-                var num = 0;
+                var childIndex = 0;
                 if (0 < Node.Nodes.Count)
                 {
                     do
                     {
-                        StartIndex = MyRefresh_GetExpanded(Node.Nodes[num], ExpandedNodes, StartIndex);
-                        num = num + 1;
-                    } while (num < Node.Nodes.Count);
+                        StartIndex = MyRefresh_GetExpanded(Node.Nodes[childIndex], ExpandedNodes, StartIndex);
+                        childIndex = childIndex + 1;
+                    } while (childIndex < Node.Nodes.Count);
                 }
             }
             return StartIndex;
@@ -2490,23 +2487,23 @@ public partial class CDeviceView {
     /// 
     private void MyRefresh_Expand(TreeNode Node, string[] ExpandedNodes)
     {
-        var num = ExpandedNodes.Length - 1;
-        if (num >= 0)
+        var pathIndex = ExpandedNodes.Length - 1;
+        if (pathIndex >= 0)
         {
             do
             {
-                if (string.Compare(ExpandedNodes[num], Node.FullPath) == 0)
+                if (string.Compare(ExpandedNodes[pathIndex], Node.FullPath) == 0)
                 {
                     AddChildNodes(Node);
                     Node.Expand();
-                    var num2 = 0;
+                    var childIndex = 0;
                     if (0 < Node.Nodes.Count)
                     {
                         do
                         {
-                            MyRefresh_Expand(Node.Nodes[num2], ExpandedNodes);
-                            num2 = num2 + 1;
-                        } while (num2 < Node.Nodes.Count);
+                            MyRefresh_Expand(Node.Nodes[childIndex], ExpandedNodes);
+                            childIndex = childIndex + 1;
+                        } while (childIndex < Node.Nodes.Count);
                         return;
                     }
                     else
@@ -2514,8 +2511,8 @@ public partial class CDeviceView {
                         return;
                     }
                 }
-                num = num - 1;
-            } while (num >= 0);
+                pathIndex = pathIndex - 1;
+            } while (pathIndex >= 0);
         }
     }
 
