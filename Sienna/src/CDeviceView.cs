@@ -790,23 +790,23 @@ public partial class CDeviceView {
     /// 
     public void SetGroups(ListView iconList)
     {
-        IEnumerator enumerator;
+        IEnumerator itemEnumerator;
         iconList.Groups.Clear();
         var hashtable = CreateGroupsTable(iconList);
-        ListViewGroup[] array = new ListViewGroup[hashtable.Count];
-        hashtable.Values.CopyTo(array, 0);
-        Array.Sort(array, new CListViewGroupSorter(iconList.Sorting));
-        iconList.Groups.AddRange(array);
-        enumerator = iconList.Items.GetEnumerator();
-        if (enumerator.MoveNext())
+        ListViewGroup[] groups = new ListViewGroup[hashtable.Count];
+        hashtable.Values.CopyTo(groups, 0);
+        Array.Sort(groups, new CListViewGroupSorter(iconList.Sorting));
+        iconList.Groups.AddRange(groups);
+        itemEnumerator = iconList.Items.GetEnumerator();
+        if (itemEnumerator.MoveNext())
         {
             do
             {
-                var item = (ListViewItem) enumerator.Current;
+                var item = (ListViewItem) itemEnumerator.Current;
                 var label = item.SubItems[1].Text;
                 item.Group = (ListViewGroup) hashtable[label];
             }
-            while (enumerator.MoveNext());
+            while (itemEnumerator.MoveNext());
         }
     }
 
@@ -829,34 +829,34 @@ public partial class CDeviceView {
         string label;
         sienna_domain domainId;
         int groupAddr, elementIndex;
-        bool flag = false;
+        bool populated = false;
         try
         {
             Blueprint.Items.Clear();
             iconList.Items.Clear();
-            int num;
-            string str;
-            int num2;
+            int deviceIndex;
+            string deviceLabel;
+            int deviceCount;
             ArrayList devices = m_devMgr.GetAllDevices();
-            num2 = devices.Count;
-            if (num2 > 0)
+            deviceCount = devices.Count;
+            if (deviceCount > 0)
             {
-                num = 0;
-                while (num < num2)
+                deviceIndex = 0;
+                while (deviceIndex < deviceCount)
                 {
-                    siennaDevice = (CSiennaDevice) devices[num];
-                    str = siennaDevice.device_label;
-                    lvitem = new ListViewItem(str);
+                    siennaDevice = (CSiennaDevice) devices[deviceIndex];
+                    deviceLabel = siennaDevice.device_label;
+                    lvitem = new ListViewItem(deviceLabel);
                     lvitem.Tag = siennaDevice;
                     domainId = default;
-                    domainId.id_low = (byte) siennaDevice.domain_id_low;
+                    domainId.id_low = siennaDevice.domain_id_low;
                     domainId.id_high = siennaDevice.nv_selector_hi;
                     domainId.id_random = siennaDevice.nv_selector_lo;
                     groupAddr = siennaDevice.group_addr;
                     elementIndex = siennaDevice.element_addr;
                     lvitem.ImageIndex = siennaDevice.image_id;
                     var strDomain = GetDomainName(domainId);
-                    label = str + "\r\n" + strDomain;
+                    label = deviceLabel + "\r\n" + strDomain;
                     label = label + "\r\n" + GetGroupName(domainId, groupAddr);
                     label = label + "\r\n" + GetDevGroupName(domainId, groupAddr, elementIndex);
                     lvitem.ToolTipText = label;
@@ -874,17 +874,17 @@ public partial class CDeviceView {
                     if (siennaDevice.posX == 0 && siennaDevice.posY == 0) {
 	                    iconList.Items.Add(lvitem);
                     }
-                    num = num + 1;
+                    deviceIndex = deviceIndex + 1;
                 }
             }
             this.SetGroups(iconList);
-            flag = true;
+            populated = true;
         }
         catch (Exception)
         {
-            flag = false;
+            populated = false;
         }
-        return flag;
+        return populated;
     }
 
     /// <summary>
@@ -905,43 +905,43 @@ public partial class CDeviceView {
     {
         try
         {
-            int num, num2, num3, num4, num5;
+            int iconIndex, blueprintIndex, iconDeviceIndex, blueprintDeviceIndex, itemCount;
             ArrayList arrDevices = m_devMgr.GetAllDevices();
             CSiennaDevice device, device2;
-            int num6 = arrDevices.Count;
-            num5 = Blueprint.Items.Count;
-            num2 = 0;
-            while (num2 < num5)
+            int deviceCount = arrDevices.Count;
+            itemCount = Blueprint.Items.Count;
+            blueprintIndex = 0;
+            while (blueprintIndex < itemCount)
             {
-                var boto = (CSiennaDevice) Blueprint.Items[num2].Tag;
-                num4 = 0;
-                while (num4 < num6)
+                var blueprintDevice = (CSiennaDevice) Blueprint.Items[blueprintIndex].Tag;
+                blueprintDeviceIndex = 0;
+                while (blueprintDeviceIndex < deviceCount)
                 {
-                    device = (CSiennaDevice) arrDevices[num4];
-                    if (device.Equals(boto))
+                    device = (CSiennaDevice) arrDevices[blueprintDeviceIndex];
+                    if (device.Equals(blueprintDevice))
                     {
-                        Blueprint.Items[num2].ImageIndex = device.image_id;
+                        Blueprint.Items[blueprintIndex].ImageIndex = device.image_id;
                     }
-                    num4 = num4 + 1;
+                    blueprintDeviceIndex = blueprintDeviceIndex + 1;
                 }
-                num2 = num2 + 1;
+                blueprintIndex = blueprintIndex + 1;
             }
-            num5 = iconList.Items.Count;
-            num = 0;
-            while (num < num5)
+            itemCount = iconList.Items.Count;
+            iconIndex = 0;
+            while (iconIndex < itemCount)
             {
-                var rotoi = (CSiennaDevice) iconList.Items[num].Tag;
-                num3 = 0;
-                while (num3 < num6)
+                var iconDevice = (CSiennaDevice) iconList.Items[iconIndex].Tag;
+                iconDeviceIndex = 0;
+                while (iconDeviceIndex < deviceCount)
                 {
-                    device2 = (CSiennaDevice) arrDevices[num3];
-                    if (device2.Equals(rotoi))
+                    device2 = (CSiennaDevice) arrDevices[iconDeviceIndex];
+                    if (device2.Equals(iconDevice))
                     {
-                        iconList.Items[num].ImageIndex = device2.image_id;
+                        iconList.Items[iconIndex].ImageIndex = device2.image_id;
                     }
-                    num3 = num3 + 1;
+                    iconDeviceIndex = iconDeviceIndex + 1;
                 }
-                num = num + 1;
+                iconIndex = iconIndex + 1;
             }
         }
         catch (Exception exception)
@@ -2533,19 +2533,19 @@ public partial class CDeviceView {
     /// 
     private Hashtable CreateGroupsTable(ListView iconList)
     {
-        IEnumerator enumerator;
+        IEnumerator itemEnumerator;
         var table = new Hashtable();
-        enumerator = iconList.Items.GetEnumerator();
-        if (enumerator.MoveNext())
+        itemEnumerator = iconList.Items.GetEnumerator();
+        if (itemEnumerator.MoveNext())
         {
             do
             {
-                var str = ((ListViewItem) enumerator.Current).SubItems[1].Text;
-                if (!table.Contains(str))
+                var groupLabel = ((ListViewItem) itemEnumerator.Current).SubItems[1].Text;
+                if (!table.Contains(groupLabel))
                 {
-                    table.Add(str, new ListViewGroup(str, HorizontalAlignment.Left));
+                    table.Add(groupLabel, new ListViewGroup(groupLabel, HorizontalAlignment.Left));
                 }
-            } while (enumerator.MoveNext());
+            } while (itemEnumerator.MoveNext());
         }
         return table;
     }
@@ -2576,56 +2576,50 @@ public partial class CDeviceView {
         string listViewItemText;
         listViewItemText = null;
         int i;
-        IEnumerator enumerator;
-        TreeNode childNode;
-        IEnumerator groups;
-        TreeNode groupNode, node1;
-        CSiennaNode tag;
-        IEnumerator enumerator4;
+        IEnumerator deviceSetEnumerator;
+        TreeNode groupNode;
+        IEnumerator domainEnumerator;
+        TreeNode domainNode;
+        CSiennaNode domainTag;
+        IEnumerator groupEnumerator;
         TreeNode deviceSetNode;
-        CSiennaNode node2;
-        string text;
-        CSiennaNode nodeTag;
-        TreeNodeCollection rootNodes;
-        var node = m_displayTree.Nodes[0];
+        CSiennaNode groupTag;
+        CSiennaNode deviceSetTag;
+        var rootNode = m_displayTree.Nodes[0];
         i = 0;
         if (0 < m_displayTree.Nodes.Count)
         {
             do
             {
-                rootNodes = m_displayTree.Nodes[i].Nodes;
-                this.AddNodesRecursive(rootNodes);
+                this.AddNodesRecursive(m_displayTree.Nodes[i].Nodes);
                 i = i + 1;
             } while (i < m_displayTree.Nodes.Count);
         }
-        node1 = node;
 
-        groups = node1.Nodes.GetEnumerator();
-        if (groups.MoveNext())
+        domainEnumerator = rootNode.Nodes.GetEnumerator();
+        if (domainEnumerator.MoveNext())
         {
             do
             {
-                groupNode = (TreeNode) groups.Current;
-                tag = (CSiennaNode) groupNode.Tag;
-                if (tag.domain_id_low == domainId.id_low && 
-	                tag.nv_selector_hi == domainId.id_high && 
-	                tag.nv_selector_lo == domainId.id_random) {
-					text = groupNode.Text;
-					listViewItemText = text;
-					enumerator4 = groupNode.Nodes.GetEnumerator();
-					if (enumerator4.MoveNext()) {
+                domainNode = (TreeNode) domainEnumerator.Current;
+                domainTag = (CSiennaNode) domainNode.Tag;
+                if (domainTag.domain_id_low == domainId.id_low && 
+	                domainTag.nv_selector_hi == domainId.id_high && 
+	                domainTag.nv_selector_lo == domainId.id_random) {
+					listViewItemText = domainNode.Text;
+					groupEnumerator = domainNode.Nodes.GetEnumerator();
+					if (groupEnumerator.MoveNext()) {
 						do {
-							childNode = (TreeNode) enumerator4.Current;
-							node2 = (CSiennaNode) childNode.Tag;
-							if (groupAddr == node2.group_addr) {
-								text = childNode.Text;
-								listViewItemText = listViewItemText + ":  " + text;
-								enumerator = childNode.Nodes.GetEnumerator();
-								if (enumerator.MoveNext()) {
+							groupNode = (TreeNode) groupEnumerator.Current;
+							groupTag = (CSiennaNode) groupNode.Tag;
+							if (groupAddr == groupTag.group_addr) {
+								listViewItemText = listViewItemText + ":  " + groupNode.Text;
+								deviceSetEnumerator = groupNode.Nodes.GetEnumerator();
+								if (deviceSetEnumerator.MoveNext()) {
 									do {
-										deviceSetNode = (TreeNode) enumerator.Current;
-										nodeTag = (CSiennaNode) deviceSetNode.Tag;
-										if (elementAddr == nodeTag.element_addr) {
+										deviceSetNode = (TreeNode) deviceSetEnumerator.Current;
+										deviceSetTag = (CSiennaNode) deviceSetNode.Tag;
+										if (elementAddr == deviceSetTag.element_addr) {
 											var deviceSetText = deviceSetNode.Text;
 											if (deviceSetText.Contains(ResourceHelper.GetString("c_deviceset_str"))) {
 												deviceSetText = deviceSetText.Replace(ResourceHelper.GetString("c_deviceset_str"), " ");
@@ -2635,13 +2629,13 @@ public partial class CDeviceView {
 											}
 											listViewItemText = listViewItemText + ": " + deviceSetText;
 										}
-									} while (enumerator.MoveNext());
+									} while (deviceSetEnumerator.MoveNext());
 								}
 							}
-						} while (enumerator4.MoveNext());
+						} while (groupEnumerator.MoveNext());
 					}
 				}
-            } while (groups.MoveNext());
+            } while (domainEnumerator.MoveNext());
         }
         return listViewItemText;
     }
