@@ -1513,8 +1513,7 @@ public partial class CDeviceView {
     /// 
     public string GetSWVersion(CSiennaDevice nodeDevice)
     {
-        var uintSwver = (int) nodeDevice.sw_ver;
-        return SiennaDeviceUtils.GetSwVerStr(uintSwver);
+        return SiennaDeviceUtils.GetSwVerStr(nodeDevice.sw_ver);
     }
 
     /// <summary>
@@ -1738,7 +1737,7 @@ public partial class CDeviceView {
         CSiennaDevice ownedDevice;
         CSiennaSMN owner;
         CSiennaDevice owner2;
-        int childIndex, num2, num3, num4;
+        int childIndex, rfChannelIndex, sm3ChannelIndex, serialChannelIndex;
         if (nodeDevice.GetType().Name.Equals("CLonDevice"))
         {
             var logicalDevice = (CLonDevice) nodeDevice;
@@ -1757,8 +1756,8 @@ public partial class CDeviceView {
                 }
                 else
                 {
-                    num2 = sRF.GetChannelIndex();
-                    ((CLonDevice) sRF.owner).ownedDevices.RemoveAt(num2);
+                    rfChannelIndex = sRF.GetChannelIndex();
+                    sRF.owner.ownedDevices.RemoveAt(rfChannelIndex);
                 }
             }
             else if (deviceType.Equals("CSiennaSerial"))
@@ -1770,8 +1769,8 @@ public partial class CDeviceView {
                 }
                 else
                 {
-                    num4 = sSerial.GetChannelIndex();
-                    ((CLonDevice) sSerial.owner).ownedDevices.RemoveAt(num4);
+                    serialChannelIndex = sSerial.GetChannelIndex();
+                    sSerial.owner.ownedDevices.RemoveAt(serialChannelIndex);
                 }
             }
             else if (deviceType.Equals("CSiennaSMN"))
@@ -1786,7 +1785,7 @@ public partial class CDeviceView {
                 {
                     owner = (CSiennaSMN) ownedDevice;
                     childIndex = owner.GetChannelIndex(sDevice);
-                    ((CLonDevice) owner).ownedDevices.RemoveAt(childIndex);
+                    owner.ownedDevices.RemoveAt(childIndex);
                 }
                 else
                 {
@@ -1799,8 +1798,8 @@ public partial class CDeviceView {
                 if (owner2.GetType().Name.Equals("CSiennaSMN"))
                 {
                     var sSMN2 = (CSiennaSMN) owner2;
-                    num3 = sSMN2.GetChannelIndex(sDevice);
-                    ((CLonDevice) sSMN2).ownedDevices.RemoveAt(num3);
+                    sm3ChannelIndex = sSMN2.GetChannelIndex(sDevice);
+                    sSMN2.ownedDevices.RemoveAt(sm3ChannelIndex);
                 }
                 else
                 {
@@ -1860,7 +1859,7 @@ public partial class CDeviceView {
         try
         {
             SetSenderNode(neuronId, tnc);
-            TreeNode nde;
+            TreeNode itemNode;
             var senNode = m_senderNode;
             if (senNode != null)
             {
@@ -1873,20 +1872,17 @@ public partial class CDeviceView {
                 var i = 0;
                 while (i < m_displayList.Items.Count)
                 {
-                    nde = (TreeNode) m_displayList.Items[i].Tag;
-                    if (nde.Equals(m_senderNode))
+                    itemNode = (TreeNode) m_displayList.Items[i].Tag;
+                    if (itemNode.Equals(m_senderNode))
                     {
-                        System.Drawing.Color color = System.Drawing.Color.FromArgb(197, 55, 47);
-                        m_displayList.Items[i].ForeColor = color;
+                        m_displayList.Items[i].ForeColor = System.Drawing.Color.FromArgb(197, 55, 47);
                     }
                     else
                     {
-                        CLonDevice device2 = (CLonDevice) nde.Tag;
-                        nid_structs id = nodeDevice.nid;
-                        if (device2.nid.Equals(id))
+                        CLonDevice itemDevice = (CLonDevice) itemNode.Tag;
+                        if (itemDevice.nid.Equals(nodeDevice.nid))
                         {
-                            System.Drawing.Color color = System.Drawing.Color.FromArgb(197, 55, 47);
-                            m_displayList.Items[i].ForeColor = color;
+                            m_displayList.Items[i].ForeColor = System.Drawing.Color.FromArgb(197, 55, 47);
                         }
                     }
                     i = i + 1;
