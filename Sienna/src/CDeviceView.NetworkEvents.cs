@@ -38,9 +38,9 @@ public partial class CDeviceView {
         }
         else
         {
-            string text = GetNvLogText(" << ", nvData);
-            pForm.UpdateLogScreenMethod(text, Color.Black);
-            m_devMgr.UpdateCommTestLog(text, nvData);
+            string logText = GetNvLogText(" << ", nvData);
+            pForm.UpdateLogScreenMethod(logText, Color.Black);
+            m_devMgr.UpdateCommTestLog(logText, nvData);
 
             if (cmd <= SiennaDeviceUtils.GetCmdValue("STATUS_go_up"))
             {
