@@ -1148,7 +1148,7 @@ public partial class CDeviceView {
     public bool NonStdPropertyVis(CSiennaDevice nodeDevice)
     {
         var sType = nodeDevice.GetType().Name;
-        bool flag;
+        bool visible;
         var assignAllowed = SiennaDeviceUtils.GetChannelAssignAllowed(nodeDevice);
         if (!sType.Equals("CSiennaAMDR") &&
              !sType.Equals("CSiennaAMDU") &&
@@ -1171,13 +1171,13 @@ public partial class CDeviceView {
              !sType.Equals("CSiennaRF") &&
              !(sType.Equals("CSiennaSerial") && assignAllowed))
         {
-            flag = false;
+            visible = false;
         }
         else
         {
-            flag = true;
+            visible = true;
         }
-        return flag;
+        return visible;
     }
 
     /// <summary>
@@ -1196,7 +1196,7 @@ public partial class CDeviceView {
     public bool DisplayChannelVis(CSiennaDevice nodeDevice)
     {
         var sType = nodeDevice.GetType().Name;
-        bool flag = false;
+        bool visible = false;
         var assignAllowed = SiennaDeviceUtils.GetChannelAssignAllowed(nodeDevice);
         if (sType.Equals("CSiennaRF"))
         {
@@ -1209,34 +1209,34 @@ public partial class CDeviceView {
             {
                 masterDev = 0;
             }
-            flag = masterDev != 0;
+            visible = masterDev != 0;
         }
         else if (sType.Equals("CSiennaSerial"))
         {
             var sSerial = (CSiennaSerial) nodeDevice;
             if (assignAllowed && sSerial.masterDev)
             {
-                flag = true;
+                visible = true;
             }
             else
             {
-                flag = false;
+                visible = false;
             }
         }
         else if (sType.Equals("CSiennaSMN"))
         {
-            sbyte flag2;
+            sbyte isSMN;
             if (sType.Equals("CSiennaSMN"))
             {
-                flag2 = 1;
+                isSMN = 1;
             }
             else
             {
-                flag2 = 0;
+                isSMN = 0;
             }
-            flag = flag2 != 0;
+            visible = isSMN != 0;
         }
-        return flag;
+        return visible;
     }
 
     /// <summary>
@@ -1371,15 +1371,15 @@ public partial class CDeviceView {
         }
         else if (sType.Equals("CSiennaSM1LT"))
         {
-            var num2 = ((CSiennaSM1LT) nodeDevice).timer_setting;
-            if (num2 == 0)
+            var timerSetting = ((CSiennaSM1LT) nodeDevice).timer_setting;
+            if (timerSetting == 0)
             {
                 nonStdPropString = ResourceHelper.GetString("c_timer_inactive");
             }
             else
             {
-                var str = TimerSetting.timerMinutes[num2];
-                nonStdPropString = ResourceHelper.GetString("c_timer_setting") + str + ResourceHelper.GetString("c_minutes");
+                var minutes = TimerSetting.timerMinutes[timerSetting];
+                nonStdPropString = ResourceHelper.GetString("c_timer_setting") + minutes + ResourceHelper.GetString("c_minutes");
             }
         }
         else if (sType.Equals("CSiennaSMTMP"))
@@ -1558,28 +1558,28 @@ public partial class CDeviceView {
     /// 
     public string GetDomainName(sienna_domain domainId)
     {
-        string str;
-        str = this.m_devMgr.GetDomainLabel(domainId);
-        if (string.IsNullOrEmpty(str))
+        string domainName;
+        domainName = this.m_devMgr.GetDomainLabel(domainId);
+        if (string.IsNullOrEmpty(domainName))
         {
             if (domainId.id_high != 0xff)
             {
                 if (domainId.id_low == 0)
                 {
-                    str = ResourceHelper.GetString("c_uncfg_devices");
+                    domainName = ResourceHelper.GetString("c_uncfg_devices");
                 }
                 else
                 {
-                    str = ResourceHelper.GetString("c_domain_str") + System.Convert.ToString(domainId.id_low) + "."
+                    domainName = ResourceHelper.GetString("c_domain_str") + System.Convert.ToString(domainId.id_low) + "."
                           + System.Convert.ToString(domainId.id_random);
                 }
             }
             else
             {
-                str = ResourceHelper.GetString("c_foreign_devices");
+                domainName = ResourceHelper.GetString("c_foreign_devices");
             }
         }
-        return str;
+        return domainName;
     }
 
     /// <summary>
@@ -1606,23 +1606,23 @@ public partial class CDeviceView {
     /// 
     public string GetGroupName(sienna_domain domainId, int groupAddr)
     {
-        var str = this.m_devMgr.GetGroupLabel(domainId, groupAddr);
-        if (string.IsNullOrEmpty(str))
+        var groupName = this.m_devMgr.GetGroupLabel(domainId, groupAddr);
+        if (string.IsNullOrEmpty(groupName))
         {
             if (groupAddr >= 0x101)
             {
-                str = ResourceHelper.GetString("c_lon_devices");
+                groupName = ResourceHelper.GetString("c_lon_devices");
             }
             else if (groupAddr == SiennaDeviceUtils.GetGatewayGAddr())
             {
-                str = ResourceHelper.GetString("c_gateway_devices");
+                groupName = ResourceHelper.GetString("c_gateway_devices");
             }
             else if (groupAddr < AppUtils.GrpNameArray.Length)
             {
-                str = ResourceHelper.GetString("c_group_str") + AppUtils.GrpNameArray[groupAddr];
+                groupName = ResourceHelper.GetString("c_group_str") + AppUtils.GrpNameArray[groupAddr];
             }
         }
-        return str;
+        return groupName;
     }
 
     /// <summary>
@@ -1652,40 +1652,40 @@ public partial class CDeviceView {
     /// 
     public string GetDevGroupName(sienna_domain domainId, int groupAddr, int elementAddr)
     {
-        string str;
-        str = this.m_devMgr.GetDevgroupLabel(domainId, groupAddr, elementAddr);
-        if (string.IsNullOrEmpty(str))
+        string devGroupName;
+        devGroupName = this.m_devMgr.GetDevgroupLabel(domainId, groupAddr, elementAddr);
+        if (string.IsNullOrEmpty(devGroupName))
         {
             if (elementAddr == 0)
             {
-                str = ResourceHelper.GetString("c_masterdevices_str");
+                devGroupName = ResourceHelper.GetString("c_masterdevices_str");
             }
             else if (elementAddr == SiennaDeviceUtils.GetRFGatewayEAddr())
             {
-                str = ResourceHelper.GetString("c_RF_gateways");
+                devGroupName = ResourceHelper.GetString("c_RF_gateways");
             }
             else if (elementAddr == SiennaDeviceUtils.GetEnoceanGatewayEAddr())
             {
-                str = ResourceHelper.GetString("c_RFE_gateways");
+                devGroupName = ResourceHelper.GetString("c_RFE_gateways");
             }
             else if (elementAddr == SiennaDeviceUtils.GetSerialGatewayEAddr())
             {
-                str = ResourceHelper.GetString("c_SERIAL_gateways");
+                devGroupName = ResourceHelper.GetString("c_SERIAL_gateways");
             }
             else if (elementAddr == SiennaDeviceUtils.GetSMNEAddr())
             {
-                str = ResourceHelper.GetString("c_SM8_baseModule");
+                devGroupName = ResourceHelper.GetString("c_SM8_baseModule");
             }
             else if (elementAddr == SiennaDeviceUtils.GetTunnelGatewayEAddr())
             {
-                str = ResourceHelper.GetString("c_RFT_gateways");
+                devGroupName = ResourceHelper.GetString("c_RFT_gateways");
             }
             else
             {
-                str = ResourceHelper.GetString("c_deviceset_str") + System.Convert.ToString(elementAddr);
+                devGroupName = ResourceHelper.GetString("c_deviceset_str") + System.Convert.ToString(elementAddr);
             }
         }
-        return str;
+        return devGroupName;
     }
 
     /// <summary>
@@ -1702,17 +1702,17 @@ public partial class CDeviceView {
     /// 
     public string GetDeleteMsgTxt(object nodeDevice)
     {
-        string str;
+        string message;
         if (nodeDevice.GetType().Name.Equals("CLonDevice"))
         {
-            str = ResourceHelper.GetString("c_verify_delete");
+            message = ResourceHelper.GetString("c_verify_delete");
         }
         else
         {
-            str = ((CSiennaDevice) nodeDevice).sibling_exists ? 
+            message = ((CSiennaDevice) nodeDevice).sibling_exists ? 
                  ResourceHelper.GetString("c_verify_multi_delete") : ResourceHelper.GetString("c_verify_delete");
         }
-        return str;
+        return message;
     }
 
     /// <summary>
@@ -1946,27 +1946,27 @@ public partial class CDeviceView {
     /// 
     public int GetDomainImageIndex(sienna_domain domainId)
     {
-        int arg;
+        int imageIndex;
         if (domainId.id_high != 0xff)
         {
             if (domainId.id_low == 0)
             {
-                arg = SiennaDeviceUtils.GetImageId("UCFG_DOMAIN");
+                imageIndex = SiennaDeviceUtils.GetImageId("UCFG_DOMAIN");
             }
             else if (domainId.Equals(CSiennaDeviceMgr.m_activeDomain))
             {
-                arg = SiennaDeviceUtils.GetImageId("SELECTED_DOMAIN");
+                imageIndex = SiennaDeviceUtils.GetImageId("SELECTED_DOMAIN");
             }
             else
             {
-                arg = SiennaDeviceUtils.GetImageId("DOMAIN");
+                imageIndex = SiennaDeviceUtils.GetImageId("DOMAIN");
             }
         }
         else
         {
-            arg = SiennaDeviceUtils.GetImageId("FOREIGN_DOMAIN");
+            imageIndex = SiennaDeviceUtils.GetImageId("FOREIGN_DOMAIN");
         }
-        return arg;
+        return imageIndex;
     }
 
     /// <summary>
@@ -1986,16 +1986,16 @@ public partial class CDeviceView {
     /// 
     public int GetGroupImageIndex(int groupAddr)
     {
-        int arg;
+        int imageIndex;
         if (groupAddr >= 0x101)
         {
-            arg = SiennaDeviceUtils.GetImageId("FOREIGN_DEVICE");
+            imageIndex = SiennaDeviceUtils.GetImageId("FOREIGN_DEVICE");
         }
         else
         {
-            arg = AppUtils.GetGroupImageIndex();
+            imageIndex = AppUtils.GetGroupImageIndex();
         }
-        return arg;
+        return imageIndex;
     }
 
     /// <summary>
@@ -2711,10 +2711,10 @@ public partial class CDeviceView {
                     sType = tag.GetType();
                     nid_struct nid;
                     nid_structs deviceNid;
-                    string str = sType.Name;
+                    string typeName = sType.Name;
                     sBase = sType.BaseType.Name;
                     if (sBase.Equals("CSiennaActuator") || sBase.Equals("CSiennaSensor") || 
-                        sBase.Equals("CSiennaGateway") || str.Equals("CLonDevice"))
+                        sBase.Equals("CSiennaGateway") || typeName.Equals("CLonDevice"))
                     {
                         deviceNid = ((CLonDevice) tag).nid;
                         nid = ConvertNid(deviceNid);
