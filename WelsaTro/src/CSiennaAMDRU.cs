@@ -88,7 +88,7 @@ namespace WelsaTro
             this.m_nv_selector_hi = this.m_owner.m_nv_selector_hi;
             this.m_nv_selector_lo = this.m_owner.m_nv_selector_lo;
             this.m_group_addr = this.m_owner.m_group_addr;
-            this.m_element_addr = (byte)((int)this.m_instance_id + (int)this.m_owner.m_element_addr - 1);
+            this.m_element_addr = (byte)(this.m_instance_id + this.m_owner.m_element_addr - 1);
             this.m_hw_ver = this.m_owner.m_hw_ver;
             this.m_sw_ver = this.m_owner.m_sw_ver;
             this.m_sw_switch = this.m_owner.m_sw_switch;
@@ -120,50 +120,49 @@ namespace WelsaTro
         {
             ArrayList list = new ArrayList();
             if (this.m_owner.GetType().Name.Equals("CSiennaSAMDRU"))
-                list.AddRange((ICollection)((CSiennaSAMDRU)this.m_owner).m_owned_devices);
+                list.AddRange(((CSiennaSAMDRU)this.m_owner).m_owned_devices);
             else
-                list.Add((object)this);
+                list.Add(this);
             return list;
         }
 
         public override string GetDeviceStatus()
         {
-            string str;
+            string status;
             if (!this.m_online)
-                str = ResourceHelper.GetString("c_device_offline");
+                status = ResourceHelper.GetString("c_device_offline");
             else if (!this.m_configured)
             {
-                str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_dev_uncfg");
+                status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_dev_uncfg");
             }
             else
             {
-                int mSwitch = m_device_state;
-                if (mSwitch != 0)
+                int state = m_device_state;
+                if (state != 0)
                 {
-                    switch (mSwitch)
+                    switch (state)
                     {
                         case 1:
                         case 2:
                         case 3:
-                            str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_on");
+                            status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_on");
                             break;
                         default:
-                            str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
+                            status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
                             break;
                     }
                 }
                 else
                 {
-                    str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
+                    status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
                 }
             }
-            return str;
+            return status;
         }
 
         public override string GetHwType()
         {
-            string str = !this.m_owner.GetType().Name.Equals("CSiennaSAMDRU") ? this.m_owner.m_device_name : this.m_owner.GetOwner().m_device_name;
-            return str;
+            return !this.m_owner.GetType().Name.Equals("CSiennaSAMDRU") ? this.m_owner.m_device_name : this.m_owner.GetOwner().m_device_name;
         }
 
         public override CSiennaDevice GetOwner()
@@ -194,7 +193,7 @@ namespace WelsaTro
             this.m_nv_selector_hi = this.m_owner.m_nv_selector_hi;
             this.m_nv_selector_lo = this.m_owner.m_nv_selector_lo;
             this.m_group_addr = this.m_owner.m_group_addr;
-            this.m_element_addr = (byte)((int)this.m_instance_id + (int)this.m_owner.m_element_addr - 1);
+            this.m_element_addr = (byte)(this.m_instance_id + this.m_owner.m_element_addr - 1);
             this.m_hw_ver = this.m_owner.m_hw_ver;
             this.m_sw_ver = this.m_owner.m_sw_ver;
             this.m_sw_switch = this.m_owner.m_sw_switch;
@@ -248,7 +247,7 @@ namespace WelsaTro
 
         private void SetDeviceState()
         {
-            this.m_device_state = (byte)((uint)this.m_owner.m_device_state & 1U);
+            this.m_device_state = (byte)(this.m_owner.m_device_state & 1U);
             this.m_device_state1 = this.m_owner.m_device_state1;
             this.m_device_state2 = this.m_owner.m_device_state2;
             this.m_device_state3 = this.m_owner.m_device_state3;
@@ -348,24 +347,24 @@ namespace WelsaTro
 
         private void SetDimParameters()
         {
-            this.m_dimspeed = ((int)this.m_owner.m_device_state >> 4) * 20;
-            byte num1 = this.m_device_state2;
-            this.m_dimspeed_factor = (int)num1 >> 4 & 1;
-            byte num2 = (byte)(((int)num1 & 64) >> 6);
-            byte num3 = (byte)(((int)num1 & 32) >> 5);
-            if ((int)num3 == 1)
+            this.m_dimspeed = (this.m_owner.m_device_state >> 4) * 20;
+            byte dimSettings = this.m_device_state2;
+            this.m_dimspeed_factor = dimSettings >> 4 & 1;
+            byte onWithoutCurve = (byte)((dimSettings & 64) >> 6);
+            byte offWithoutCurve = (byte)((dimSettings & 32) >> 5);
+            if (offWithoutCurve == 1)
                 this.m_off_wo_curve = true;
             else
                 this.m_off_wo_curve = false;
-            if ((int)num2 == 1)
+            if (onWithoutCurve == 1)
                 this.m_on_wo_curve = true;
             else
                 this.m_on_wo_curve = false;
-            this.m_dimcurve = (int)num1 >> 2 & 3;
-            this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble((int)this.m_device_state1 * 100 / 200)));
-            byte num4 = this.m_device_state3;
-            this.m_mindimlimit = ((int)num4 & 15) * 5;
-            this.m_maxdimlimit = ((int)num4 >> 4 & 15) * 5 + 50;
+            this.m_dimcurve = dimSettings >> 2 & 3;
+            this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble(this.m_device_state1 * 100 / 200)));
+            byte dimLimits = this.m_device_state3;
+            this.m_mindimlimit = (dimLimits & 15) * 5;
+            this.m_maxdimlimit = (dimLimits >> 4 & 15) * 5 + 50;
         }
     }
 }
