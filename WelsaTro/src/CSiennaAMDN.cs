@@ -36,7 +36,7 @@ namespace WelsaTro
             this.m_nv_selector_hi = this.m_owner.m_nv_selector_hi;
             this.m_nv_selector_lo = this.m_owner.m_nv_selector_lo;
             this.m_group_addr = this.m_owner.m_group_addr;
-            this.m_element_addr = (byte)((int)this.m_instance_id + (int)this.m_owner.m_element_addr - 1);
+            this.m_element_addr = (byte)(this.m_instance_id + this.m_owner.m_element_addr - 1);
             this.m_hw_ver = this.m_owner.m_hw_ver;
             this.m_sw_ver = this.m_owner.m_sw_ver;
             this.m_sw_switch = this.m_owner.m_sw_switch;
@@ -66,50 +66,49 @@ namespace WelsaTro
         {
             ArrayList list = new ArrayList();
             if (this.m_owner.GetType().Name.Equals("CSiennaSAMDN"))
-                list.AddRange((ICollection)((CSiennaSAMDN)this.m_owner).m_owned_devices);
+                list.AddRange(((CSiennaSAMDN)this.m_owner).m_owned_devices);
             else
-                list.Add((object)this);
+                list.Add(this);
             return list;
         }
 
         public override string GetDeviceStatus()
         {
-            string str;
+            string status;
             if (!this.m_online)
-                str = ResourceHelper.GetString("c_device_offline");
+                status = ResourceHelper.GetString("c_device_offline");
             else if (!this.m_configured)
             {
-                str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_dev_uncfg");
+                status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_dev_uncfg");
             }
             else
             {
-                int mSwitch = m_device_state;
-                if (mSwitch != 0)
+                int state = m_device_state;
+                if (state != 0)
                 {
-                    switch (mSwitch)
+                    switch (state)
                     {
                         case 1:
                         case 2:
                         case 3:
-                            str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_on");
+                            status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_on");
                             break;
                         default:
-                            str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
+                            status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
                             break;
                     }
                 }
                 else
                 {
-                    str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
+                    status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
                 }
             }
-            return str;
+            return status;
         }
 
         public override string GetHwType()
         {
-            string str = !this.m_owner.GetType().Name.Equals("CSiennaSAMDN") ? this.m_owner.m_device_name : this.m_owner.GetOwner().m_device_name;
-            return str;
+            return !this.m_owner.GetType().Name.Equals("CSiennaSAMDN") ? this.m_owner.m_device_name : this.m_owner.GetOwner().m_device_name;
         }
 
         public override CSiennaDevice GetOwner()
@@ -130,20 +129,20 @@ namespace WelsaTro
 
         public void SetBrightness(int dimmerSetting)
         {
-            int num;
+            int minimum;
             switch (this.m_sw_switch)
             {
                 case 2:
-                    num = 70;
+                    minimum = 70;
                     break;
                 case 3:
-                    num = 30;
+                    minimum = 30;
                     break;
                 default:
-                    num = 20;
+                    minimum = 20;
                     break;
             }
-            if (dimmerSetting < num)
+            if (dimmerSetting < minimum)
                 this.m_brightness = 0;
             else
                 this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble(dimmerSetting * 100 / 200)));
@@ -156,7 +155,7 @@ namespace WelsaTro
             this.m_nv_selector_hi = this.m_owner.m_nv_selector_hi;
             this.m_nv_selector_lo = this.m_owner.m_nv_selector_lo;
             this.m_group_addr = this.m_owner.m_group_addr;
-            this.m_element_addr = (byte)((int)this.m_instance_id + (int)this.m_owner.m_element_addr - 1);
+            this.m_element_addr = (byte)(this.m_instance_id + this.m_owner.m_element_addr - 1);
             this.m_hw_ver = this.m_owner.m_hw_ver;
             this.m_sw_ver = this.m_owner.m_sw_ver;
             this.m_sw_switch = this.m_owner.m_sw_switch;
@@ -236,26 +235,26 @@ namespace WelsaTro
 
         private void SetDeviceState()
         {
-            this.m_device_state = (byte)((uint)this.m_owner.m_device_state & 1U);
-            int num;
+            this.m_device_state = (byte)(this.m_owner.m_device_state & 1U);
+            int minimum;
             switch (this.m_sw_switch)
             {
                 case 2:
-                    num = 70;
+                    minimum = 70;
                     break;
                 case 3:
-                    num = 30;
+                    minimum = 30;
                     break;
                 default:
-                    num = 20;
+                    minimum = 20;
                     break;
             }
-            byte mDeviceState1 = this.m_owner.m_device_state1;
-            this.m_device_state1 = mDeviceState1;
-            if ((int)mDeviceState1 < num)
+            byte dimValue = this.m_owner.m_device_state1;
+            this.m_device_state1 = dimValue;
+            if (dimValue < minimum)
                 this.m_brightness = 0;
             else
-                this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble((int)mDeviceState1 * 100 / 200)));
+                this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble(dimValue * 100 / 200)));
         }
 
         private void SetControl()
