@@ -35,7 +35,7 @@ namespace WelsaTro
             this.m_nv_selector_hi = this.m_owner.m_nv_selector_hi;
             this.m_nv_selector_lo = this.m_owner.m_nv_selector_lo;
             this.m_group_addr = this.m_owner.m_group_addr;
-            this.m_element_addr = (byte)((int)this.m_instance_id + (int)this.m_owner.m_element_addr - 1);
+            this.m_element_addr = (byte)(this.m_instance_id + this.m_owner.m_element_addr - 1);
             this.m_hw_ver = this.m_owner.m_hw_ver;
             this.m_sw_ver = this.m_owner.m_sw_ver;
             this.m_sw_switch = this.m_owner.m_sw_switch;
@@ -64,48 +64,47 @@ namespace WelsaTro
         public override ArrayList GetSiblingDevices()
         {
             ArrayList list = new ArrayList();
-            list.Add((object)this);
+            list.Add(this);
             return list;
         }
 
         public override string GetDeviceStatus()
         {
-            string str;
+            string status;
             if (!this.m_online)
-                str = ResourceHelper.GetString("c_device_offline");
+                status = ResourceHelper.GetString("c_device_offline");
             else if (!this.m_configured)
             {
-                str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_dev_uncfg");
+                status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_dev_uncfg");
             }
             else
             {
-                int mSwitch = m_device_state;
-                if (mSwitch != 0)
+                int state = m_device_state;
+                if (state != 0)
                 {
-                    switch (mSwitch)
+                    switch (state)
                     {
                         case 1:
                         case 2:
                         case 3:
-                            str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_on");
+                            status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_on");
                             break;
                         default:
-                            str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
+                            status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
                             break;
                     }
                 }
                 else
                 {
-                    str = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
+                    status = ResourceHelper.GetString("c_device_online") + " / " + ResourceHelper.GetString("c_actor_off");
                 }
             }
-            return str;
+            return status;
         }
 
         public override string GetHwType()
         {
-            string deviceName = this.m_owner.m_device_name;
-            return deviceName;
+            return this.m_owner.m_device_name;
         }
 
         public override CSiennaDevice GetOwner()
@@ -136,7 +135,7 @@ namespace WelsaTro
             this.m_nv_selector_hi = this.m_owner.m_nv_selector_hi;
             this.m_nv_selector_lo = this.m_owner.m_nv_selector_lo;
             this.m_group_addr = this.m_owner.m_group_addr;
-            this.m_element_addr = (byte)((int)this.m_instance_id + (int)this.m_owner.m_element_addr - 1);
+            this.m_element_addr = (byte)(this.m_instance_id + this.m_owner.m_element_addr - 1);
             this.m_hw_ver = this.m_owner.m_hw_ver;
             this.m_sw_ver = this.m_owner.m_sw_ver;
             this.m_sw_switch = this.m_owner.m_sw_switch;
@@ -177,9 +176,9 @@ namespace WelsaTro
         private void SetDeviceState()
         {
             int swVer = SiennaDeviceUtils.GetSwVer(this.m_sw_ver);
-            int mDeviceState = (int)this.m_owner.m_device_state;
-            this.m_device_state = (byte)((uint)(byte)mDeviceState & 1U);
-            this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble((mDeviceState >> 2) * 100 / 63)));
+            int ownerState = this.m_owner.m_device_state;
+            this.m_device_state = (byte)((byte)ownerState & 1U);
+            this.m_brightness = Convert.ToInt32(Math.Round(Convert.ToDouble((ownerState >> 2) * 100 / 63)));
         }
 
         private void SetControl()
