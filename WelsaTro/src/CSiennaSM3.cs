@@ -151,8 +151,8 @@ namespace WelsaTro
         }
         public override string GetHwType()
         {
-            string quizName = this.m_owner.GetType().Name;
-            if(quizName.Equals("CSiennaSAM2")||quizName.Equals("CSiennaSAM2POS")||quizName.Equals("CSiennaSMN")||quizName.Equals("CSiennaSM3G"))
+            string typeOfOwner = this.m_owner.GetType().Name;
+            if(typeOfOwner.Equals("CSiennaSAM2")||typeOfOwner.Equals("CSiennaSAM2POS")||typeOfOwner.Equals("CSiennaSMN")||typeOfOwner.Equals("CSiennaSM3G"))
                 return this.m_owner.GetOwner().m_device_name;
             else
                 return this.m_owner.m_device_name;
@@ -163,8 +163,8 @@ namespace WelsaTro
         }
         public void SetImageId()
         {
-            string quizName = this.m_owner.GetType().Name;
-            if(quizName.Equals("CSiennaSM3G")||quizName.Equals("CSiennaSMN"))
+            string typeOfOwner = this.m_owner.GetType().Name;
+            if(typeOfOwner.Equals("CSiennaSM3G")||typeOfOwner.Equals("CSiennaSMN"))
             {
                 if(!this.m_online)
                     this.m_image_id = 79;
@@ -228,13 +228,13 @@ namespace WelsaTro
         }
         private void SetDeviceName()
         {
-            string quizName = this.m_owner.GetType().Name;
+            string typeOfOwner = this.m_owner.GetType().Name;
 
-            if(quizName.Equals("CSiennaSAM2")||quizName.Equals("CSiennaSAM2POS")||quizName.Equals("CSiennaSAM2POSN"))
+            if(typeOfOwner.Equals("CSiennaSAM2")||typeOfOwner.Equals("CSiennaSAM2POS")||typeOfOwner.Equals("CSiennaSAM2POSN"))
                 this.m_device_name = ResourceHelper.GetString("c_SAM2_sensor_label"); 
-            else if(quizName.Equals("CSiennaSM3G"))
+            else if(typeOfOwner.Equals("CSiennaSM3G"))
             this.m_device_name = ResourceHelper.GetString("c_SM3G_label");
-            else if(quizName.Equals("CSiennaSMN"))
+            else if(typeOfOwner.Equals("CSiennaSMN"))
                 this.m_device_name = ResourceHelper.GetString("c_SMN_dualMode_label");
             else
             {
@@ -266,13 +266,13 @@ namespace WelsaTro
         }
         private void SetDeviceLabel()
         {
-            string quizName = this.m_owner.GetType().Name;
+            string typeOfOwner = this.m_owner.GetType().Name;
 
-            if(quizName.Equals("CSiennaSAM2")||quizName.Equals("CSiennaSAM2POS")||quizName.Equals("CSiennaSAM2POSN"))
+            if(typeOfOwner.Equals("CSiennaSAM2")||typeOfOwner.Equals("CSiennaSAM2POS")||typeOfOwner.Equals("CSiennaSAM2POSN"))
                 this.m_label = ResourceHelper.GetString("c_SAM2_sensor_label"); 
-            else if(quizName.Equals("CSiennaSM3G"))
+            else if(typeOfOwner.Equals("CSiennaSM3G"))
                 this.m_label = ResourceHelper.GetString("c_SM3G_label");
-            else if(quizName.Equals("CSiennaSMN"))
+            else if(typeOfOwner.Equals("CSiennaSMN"))
             {
                     CSiennaSMN owner = (CSiennaSMN) this.m_owner;
                     string max = "(x)" + Convert.ToString(owner.numMaxChannels) + ")";
@@ -283,12 +283,12 @@ namespace WelsaTro
         }
         private void SetConfigure()
         {
-            string quizName = this.m_owner.GetType().Name;
+            string typeOfOwner = this.m_owner.GetType().Name;
 
             // Clear ALL flags
             this.m_timerControl_allowed = false; 
 
-            if(quizName.Equals("CSiennaSMN"))
+            if(typeOfOwner.Equals("CSiennaSMN"))
             {
                 if(this.m_online)
                 {
@@ -373,7 +373,7 @@ namespace WelsaTro
             else
                 this.m_refresh_allowed = true;
 
-            if(quizName.Equals("CSiennaSMN"))
+            if(typeOfOwner.Equals("CSiennaSMN"))
                 this.m_reset_allowed = false;
 
         }
@@ -381,14 +381,14 @@ namespace WelsaTro
         //Address and Switch Position change
         private void SetAddressChange()
         {
-            string quizName = this.m_owner.GetType().Name;
+            string typeOfOwner = this.m_owner.GetType().Name;
             int swVer = SiennaDeviceUtils.GetSwVer(this.m_sw_ver);
             if((swVer >= 4) && this.m_configured==true && this.m_online==true && this.m_domainIsActive==true)
                 this.m_addrChange_allowed = true;
             else
                 this.m_addrChange_allowed = false;
 
-            if(quizName.Equals("CSiennaSMN"))
+            if(typeOfOwner.Equals("CSiennaSMN"))
                 this.m_addrChange_allowed = false;
         }
         private void SetDomainGenerate()
@@ -410,8 +410,8 @@ namespace WelsaTro
             this.m_reverse_swPos_allowed = false;
             this.m_swPosChange_allowed = false;
 
-            string quizName = this.m_owner.GetType().Name;
-            if(quizName.Equals("CSiennaSAM2") || quizName.Equals("CSiennaSAM2POS") || quizName.Equals("CSiennaSMN"))
+            string typeOfOwner = this.m_owner.GetType().Name;
+            if(typeOfOwner.Equals("CSiennaSAM2") || typeOfOwner.Equals("CSiennaSAM2POS") || typeOfOwner.Equals("CSiennaSMN"))
                 this.m_swPosChange_allowed = false;
             else
             {
