@@ -197,10 +197,10 @@ namespace WelsaTro
         #region Get methods
         public override string GetHwType()
         {
-            string temp = m_owner.GetType().Name;
-            return (temp.Equals("CSiennaSM2") || temp.Equals("CSiennaSM23") ||
-                temp.Equals("CSiennaSAM2L") || temp.Equals("CSiennaSMN") ||
-                temp.Equals("CSiennaSM2G")) ? m_owner.GetOwner().m_device_name : m_owner.m_device_name;
+            string typeOfOwner = m_owner.GetType().Name;
+            return (typeOfOwner.Equals("CSiennaSM2") || typeOfOwner.Equals("CSiennaSM23") ||
+                typeOfOwner.Equals("CSiennaSAM2L") || typeOfOwner.Equals("CSiennaSMN") ||
+                typeOfOwner.Equals("CSiennaSM2G")) ? m_owner.GetOwner().m_device_name : m_owner.m_device_name;
         }
 
         public override CSiennaDevice GetOwner()
@@ -453,7 +453,7 @@ namespace WelsaTro
 
         private void SetSwitch()
         {
-            int s = m_owner.m_sw_switch;
+            int ownerSwitch = m_owner.m_sw_switch;
             if (SiennaDeviceUtils.GetSwVer(m_sw_ver) < 7)
             {
                 if (this.m_base_type == (byte)BaseType.SIENNA_SM1_DEVICE)
@@ -470,13 +470,13 @@ namespace WelsaTro
                             m_sw_switch = (byte)SwitchType.BOTTOM_REVERSE_SWITCH;
                             break;
                         default:
-                            m_sw_switch = (byte)s;
+                            m_sw_switch = (byte)ownerSwitch;
                             break;
                     }
                 }
                 else
                 {
-                    switch (s)
+                    switch (ownerSwitch)
                     {
                         case (byte)SwitchType.UNMARKED_SWITCH:
                             m_sw_switch = (byte)SwitchType.BOTTOM_REVERSE_SWITCH;
@@ -491,7 +491,7 @@ namespace WelsaTro
                             m_sw_switch = (byte)SwitchType.BOTTOM_REVERSE_SWITCH;
                             break;
                         default:
-                            m_sw_switch = (byte)s;
+                            m_sw_switch = (byte)ownerSwitch;
                             break;
                     }
                 }
@@ -506,7 +506,7 @@ namespace WelsaTro
                     {
                         case (byte)HandsetType.HANDSET_TYPE_GLASS:
                         case (byte)HandsetType.HANDSET_TYPE_SEAMLESS:
-                            switch (s)
+                            switch (ownerSwitch)
                             {
                                 case (byte)SwitchType.UPPER_REVERSE_SWITCH:
                                     m_sw_switch = (byte)SwitchType.ROCKER_SWITCH;
@@ -519,13 +519,13 @@ namespace WelsaTro
                             }
                             break;
                         default:
-                            m_sw_switch = (byte)s;
+                            m_sw_switch = (byte)ownerSwitch;
                             break;
                     }
                 }
                 else
                 {
-                    m_sw_switch = (byte)s;
+                    m_sw_switch = (byte)ownerSwitch;
                 }
             }// 7, 8, 9
         }
