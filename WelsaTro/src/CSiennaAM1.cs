@@ -53,23 +53,23 @@ namespace WelsaTro
         {
             ArrayList devices = new ArrayList();
 
-            var owner_name = m_owner.GetType().Name;
-            if (owner_name.Equals("CSiennaAM2L"))
+            var typeOfOwner = m_owner.GetType().Name;
+            if (typeOfOwner.Equals("CSiennaAM2L"))
             {
                 var owner = (CSiennaAM2L)m_owner;
                 devices.AddRange(owner.m_owned_devices);
             }
-            else if (owner_name.Equals("CSiennaSAM1"))
+            else if (typeOfOwner.Equals("CSiennaSAM1"))
             {
                 var owner = (CSiennaSAM1)m_owner;
                 devices.AddRange(owner.m_owned_devices);
             }
-            else if (owner_name.Equals("CSiennaSAM1LT"))
+            else if (typeOfOwner.Equals("CSiennaSAM1LT"))
             {
                 var owner = (CSiennaSAM1LT)m_owner;
                 devices.AddRange(owner.m_owned_devices);
             }
-            else if (owner_name.Equals("CSiennaSAM2L"))
+            else if (typeOfOwner.Equals("CSiennaSAM2L"))
             {
                 var owner = (CSiennaSAM2L)m_owner;
                 devices.AddRange(owner.m_owned_devices);
@@ -122,10 +122,10 @@ namespace WelsaTro
 
         public override string GetHwType()
         {
-            string owner_name = m_owner.GetType().Name;
+            string typeOfOwner = m_owner.GetType().Name;
 
-            if (owner_name.Equals("CSiennaSAM1") || owner_name.Equals("CSiennaSAM1LT") ||
-                owner_name.Equals("CSiennaSAM2L") || owner_name.Equals("CSiennaAM2L"))
+            if (typeOfOwner.Equals("CSiennaSAM1") || typeOfOwner.Equals("CSiennaSAM1LT") ||
+                typeOfOwner.Equals("CSiennaSAM2L") || typeOfOwner.Equals("CSiennaAM2L"))
             {
                 return m_owner.GetOwner().m_device_name;
             }
@@ -182,8 +182,8 @@ namespace WelsaTro
 
         private void SetDeviceName()
         {
-            string owner_name = m_owner.GetType().Name;
-            if (owner_name.Equals("CSiennaAM2L"))
+            string typeOfOwner = m_owner.GetType().Name;
+            if (typeOfOwner.Equals("CSiennaAM2L"))
             {
                 if (m_sw_type == 6)
                 {
@@ -194,15 +194,15 @@ namespace WelsaTro
                     m_device_name = ResourceHelper.GetString("c_AM2L_label");
                 }
             }
-            else if (owner_name.Equals("CSiennaSAM1"))
+            else if (typeOfOwner.Equals("CSiennaSAM1"))
             {
                 m_device_name = ResourceHelper.GetString("c_SAM1L_label");
             }
-            else if (owner_name.Equals("CSiennaSAM1LT"))
+            else if (typeOfOwner.Equals("CSiennaSAM1LT"))
             {
                 m_device_name = ResourceHelper.GetString("c_SAM1LT_label");
             }
-            else if (owner_name.Equals("CSiennaSAM2L"))
+            else if (typeOfOwner.Equals("CSiennaSAM2L"))
             {
                 m_device_name = ResourceHelper.GetString("c_SAM2L_label");
             }
@@ -215,9 +215,9 @@ namespace WelsaTro
         private void SetDeviceState()
         {
             int device_state = m_owner.m_device_state;
-            string owner_name = m_owner.GetType().Name;
+            string typeOfOwner = m_owner.GetType().Name;
 
-            if (owner_name.Equals("CSiennaAM2L"))
+            if (typeOfOwner.Equals("CSiennaAM2L"))
             {
                 switch (m_instance_id)
                 {
@@ -234,7 +234,7 @@ namespace WelsaTro
                         break;
                 }
             }
-            else if (owner_name.Equals("CSiennaSAM1LT"))
+            else if (typeOfOwner.Equals("CSiennaSAM1LT"))
             {
                 m_device_state = (byte)(device_state & 0x0f);
             }

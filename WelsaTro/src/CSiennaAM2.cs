@@ -63,8 +63,8 @@ namespace WelsaTro
         {
             ArrayList devices = new ArrayList();
 
-            var owner_name = m_owner.GetType().Name;
-            if (owner_name.Equals("CSiennaSAM2"))
+            var typeOfOwner = m_owner.GetType().Name;
+            if (typeOfOwner.Equals("CSiennaSAM2"))
             {
                 var owner = (CSiennaSAM2)m_owner;
                 devices.AddRange(owner.m_owned_devices);
