@@ -59,11 +59,11 @@ namespace WelsaTro
                 do
                 {
                     Object dev_obj = m_owned_devices[i];
-                    string s = dev_obj.GetType().Name;
+                    string typeName = dev_obj.GetType().Name;
 
-                    if (s.Equals("CSiennaAMDN"))
+                    if (typeName.Equals("CSiennaAMDN"))
                         ((CSiennaAMDN)dev_obj).Update(updateState);
-                    else if (s.Equals("CSiennaSM1L"))
+                    else if (typeName.Equals("CSiennaSM1L"))
                         ((CSiennaSM1L)dev_obj).Update(updateState);
 
                     i++;

@@ -60,11 +60,11 @@ namespace WelsaTro
                 do
                 {
                     Object dev_obj = m_owned_devices[i];
-                    string s = dev_obj.GetType().Name;
+                    string typeName = dev_obj.GetType().Name;
 
-                    if (s.Equals("CSiennaAMDRU"))
+                    if (typeName.Equals("CSiennaAMDRU"))
                         ((CSiennaAMDRU)dev_obj).Update(updateState);
-                    else if (s.Equals("CSiennaSM1L"))
+                    else if (typeName.Equals("CSiennaSM1L"))
                         ((CSiennaSM1L)dev_obj).Update(updateState);
 
                     i++;
