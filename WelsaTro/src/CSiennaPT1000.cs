@@ -336,28 +336,28 @@ namespace WelsaTro
 
         private void SetAddressChange()
         {
-            bool temp = false;
+            bool allowed = false;
 
-            if ( ((int)SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 4) && (m_configured == true) && (m_online == true) && (m_domainIsActive == true))
+            if ( (SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 4) && (m_configured == true) && (m_online == true) && (m_domainIsActive == true))
             {
-                temp = true;
+                allowed = true;
             }
 
             else
             {
-                temp = false;
+                allowed = false;
             }
 
-            m_addrChange_allowed = temp;
+            m_addrChange_allowed = allowed;
         }
 
         private void SetDomainGenerate()
         {
-            bool temp = false;
+            bool allowed = false;
             //set flags
-            if (((int)SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 4) && (m_online == true))
+            if ((SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 4) && (m_online == true))
             {
-                temp = true;
+                allowed = true;
 
                 if (m_configured == true)
                 {
@@ -370,7 +370,7 @@ namespace WelsaTro
                 }
             }
      
-        m_domainGenerate_allowed = temp;
+        m_domainGenerate_allowed = allowed;
         }
         #endregion
 

@@ -595,11 +595,11 @@ namespace WelsaTro
 
         private void SetDomainGenerate()
         {
-            bool temp = false;
+            bool allowed = false;
 
-            if (((int)SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 4) && (m_online == true))
+            if ((SiennaDeviceUtils.GetSwVer(m_sw_ver) >= 4) && (m_online == true))
             {
-                temp = true;
+                allowed = true;
 
                 if (m_configured == true)
                 {
@@ -612,7 +612,7 @@ namespace WelsaTro
                 }
             }
 
-            m_domain_generate_allowed = temp;
+            m_domain_generate_allowed = allowed;
         }
 
 
