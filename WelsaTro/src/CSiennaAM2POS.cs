@@ -154,7 +154,7 @@ namespace WelsaTro
         /// </summary>
         public override CSiennaDevice GetOwner()
         {
-            return (CSiennaDevice)this.m_owner;
+            return this.m_owner;
         }
 
         public override void UpdateState(byte cmnd)

@@ -149,7 +149,7 @@ namespace WelsaTro
 
         public override CSiennaDevice GetOwner()
         {
-            return (CSiennaDevice)this.m_owner;
+            return this.m_owner;
         }
 
         public override void UpdateState(byte cmnd)

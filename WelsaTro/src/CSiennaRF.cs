@@ -97,7 +97,7 @@ namespace WelsaTro
 
             if (masterDev)
             {
-                CSiennaDevice ref_owner = (CSiennaDevice)m_owner;
+                CSiennaDevice ref_owner = m_owner;
                 m_msg_group_addr = ref_owner.m_group_addr;
                 // the group addr represents what the client has selected
                 m_group_addr = 0; // this should be MAXvale because the master has nothing to do with any group
@@ -116,7 +116,7 @@ namespace WelsaTro
 
             m_domain_id_low = m_owner.m_domain_id_low;
 
-            CSiennaDevice ref_owner = (CSiennaDevice)m_owner;
+            CSiennaDevice ref_owner = m_owner;
             m_nv_selector_hi = ref_owner.m_nv_selector_hi;
             m_nv_selector_lo = ref_owner.m_nv_selector_lo;
 
@@ -360,7 +360,7 @@ namespace WelsaTro
 
             m_domain_id_low = m_owner.m_domain_id_low;
 
-            CSiennaDevice ref_owner = (CSiennaDevice)m_owner;
+            CSiennaDevice ref_owner = m_owner;
             m_nv_selector_hi = ref_owner.m_nv_selector_hi;
             m_nv_selector_lo = ref_owner.m_nv_selector_lo;
 

@@ -62,7 +62,7 @@ namespace WelsaTro
             nid_structs nid = m_owner.m_nid;
             m_nid = nid;
             m_domain_id_low = m_owner.m_domain_id_low;
-            CSiennaDevice ref_owner = (CSiennaDevice)m_owner;
+            CSiennaDevice ref_owner = m_owner;
             m_nv_selector_hi = ref_owner.m_nv_selector_hi;
             m_nv_selector_lo = ref_owner.m_nv_selector_lo;
 
@@ -227,7 +227,7 @@ namespace WelsaTro
             nid_structs nid = m_owner.m_nid;
             m_nid = nid;
             m_domain_id_low = m_owner.m_domain_id_low;
-            CSiennaDevice ref_owner = (CSiennaDevice)m_owner;
+            CSiennaDevice ref_owner = m_owner;
             m_nv_selector_hi = ref_owner.m_nv_selector_hi;
             m_nv_selector_lo = ref_owner.m_nv_selector_lo;
 

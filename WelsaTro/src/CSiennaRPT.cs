@@ -103,7 +103,7 @@ namespace WelsaTro
         /// </summary>
         public override CSiennaDevice GetOwner()
         {
-            return (CSiennaDevice)this.m_owner;
+            return this.m_owner;
         }
 
         /// <summary>
