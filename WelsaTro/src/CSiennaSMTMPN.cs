@@ -192,7 +192,7 @@ namespace WelsaTro
         private void Init()
         {
             this.m_nid = this.m_owner.m_nid;
-            this.m_domain_id_low = (byte)this.m_owner.m_domain_id_low;
+            this.m_domain_id_low = this.m_owner.m_domain_id_low;
             this.m_nv_selector_hi = this.m_owner.m_nv_selector_hi;
             this.m_nv_selector_lo = this.m_owner.m_nv_selector_lo;
             this.m_group_addr = this.m_owner.m_group_addr;
