@@ -275,7 +275,7 @@ namespace WelsaTro
                                 sm.m_element_addr = channel.addr_e;
 
                                 sm.m_device_state = channel.event_id;
-                                sm.m_channel_index = (int)channel.event_id;
+                                sm.m_channel_index = channel.event_id;
 
                                 m_owned_devices.Add(sm);
 
@@ -295,7 +295,7 @@ namespace WelsaTro
                                     sm.m_element_addr = channel.addr_e;
 
                                     sm.m_device_state = channel.event_id;
-                                    sm.m_channel_index = (int)channel.event_id;
+                                    sm.m_channel_index = channel.event_id;
 
                                     m_owned_devices.Add(sm);
 
@@ -319,7 +319,7 @@ namespace WelsaTro
                             sm.m_element_addr = channel.addr_e;
 
                             sm.m_device_state = channel.event_id;
-                            sm.m_channel_index = (int)channel.event_id;
+                            sm.m_channel_index = channel.event_id;
 
 
                             m_owned_devices.Add(sm);

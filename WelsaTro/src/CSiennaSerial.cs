@@ -236,7 +236,7 @@ namespace WelsaTro
           Int32 instance_id;
           channel_data channel = (channel_data)m_channels[index];
           instance_id = index + 1;
-          deviceSer = new CSiennaSerial((CSiennaDevice)this, instance_id);
+          deviceSer = new CSiennaSerial(this, instance_id);
           deviceSer.m_group_addr = channel.addr_g;
           deviceSer.m_element_addr = channel.addr_e;
           deviceSer.m_device_state = channel.event_id;
