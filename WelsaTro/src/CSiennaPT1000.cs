@@ -290,9 +290,9 @@ namespace WelsaTro
 
             if (m_online == true)
             {
-                bool int_ref = m_domainIsActive;
+                bool domainActive = m_domainIsActive;
 
-                if ((int_ref == false) && (m_configured == true))
+                if ((domainActive == false) && (m_configured == true))
                 {
                 m_config_allowed = false;
                 m_reset_allowed = false;
@@ -303,7 +303,7 @@ namespace WelsaTro
                     m_reset_allowed = true;
                 }
 
-                if ((int_ref == true) && (m_configured == true))
+                if ((domainActive == true) && (m_configured == true))
                 {
                     m_sendCmd_allowed = true;
                 }

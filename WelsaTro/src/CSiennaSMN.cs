@@ -546,9 +546,9 @@ namespace WelsaTro
         {
             if (m_online == true)
             {
-                bool int_ref = m_domainIsActive;
+                bool domainActive = m_domainIsActive;
 
-                if ((int_ref == false) && (m_configured == true))
+                if ((domainActive == false) && (m_configured == true))
                 {
                     m_config_allowed = false;
                     m_reset_allowed = false;
@@ -560,7 +560,7 @@ namespace WelsaTro
                 }
 
 
-                if ((int_ref == true) && (m_configured == true))
+                if ((domainActive == true) && (m_configured == true))
                 {
                     m_learn_mode_allowed = true;
                     m_swPosChange_allowed = true;
