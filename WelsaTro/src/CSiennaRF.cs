@@ -393,9 +393,9 @@ namespace WelsaTro
             m_channelSet = false;
 
             SetImageId();
-            String _tmpStr = ResourceHelper.GetString("c_RFG_label");
-            m_device_name = _tmpStr;
-            m_label = _tmpStr;
+            String label = ResourceHelper.GetString("c_RFG_label");
+            m_device_name = label;
+            m_label = label;
             
             SetConfigure();
             SetDomainGenerate();

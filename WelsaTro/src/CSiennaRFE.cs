@@ -258,9 +258,9 @@ namespace WelsaTro
 
             // setting types
             SetImageId();
-            String _tmpStr = ResourceHelper.GetString("c_RFE_label");
-            m_device_name = _tmpStr;
-            m_label = _tmpStr;
+            String label = ResourceHelper.GetString("c_RFE_label");
+            m_device_name = label;
+            m_label = label;
             SetConfigure();
             SetDomainGenerate();
         }
