@@ -532,7 +532,7 @@ namespace WelsaTro
 
         private void SetConfigure()
         {
-            string device_type_name = m_owner.GetType().Name;
+            string typeOfOwner = m_owner.GetType().Name;
             m_timerControl_allowed = false;
             if (m_online)
             {
@@ -551,7 +551,7 @@ namespace WelsaTro
                 if (m_domainIsActive && m_configured)
                 {
                     this.m_sendCmd_allowed = true;
-                    if (device_type_name.Equals("CSiennaSMN"))
+                    if (typeOfOwner.Equals("CSiennaSMN"))
                     {
                         m_reset_channel_allowed = true;
                     }
@@ -559,7 +559,7 @@ namespace WelsaTro
                 else
                 {
                     this.m_sendCmd_allowed = false;
-                    if (device_type_name.Equals("CSiennaSMN"))
+                    if (typeOfOwner.Equals("CSiennaSMN"))
                     {
                         m_reset_channel_allowed = false;
                     }
@@ -579,7 +579,7 @@ namespace WelsaTro
 
 
             // overwrite, used for Global do not allow reset.
-            if (device_type_name.Equals("CSiennaSMN"))
+            if (typeOfOwner.Equals("CSiennaSMN"))
                 m_reset_allowed = false;
         }
 

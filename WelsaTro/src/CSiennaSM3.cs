@@ -432,10 +432,10 @@ namespace WelsaTro
         }
         private void SetAddress()
         {
-            string devType = this.m_owner.GetType().Name;
+            string typeOfOwner = this.m_owner.GetType().Name;
 			
 
-			if(devType.Equals("CSiennaSMN"))
+			if(typeOfOwner.Equals("CSiennaSMN"))
 				return; //address is determined when instantiated
 
 			//there are two distinct outcomes to this method
