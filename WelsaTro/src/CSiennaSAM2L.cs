@@ -87,10 +87,10 @@ namespace WelsaTro
         {
             if (m_owned_devices.Count > 1)
             {
-                CSiennaAM1 temp0 = ((CSiennaAM1)(m_owned_devices[0]));
-                CSiennaAM1 temp1 = ((CSiennaAM1)(m_owned_devices[1]));
+                CSiennaAM1 am1a = ((CSiennaAM1)(m_owned_devices[0]));
+                CSiennaAM1 am1b = ((CSiennaAM1)(m_owned_devices[1]));
 
-                m_device_state = (byte)((temp1.m_device_state << 4) | temp0.m_device_state);
+                m_device_state = (byte)((am1b.m_device_state << 4) | am1a.m_device_state);
 
             }
         }
