@@ -438,6 +438,13 @@ public class JobTests2
             Assert.Equal(0, Module(am1).device_state);
             Assert.Equal(6, actuator.ImageIndex);
             Assert.Empty(net.Dialogs);
+
+            // a refresh of all modules that fails leaves the plan unlocked
+            Get<System.ComponentModel.BackgroundWorker>(plan, "bckgWorkerUpdateDevices").DoWork += delegate { throw new IOException(); };
+            Handler(plan, "button1_Click", EventArgs.Empty);
+            WaitForWorker(plan, "bckgWorkerUpdateDevices");
+            Assert.Equal(new[] { true, false }, new[] { Get<Button>(plan, "button1").Enabled, Get<ToolStripProgressBar>(plan, "toolStripProgressBar1").Visible });
+            Assert.Equal(Cursors.Arrow, plan.Cursor);
         }
     }
 

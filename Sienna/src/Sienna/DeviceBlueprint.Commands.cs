@@ -806,12 +806,12 @@ namespace Sienna
                 m_refreshReqd = false;
                 this.toolStripStatusLabel1.ForeColor = Color.Black;
                 toolStripStatusLabel1.Text = ResourceHelper.GetString("status_refresh_done");
-                toolStripProgressBar1.Enabled = false;
-                toolStripProgressBar1.Visible = false;
-                button1.Enabled = true;
-                button1.ForeColor = SystemColors.ControlText;
-                this.Cursor = Cursors.Arrow;
             }
+            toolStripProgressBar1.Enabled = false;
+            toolStripProgressBar1.Visible = false;
+            button1.Enabled = true;
+            button1.ForeColor = SystemColors.ControlText;
+            this.Cursor = Cursors.Arrow;
         }
         /// <summary>
         /// This event handler is where the actual work is done

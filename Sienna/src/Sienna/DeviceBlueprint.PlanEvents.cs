@@ -25,11 +25,16 @@ namespace Sienna
 
             if (result == false)
             {
-                MessageBox.Show(ResourceHelper.GetString("error_blueprintfill"),
-                                ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (!m_fillErrorShown)
+                {
+                    m_fillErrorShown = true;
+                    MessageBox.Show(ResourceHelper.GetString("error_blueprintfill"),
+                                    ResourceHelper.GetCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
             else
             {
+                m_fillErrorShown = false;
                 if (m_refreshReqd)
                 {
                     this.toolStripStatusLabel1.ForeColor = System.Drawing.Color.FromArgb(197, 55, 47);

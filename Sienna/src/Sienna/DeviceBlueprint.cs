@@ -14,6 +14,7 @@ namespace Sienna
         CDeviceView m_DeviceView;
         bool m_niConnected;
         bool m_refreshReqd;
+        bool m_fillErrorShown;              // fill error shown? closing it activates the form again
 
         bool m_itemDrag;                    // item drag operation active?
 
